@@ -1,0 +1,60 @@
+using System.Globalization;
+using System.Threading;
+using System.Windows.Forms;
+using ResourceLoading;
+using Xunit;
+
+namespace Tests.ResourceLoading
+{
+    public class LocalizedForm : Form
+    {
+        public Label title = new Label { Name = "title", Text = "unset" };
+        public ListBox choices = new ListBox { Name = "choices" };
+
+        public LocalizedForm()
+        {
+            choices.Items.AddRange(new object[] { "a", "b", "c" });
+            Controls.Add(title);
+            Controls.Add(choices);
+        }
+    }
+
+    public class PlainForm : Form
+    {
+        public Label title = new Label { Name = "title", Text = "unset" };
+    }
+
+    public class ControlResourceLoaderTests
+    {
+        private static void WithCulture(string name, System.Action action)
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture, ui = Thread.CurrentThread.CurrentUICulture;
+            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo(name);
+            try { action(); }
+            finally { Thread.CurrentThread.CurrentCulture = culture; Thread.CurrentThread.CurrentUICulture = ui; }
+        }
+
+        [Fact]
+        public void AppliesTheCulturesResourcesToTheFormItsFieldsAndTheirListItems()
+        {
+            WithCulture("fr-FR", () =>
+            {
+                LocalizedForm form = new LocalizedForm();
+                ControlResourceLoader.load_resources(form);
+                Assert.Equal("Paramètres", form.Text);
+                Assert.Equal("Titre", form.title.Text);
+                Assert.Equal(new object[] { "Oui", "Non", "c" }, new object[] { form.choices.Items[0], form.choices.Items[1], form.choices.Items[2] });
+            });
+        }
+
+        [Fact]
+        public void NullAndATypeWithoutResourcesLeaveEverythingAsItIs()
+        {
+            ControlResourceLoader.load_resources(null);
+            PlainForm form = new PlainForm { Text = "mine" };
+            ControlResourceLoader.load_resources(form);
+            Assert.Equal("mine", form.Text);
+            Assert.Equal("unset", form.title.Text);
+        }
+    }
+}
