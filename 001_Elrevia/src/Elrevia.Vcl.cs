@@ -75,11 +75,6 @@ namespace Elrevia {
 			laSrcUnique,
 			laDestUnique
 		}
-		/// <summary>
-		/// Returns the relative order of Item1 and Item2, negative, zero or positive, like the
-		/// other compare delegates.
-		/// </summary>
-		public delegate int TListCompareEvent(TListControlItems List, TListControlItem Item1, TListControlItem Item2);
 		public enum TListGroupState : byte {
 			lgsNormal,
 			lgsHidden,
@@ -127,7 +122,6 @@ namespace Elrevia {
 			htUnderlineCold = 2,
 			htUnderlineHot = 4
 		}
-		public delegate int TListItemsCompare(TListControlItems List, int Index1, int Index2);
 		/// <summary>
 		/// Same members and order as TSortType. Code that converts between the two by ordinal
 		/// relies on the orders staying equal.
@@ -243,11 +237,6 @@ namespace Elrevia {
 			mkOperatorOverload,
 			mkSafeProcedure,
 			mkSafeFunction
-		}
-		public enum TMonitorDefaultTo : byte {
-			mdNearest,
-			mdNull,
-			mdPrimary
 		}
 		/// <summary>
 		/// The rectangle is passed by ref for marshalling only ([In]); changes to it are not sent

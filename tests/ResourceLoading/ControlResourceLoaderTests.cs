@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Threading;
 using System.Windows.Forms;
 using ResourceLoading;
@@ -28,8 +27,8 @@ namespace Tests.ResourceLoading
     {
         private static void WithCulture(string name, System.Action action)
         {
-            CultureInfo culture = Thread.CurrentThread.CurrentCulture, ui = Thread.CurrentThread.CurrentUICulture;
-            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo(name);
+            System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture, ui = Thread.CurrentThread.CurrentUICulture;
+            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(name);
             try { action(); }
             finally { Thread.CurrentThread.CurrentCulture = culture; Thread.CurrentThread.CurrentUICulture = ui; }
         }

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using Elrevia.Delphi;
 namespace Elrevia.Delphi
 {
 	public delegate void _FinalizeHandler();
@@ -211,7 +212,7 @@ namespace Elrevia.Vcl
 	[StructLayout(LayoutKind.Auto)]
 	internal struct ShortCutBinding
 	{
-		public co ShortCutItem;
+		public TMenuItem ShortCutItem;
 		public TShortCut ShortCut;
 	}
 	[StructLayout(LayoutKind.Auto)]
@@ -236,7 +237,7 @@ namespace Elrevia.Vcl
 	/// There are nine ordinals, so a set of them needs 9 bits, one more than the byte underlying
 	/// type holds.
 	/// </summary>
-	public enum CustomDrawState : byte
+	public enum TCustomDrawStateItem : byte
 	{
 		cdsSelected = 0,
 		cdsGrayed = 1,
@@ -292,7 +293,7 @@ namespace Elrevia.Vcl
 	/// <summary>
 	/// These are ordinals 0 to 15, and a bit set over them needs 16 bits.
 	/// </summary>
-	public enum ControlState : byte
+	public enum TControlStateItem : byte
 	{
 		csLButtonDown = 0,
 		csClicked = 1,
@@ -315,7 +316,7 @@ namespace Elrevia.Vcl
 	/// These are ordinals 0 to 11, under the same rule: each value is one state, and combining
 	/// states takes a separate bit set.
 	/// </summary>
-	public enum ComponentState : byte
+	public enum TComponentStateItem : byte
 	{
 		csLoading = 0,
 		csReading = 1,
@@ -335,7 +336,7 @@ namespace Elrevia.Vcl
 	/// The ordinals run to 20, so a set of these needs 21 bits. The byte underlying type stores one
 	/// ordinal, never a combined set.
 	/// </summary>
-	public enum ControlStyle : byte
+	public enum TControlStyleItem : byte
 	{
 		csAcceptsControls = 0,
 		csCaptureMouse = 1,
@@ -359,7 +360,7 @@ namespace Elrevia.Vcl
 		csPannable = 19,
 		csAlignWithMargins = 20
 	}
-	public enum ComponentStyle : byte
+	public enum TComponentStyleItem : byte
 	{
 		csInheritable = 0,
 		csCheckPropAvail = 1,
@@ -406,7 +407,7 @@ namespace Elrevia.Vcl
 		System.ComponentModel.Component GetChildOwner();
 		void GetChildren(TGetChildProc Proc, System.ComponentModel.Component Root);
 	}
-	public enum FormState : byte
+	public enum TFormStateItem : byte
 	{
 		fsCreating = 0,
 		fsVisible = 1,
@@ -759,17 +760,20 @@ namespace Elrevia.Vcl
 		/// permission. Callers further up the stack are not checked.
 		/// </summary>
 		[Browsable(false)]
-		bool MouseCapture { [System.Security.Permissions.UIPermission(System.Security.Permissions.SecurityAction.LinkDemand, Window=System.Security.Permissions.UIPermissionWindow.AllWindows)] get; [System.Security.Permissions.UIPermission(System.Security.Permissions.SecurityAction.LinkDemand, Window=System.Security.Permissions.UIPermissionWindow.AllWindows)] set; }
+		[System.Security.Permissions.UIPermission(System.Security.Permissions.SecurityAction.LinkDemand, Window=System.Security.Permissions.UIPermissionWindow.AllWindows)] bool GetMouseCapture();
+		[System.Security.Permissions.UIPermission(System.Security.Permissions.SecurityAction.LinkDemand, Window=System.Security.Permissions.UIPermissionWindow.AllWindows)] void SetMouseCapture(bool Value);
 
 		[Browsable(false)]
-		TPopupMenu PopupMenu { get; set; }
+		TPopupMenu GetPopupMenu();
+		void SetPopupMenu(TPopupMenu Value);
 
 		void RestoreWndProc();
 		void UnhookDelegate(string EventName, System.MulticastDelegate Handler);
 		void WndProc(ref TMessage Msg);
 		void HookDelegate(string EventName, System.MulticastDelegate Handler);
 		[Browsable(false)]
-		TDragMode DragMode { get; set; }
+		TDragMode GetDragMode();
+		void SetDragMode(TDragMode Value);
 	}
 	public interface IDesignCollection
 	{

@@ -44,7 +44,7 @@ namespace Main {
 			base.ReadPrefix(ref Flags, ref AChildPos);
 			// The Inherited flag is added after the base reads the prefix, so it is set even when
 			// the stream lacks it; the other flags are kept.
-			Flags = Flags | Elrevia.Vcl.TFilerFlags.Inherited;
+			Flags = Flags | Elrevia.Vcl.TFilerFlags.ffInherited;
 		}
 	}
 }

@@ -4,7 +4,7 @@ namespace Main
     using Elrevia.Delphi.Retro;
     using Elrevia.Vcl;
     using Elrevia.Vcl.Units;
-    using Elrevia.Vcl.Units.Forms;
+    using static Elrevia.Vcl.Units.Forms;
 
 
     [TUnitName("Main")]
@@ -275,7 +275,7 @@ namespace Main
         /// as case-sensitive text in the current culture, so the order can change after a language
         /// switch. Hex codes compare as strings, not as numbers.
         /// </summary>
-        public void ListView1Compare(object Sender, TListItem Item1, TListItem Item2, int Data, ref int Compare)
+        public void ListView1Compare(object Sender, TListItem Item1, TListItem Item2, object Data, ref int Compare)
         {
             if (FSortColumn == 0)
             {

@@ -1074,15 +1074,9 @@ namespace Elrevia.Vcl {
     
     public delegate void TGetHandleEvent([THandle()] ref IntPtr Handle);
     
-    public delegate void TGetItemCountEvent(Elrevia.Vcl.TCustomListAction Sender, ref int Count);
-    
-    public delegate void TGetItemEvent(Elrevia.Vcl.TCustomListAction Sender, int Index, ref Elrevia.Vcl.TListControlItem Item);
-    
     public delegate void TGetLookupInfoEvent(ref System.MarshalByRefObject Ancestor, ref System.ComponentModel.Component Root, ref System.ComponentModel.Component LookupRoot, ref System.ComponentModel.Component RootAncestor);
     
     public delegate void TGetSiteInfoEvent(object Sender, Elrevia.Vcl.TControl DockClient, ref Elrevia.Vcl.TRect InfluenceRect, Elrevia.Vcl.TPoint MousePos, ref bool CanDock);
-    
-    public delegate void TGetVirtualItemEvent(Elrevia.Vcl.TCustomListAction Sender, int Index, ref string Value, ref int ImageIndex, ref object Data);
     
     public enum TGradientDirection : byte {
         
@@ -1327,8 +1321,6 @@ namespace Elrevia.Vcl {
         irIndent = 4,
     }
     
-    public delegate void TItemSelectedEvent(Elrevia.Vcl.TCustomListAction Sender, Elrevia.Vcl.TControl Control);
-    
     public enum TItemState : byte {
         
         isNone = 0,
@@ -1521,6 +1513,26 @@ namespace Elrevia.Vcl {
         void SaveToStream(Elrevia.Vcl.TStream Stream);
     }
     
+    /// <summary>
+    /// A cursor is a small signed number: the negative ones are the stock cursors named in the
+    /// Controls unit's Cursors table, the positive ones are those an application adds to Screen.
+    /// </summary>
+    [TUnitName("Elrevia.Vcl.Controls")]
+    public enum TCursor : short { }
+
+    /// <summary>
+    /// A control's window procedure: the message is handed on by reference so the handler can
+    /// set its Result.
+    /// </summary>
+    public delegate void TWndMethod(ref Elrevia.Vcl.TMessage Message);
+
+    public delegate void TUnDockEvent(object Sender, Elrevia.Vcl.TControl Client, Elrevia.Vcl.TWinControl NewTarget, ref bool Allow);
+
+    /// <summary>
+    /// What the mouse is doing after DragInitControl: nothing yet, dragging, or docking.
+    /// </summary>
+    internal enum DragActionKind : byte { dopNone, dopDrag, dopDock }
+
     public interface IWinControl {
         
         void SelectNext(Elrevia.Vcl.TWinControl CurControl, bool GoForward, bool CheckTabStop);

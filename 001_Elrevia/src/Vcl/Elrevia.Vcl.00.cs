@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using Elrevia.Delphi;
-using Elrevia.Delphi.Classes;
-using Elrevia.Delphi.System;
 using Elrevia.Vcl.Units;
 namespace Elrevia.Vcl
 {
@@ -217,7 +215,7 @@ namespace Elrevia.Vcl
         RuntimeHelpers.RunClassConstructor(typeof (TCustomHintWindow).TypeHandle);
       }
 
-      public override object CreateInstance(Component AOwner)
+      public override object CreateControl(Component AOwner)
       {
         return new TCustomHintWindow(AOwner);
       }

@@ -5,8 +5,6 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using Elrevia.Delphi;
-using Elrevia.Delphi.Classes;
-using Elrevia.Delphi.System;
 using Elrevia.Vcl.Units;
 namespace Elrevia.Vcl
 {
@@ -24,7 +22,7 @@ namespace Elrevia.Vcl
       {
         // The old menu stops notifying this action before it is replaced.
         if (this.FDropdownMenu != null)
-          this.FDropdownMenu.RemoveFreeNotification((TComponent) this);
+          this.FDropdownMenu.RemoveFreeNotification((Component) this);
         IEnumerator enumerator = this.FClients.GetEnumerator();
         try
         {
@@ -50,7 +48,7 @@ namespace Elrevia.Vcl
         // FreeNotification tells this action when the new menu is freed. Change runs only once the
         // field holds the new menu.
         if (this.FDropdownMenu != null)
-          this.FDropdownMenu.FreeNotification((TComponent) this);
+          this.FDropdownMenu.FreeNotification((Component) this);
         this.Change();
       }
     }
@@ -90,7 +88,7 @@ namespace Elrevia.Vcl
         // Same order as SetDropdownMenu: unregister the old menu, update links, store, register,
         // then Change.
         if (this.FPopupMenu != null)
-          this.FPopupMenu.RemoveFreeNotification((TComponent) this);
+          this.FPopupMenu.RemoveFreeNotification((Component) this);
         IEnumerator enumerator = this.FClients.GetEnumerator();
         try
         {
@@ -111,7 +109,7 @@ namespace Elrevia.Vcl
         }
         this.FPopupMenu = Value;
         if (this.FPopupMenu != null)
-          this.FPopupMenu.FreeNotification((TComponent) this);
+          this.FPopupMenu.FreeNotification((Component) this);
         this.Change();
       }
     }

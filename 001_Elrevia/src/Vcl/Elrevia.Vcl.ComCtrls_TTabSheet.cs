@@ -292,13 +292,13 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
       base.Constraints = value;
     }
   }
-  public int get_PageIndex() {
+  public int PageIndex { get {
     int Result = GetPageIndex();
     return Result;
   }
-  public void set_PageIndex(int Value) {
-    SetPageIndex(Value);
-  }
+  set {
+    SetPageIndex(value);
+  } }
   public bool stored_PageIndex() {
     bool Result = false;
     return Result;
@@ -794,7 +794,7 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
   }
   [System.CLSCompliant(false)]
   [System.Runtime.InteropServices.ComVisible(false)]
-  public class to : Elrevia.Vcl.TWinControl.lq {
+  public class to : Elrevia.Vcl.TWinControl.DockSiteClass {
     public static Elrevia.Vcl.TTabSheet.to bah;
     static to() {
       bah = new Elrevia.Vcl.TTabSheet.to();
@@ -806,9 +806,9 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
     /// </summary>
     public to() : base() {
       FInstanceTypeHandle = typeof(TTabSheet).TypeHandle;
-      FClassParent = Elrevia.Vcl.TWinControl.lq.aso;
+      FClassParent = Elrevia.Vcl.TWinControl.DockSiteClass.Instance;
     }
-    override public object anz(System.ComponentModel.Component AOwner) {
+    override public object CreateControl(System.ComponentModel.Component AOwner) {
       object Result = new TTabSheet(AOwner);
       return Result;
     }

@@ -9,6 +9,7 @@ using System.Runtime.CompilerServices;
 using Elrevia.Delphi;
 using Elrevia.Vcl;
 using Elrevia.Vcl.Units;
+using Elrevia.Win32;
 using Array = System.Array;
 using Assert = System.Diagnostics.Debug;
 using Type = System.Type;

@@ -32,28 +32,6 @@ namespace Elrevia.Vcl
 	}
 	
 	/// <summary>
-	/// Members take ordinals 0 to 12 in declared order. EnableAlign tests csAlignmentNeeded, which
-	/// is ordinal 4.
-	/// </summary>
-	[Elrevia.Delphi.TUnitName("Elrevia.Vcl.Controls")]
-	[Elrevia.Delphi.TEnumValuesAttribute(8)]
-	public enum TControlState : byte {
-		csLButtonDown,                      // csLButtonDown
-		csClicked,                          // csClicked
-		csPalette,                          // csPalette
-		csReadingState,                     // csReadingState
-		csAlignmentNeeded,                  // csAlignmentNeeded
-		csFocusing,                         // csFocusing
-		csCreating,                         // csCreating
-		csPaintCopy,                        // csPaintCopy
-		csCustomPaint,                      // csCustomPaint
-		csDestroyingHandle,                 // csDestroyingHandle
-		csDocking,                          // csDocking
-		csRecreating,                       // csRecreating
-		csRecreatingWnd,                    // csRecreatingWnd
-	}
-	
-	/// <summary>
 	/// The ordinal, from 0 to 2, indexes MonitorDefaultFlags in the MonitorFrom methods, so the
 	/// member order must match that table.
 	/// </summary>

@@ -451,7 +451,7 @@ namespace Elrevia.Vcl
 		{
 			if (!Disposed_)
 			{
-				FMemoryImage.Free();
+				TObjectHelper.Free(FMemoryImage);
 				if (FIcon != null)
 				{
 					TObjectHelper.Free(FIcon);
@@ -898,7 +898,7 @@ namespace Elrevia.Vcl
 						// LOGBRUSH needs a plain RGB value; GDI ignores the colour for pattern
 						// brushes.
 						lpLogBrush.lbColor = (uint)Graphics.ColorToRGB(tBrushData.Color);
-						tBrushData.BrushHandle = Windows.CreateBrushIndirect(ref lpLogBrush);
+						tBrushData.Handle = Windows.CreateBrushIndirect(ref lpLogBrush);
 					}
 				}
 				finally

@@ -18,7 +18,7 @@ namespace Elrevia.Vcl {
 			
 			// Default is nonzero, so every window that does not match lets the enumeration
 			// continue.
-			result = -1;
+			result = (LongBool)(-1);
 			if (FocusWnd == Window) {
 				result = 0;
 				Found = true;
@@ -35,7 +35,7 @@ namespace Elrevia.Vcl {
 			LongBool result;
 			uint ProcessID;
 			
-			result = -1;
+			result = (LongBool)(-1);
 			// Fills ProcessID with the owning process of Window, which the test below compares
 			// with this process.
 			Elrevia.Vcl.Units.Windows.GetWindowThreadProcessId(Window, out ProcessID);

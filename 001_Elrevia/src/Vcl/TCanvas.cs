@@ -11,7 +11,7 @@ using System.Threading;
 namespace Elrevia.Vcl;
 
 [TUnitName("Elrevia.Vcl.Graphics")]
-public partial class TCanvas : MarshalByRefObject, IDisposable, af
+public partial class TCanvas : MarshalByRefObject, IDisposable, IPersistentObject
 {
     /// <summary>
     /// Device context this canvas draws on. Zero means no handle yet, and RequiredState then asks
@@ -151,6 +151,62 @@ public partial class TCanvas : MarshalByRefObject, IDisposable, af
         return (TColor)(int)Elrevia.Vcl.Units.Windows.GetPixel(FHandle, X, Y);
     }
 
+    /// <summary>
+    /// Takes Value as the device context. The old one first gets the stock objects back and
+    /// hands its pen position on to the new one.
+    /// </summary>
+    internal void SetHandle([THandle] IntPtr Value)
+    {
+        if (FHandle == Value)
+        {
+            return;
+        }
+        if (FHandle != IntPtr.Zero)
+        {
+            DeselectHandles();
+            FPenPos = GetPenPos();
+            FHandle = IntPtr.Zero;
+            State &= ~TCanvasState.csHandleValid;
+        }
+        if (Value != IntPtr.Zero)
+        {
+            FHandle = Value;
+            State |= TCanvasState.csHandleValid;
+            SetPenPos(FPenPos);
+        }
+    }
+
+    /// <summary>
+    /// A changed font, pen or brush is selected again before the next drawing call; until then
+    /// the device context holds the stock object.
+    /// </summary>
+    internal void FontChanged(object AFont)
+    {
+        if ((State & TCanvasState.csFontValid) != 0)
+        {
+            State &= ~TCanvasState.csFontValid;
+            Elrevia.Vcl.Units.Windows.SelectObject(FHandle, Elrevia.Vcl.Units.Graphics.StockFont);
+        }
+    }
+
+    internal void PenChanged(object APen)
+    {
+        if ((State & TCanvasState.csPenValid) != 0)
+        {
+            State &= ~TCanvasState.csPenValid;
+            Elrevia.Vcl.Units.Windows.SelectObject(FHandle, Elrevia.Vcl.Units.Graphics.StockPen);
+        }
+    }
+
+    internal void BrushChanged(object ABrush)
+    {
+        if ((State & TCanvasState.csBrushValid) != 0)
+        {
+            State &= ~TCanvasState.csBrushValid;
+            Elrevia.Vcl.Units.Windows.SelectObject(FHandle, Elrevia.Vcl.Units.Graphics.StockBrush);
+        }
+    }
+
     internal void SetBrush(TBrush Value)
     {
         FBrush.Assign(Value);
@@ -222,7 +278,7 @@ public partial class TCanvas : MarshalByRefObject, IDisposable, af
                 // EInvalidOperation.
                 if (FHandle == IntPtr.Zero)
                 {
-                    throw EInvalidOperation.CreateRes(EInvalidOperation.le.asc, Elrevia.Delphi.Units.System.bcr(typeof(Elrevia.Vcl.Units.Consts), "Elrevia.Vcl.Consts:SNoCanvasHandle"));
+                    throw EInvalidOperation.CreateRes(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.bcr(typeof(Elrevia.Vcl.Units.Consts), "Elrevia.Vcl.Consts:SNoCanvasHandle"));
                 }
             }
             if ((tCanvasState & TCanvasState.csFontValid) != 0)
@@ -865,7 +921,7 @@ public partial class TCanvas : MarshalByRefObject, IDisposable, af
         TPersistentHelper.AssignTo(this, Dest);
     }
 
-    void af.AssignTo(MarshalByRefObject Dest)
+    void IPersistentObject.AssignTo(MarshalByRefObject Dest)
     {
         AssignTo(Dest);
     }
@@ -875,7 +931,7 @@ public partial class TCanvas : MarshalByRefObject, IDisposable, af
         TPersistentHelper.DefineProperties(this, Filer);
     }
 
-    void af.DefineProperties(TFiler Filer)
+    void IPersistentObject.DefineProperties(TFiler Filer)
     {
         DefineProperties(Filer);
     }
@@ -885,7 +941,7 @@ public partial class TCanvas : MarshalByRefObject, IDisposable, af
         return TPersistentHelper.GetOwner(this);
     }
 
-    MarshalByRefObject af.GetOwner()
+    MarshalByRefObject IPersistentObject.GetOwner()
     {
         MarshalByRefObject owner = GetOwner();
         return owner;

@@ -103,6 +103,7 @@ namespace Elrevia.Vcl
         private const int WM_CONTEXTMENU = 123;
         private const int WM_NCLBUTTONDOWN = 161;
         private const int WM_MOUSEMOVE = 512;
+        private const int WM_LBUTTONDOWN = 513;
         private const int WM_LBUTTONUP = 514;
         private const int WM_LBUTTONDBLCLK = 515;
         private const int WM_RBUTTONDOWN = 516;
@@ -121,6 +122,11 @@ namespace Elrevia.Vcl
         private const int CM_CURSORCHANGED = 45071;
         private const int CM_TEXTCHANGED = 45074;
         private const int CM_MOUSEENTER = 45075;
+        private const int WM_KEYFIRST = 256;
+        private const int WM_KEYLAST = 264;
+        private const int WM_MOUSEFIRST = 512;
+        private const int WM_MOUSELAST = 525;
+        private const int VK_ESCAPE = 27;
         private const int CM_MOUSELEAVE = 45076;
         private const int CM_DESIGNHITTEST = 45084;
         private const int CM_SHOWHINTCHANGED = 45090;
@@ -1025,6 +1031,45 @@ namespace Elrevia.Vcl
             Message = LMessage as TWMNCHitMessage;
         }
 
+        /// <summary>
+        /// csClicked marks a press that began on this control, so the matching button-up can
+        /// decide whether it was a click.
+        /// </summary>
+        [Elrevia.Delphi.MessageMethod(WM_LBUTTONDOWN)]
+        public virtual void WMLButtonDown(ref TWMMouse Message)
+        {
+            SendCancelMode(this);
+            object LMessage = Message;
+            DefaultHandler(ref LMessage);
+            Message = LMessage as TWMMouse;
+            if ((ControlStyle & TControlStyle.csCaptureMouse) != 0)
+                MouseCapture = true;
+            if ((ControlStyle & TControlStyle.csClickEvents) != 0)
+                FControlState |= TControlState.csClicked;
+            DoMouseDown(ref Message, TMouseButton.mbLeft, 0);
+        }
+
+        /// <summary>
+        /// A click is a press and a release on this control: the release must land inside the
+        /// client area, otherwise the press is only forgotten.
+        /// </summary>
+        [Elrevia.Delphi.MessageMethod(WM_LBUTTONUP)]
+        public virtual void WMLButtonUp(ref TWMMouse Message)
+        {
+            object LMessage = Message;
+            DefaultHandler(ref LMessage);
+            Message = LMessage as TWMMouse;
+            if ((ControlStyle & TControlStyle.csCaptureMouse) != 0)
+                MouseCapture = false;
+            if ((ControlState & TControlState.csClicked) != 0)
+            {
+                FControlState &= ~TControlState.csClicked;
+                if (Types.PtInRect(ClientRect, Types.Point(Message.XPos, Message.YPos)))
+                    Click();
+            }
+            DoMouseUp(ref Message, TMouseButton.mbLeft);
+        }
+
         [Elrevia.Delphi.MessageMethod(WM_RBUTTONDOWN)]
         public virtual void WMRButtonDown(ref TWMMouse Message)
         {
@@ -1479,6 +1524,117 @@ namespace Elrevia.Vcl
         #endregion
 
         #region conversions
+        /// <summary>
+        /// Linking an action creates the link on first use; null drops it. The control then takes
+        /// the action's values, keeping its own where it is still loading and they are set.
+        /// </summary>
+        internal void SetAction(TBasicAction Value)
+        {
+            if (Value == null)
+            {
+                FActionLink?.Free();
+                FActionLink = null;
+                FControlStyle &= ~TControlStyle.csActionClient;
+            }
+            else
+            {
+                FControlStyle |= TControlStyle.csActionClient;
+                if (FActionLink == null)
+                    FActionLink = GetActionLinkClass().CreateInstance(this) as TControlActionLink;
+                FActionLink.Action = Value;
+                FActionLink.OnChange = new TNotifyEvent(DoActionChange);
+                ActionChange(Value, (TComponentHelper.get_ComponentState(Value) & TComponentState.csLoading) != 0);
+                Value.FreeNotification(this);
+            }
+        }
+
+        internal void SetAlignWithMargins(bool Value)
+        {
+            if (GetAlignWithMargins() != Value)
+            {
+                if (Value)
+                    FControlStyle |= TControlStyle.csAlignWithMargins;
+                else
+                    FControlStyle &= ~TControlStyle.csAlignWithMargins;
+                RequestAlign();
+            }
+        }
+
+        /// <summary>
+        /// An edited font is this control's own, so it no longer follows the parent or desktop.
+        /// </summary>
+        internal void FontChanged(Object Sender)
+        {
+            FParentFont = false;
+            FDesktopFont = false;
+            if (FFont.Height != FFontHeight)
+            {
+                FScalingFlags |= TScalingFlags.sfFont;
+                FFontHeight = FFont.Height;
+            }
+            Perform(CM_FONTCHANGED, IntPtr.Zero, IntPtr.Zero);
+        }
+
+        /// <summary>
+        /// Moves the control to NewDockSite with ARect as its bounds. The old host lets it go
+        /// before the new one takes it; csDocking keeps the moves on the way from being taken as
+        /// user resizes (see WMWindowPosChanged).
+        /// </summary>
+        public void Dock(TWinControl NewDockSite, TRect ARect)
+        {
+            TWinControl LOldSite = FHostDockSite;
+            FControlState |= TControlState.csDocking;
+            try
+            {
+                if (LOldSite != NewDockSite)
+                {
+                    if (LOldSite != null)
+                    {
+                        if (LOldSite.FDockClients != null)
+                            LOldSite.FDockClients.Remove(this);
+                        LOldSite.DoRemoveDockClient(this);
+                    }
+                    FHostDockSite = NewDockSite == Controls.NullDockSite ? null : NewDockSite;
+                    if (FHostDockSite != null)
+                    {
+                        Controls.ListAdd(ref FHostDockSite.FDockClients, this);
+                        FHostDockSite.FreeNotification(this);
+                    }
+                }
+                DoDock(NewDockSite, ref ARect);
+                if (FHostDockSite != null && LOldSite != NewDockSite)
+                    FHostDockSite.DoAddDockClient(this, ARect);
+            }
+            finally
+            {
+                FControlState &= ~TControlState.csDocking;
+            }
+        }
+
+        /// <summary>
+        /// Places the outline of a dock drag. Over no site, or a site without a dock manager, the
+        /// outline keeps the undock size and stays at the same spot under the mouse as when the drag
+        /// began (MouseDeltaX/Y are the fractions of the width and height left of and above it).
+        /// Over a managed site the manager places it inside the site.
+        /// </summary>
+        protected internal virtual void PositionDockRect(TDragDockObject DragDockObject)
+        {
+            TWinControl LTarget = DragDockObject.DragTarget as TWinControl;
+            if (LTarget == null || !LTarget.UseDockManager || LTarget.DockManager == null)
+            {
+                int LLeft = (int)System.Math.Round(DragDockObject.DragPos.X - UndockWidth * DragDockObject.FMouseDeltaX);
+                int LTop = (int)System.Math.Round(DragDockObject.DragPos.Y - UndockHeight * DragDockObject.FMouseDeltaY);
+                DragDockObject.DockRect = Types.Bounds(LLeft, LTop, UndockWidth, UndockHeight);
+            }
+            else
+            {
+                TRect LRect;
+                Windows.GetWindowRect(LTarget.Handle, out LRect);
+                LTarget.DockManager.PositionDockRect(this, DragDockObject.DropOnControl, DragDockObject.DropAlign, ref LRect);
+                DragDockObject.DockRect = LRect;
+            }
+        }
+
         internal void SetConstraints([In] TSizeConstraints Value)
         {
             FConstraints.Assign(Value);
@@ -1530,6 +1686,53 @@ namespace Elrevia.Vcl
         void IControl.UnhookDelegate(string EventName, MulticastDelegate Handler)
         {
             UnhookDelegate(EventName, Handler);
+        }
+
+        /// <summary>
+        /// First stop of every message sent to the control (through WindowProc). A press of the
+        /// left button starts an automatic drag when DragMode asks for one, Escape ends a drag in
+        /// progress, and mouse moves feed the application's hint tracking. Everything then goes to
+        /// the [MessageMethod] handler for the message, or to DefaultHandler.
+        /// </summary>
+        protected internal virtual void WndProc(ref TMessage Message)
+        {
+            if (Message.Msg >= WM_KEYFIRST && Message.Msg <= WM_KEYLAST)
+            {
+                if (Dragging() && Message.Msg == WM_KEYFIRST && (int)Message.WParam == VK_ESCAPE)
+                {
+                    Controls.CancelDrag();
+                    return;
+                }
+            }
+            else if (Message.Msg >= WM_MOUSEFIRST && Message.Msg <= WM_MOUSELAST)
+            {
+                // Without csDoubleClicks a double click counts as a second press.
+                if ((ControlStyle & TControlStyle.csDoubleClicks) == 0 && (Message.Msg == WM_LBUTTONDBLCLK || Message.Msg == WM_RBUTTONDBLCLK || Message.Msg == WM_MBUTTONDBLCLK))
+                    Message.Msg -= WM_LBUTTONDBLCLK - WM_LBUTTONDOWN;
+                if (Message.Msg == WM_MOUSEMOVE)
+                    Forms.Application.HintMouseMessage(this, ref Message);
+                else if (Message.Msg == WM_LBUTTONDOWN || Message.Msg == WM_LBUTTONDBLCLK)
+                {
+                    if (FDragMode == TDragMode.dmAutomatic)
+                    {
+                        BeginAutoDrag();
+                        return;
+                    }
+                    FControlState |= TControlState.csLButtonDown;
+                }
+                else if (Message.Msg == WM_LBUTTONUP)
+                    FControlState &= ~TControlState.csLButtonDown;
+            }
+            else if (Message.Msg == CM_VISIBLECHANGED)
+                SendDockNotification((uint)Message.Msg, Message.WParam, Message.LParam);
+            object LMessage = Message;
+            Dispatch(ref LMessage);
+            Message.Result = Messages.UnwrapMessage(LMessage).Result;
+        }
+
+        void IControl.WndProc(ref TMessage Msg)
+        {
+            WndProc(ref Msg);
         }
 
         internal void RestoreWndProc()
@@ -2398,6 +2601,11 @@ namespace Elrevia.Vcl
         void IComponentCore.SetName(string Value)
         {
             SetName(Value);
+        }
+
+        void IComponentCore.set_Name(string NewName)
+        {
+            SetName(NewName);
         }
 
         /// <summary>
@@ -3576,7 +3784,7 @@ namespace Elrevia.Vcl
                 }
                 else
                     SetParent(null);
-                FActionLink.Free();
+                FActionLink?.Free();
                 FActionLink = null;
                 FConstraints.Free();
                 FFont.Free();

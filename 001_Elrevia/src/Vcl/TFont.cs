@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.Drawing;
 using Elrevia.Delphi;
+using Elrevia.Win32;
 namespace Elrevia.Vcl
 {
     [TUnitName("Elrevia.Vcl.Graphics")]
@@ -136,7 +137,7 @@ namespace Elrevia.Vcl
                         // The handle is stored on the shared TFontData, so every TFont holding the
                         // same resource reuses it; it is created only on first request and not
                         // when properties change.
-                        FontData.FontHandle = Units.Windows.CreateFontIndirect(ref LogFont);
+                        FontData.Handle = Units.Windows.CreateFontIndirect(ref LogFont);
                     }
                 }
                 finally
@@ -368,7 +369,7 @@ namespace Elrevia.Vcl
                         // pixel height.
                         if ((PixelsPerInch != Font.PixelsPerInch))
                         {
-                            set_Size(Font.get_Size());
+                            Size = Font.Size;
                         }
                     }
                     finally
@@ -539,16 +540,20 @@ namespace Elrevia.Vcl
             }
         }
         
-        public System.Int32 get_Size()
+        [Browsable(true)]
+        public System.Int32 Size
         {
-            System.Int32 Result = 0;
-            Result = GetSize();
-            return Result;
-        }
-        
-        public void set_Size([In] System.Int32 Value)
-        {
-            SetSize(Value);
+            get
+            {
+                System.Int32 Result = 0;
+                Result = GetSize();
+                return Result;
+            }
+            [param: In]
+            set
+            {
+                SetSize(value);
+            }
         }
         
         /// <summary>
@@ -578,13 +583,13 @@ namespace Elrevia.Vcl
         
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class TFontMeta : TGraphicsObject.ko
+        public class TFontMeta : TGraphicsObject.GraphicsObjectFactory
         {
             public static TFontMeta Instance;
             public TFontMeta() : base()
             {
                 FInstanceTypeHandle = typeof(TFont).TypeHandle;
-                FClassParent = TGraphicsObject.ko.arm;
+                FClassParent = TGraphicsObject.GraphicsObjectFactory.arm;
             }
             
             /// <summary>

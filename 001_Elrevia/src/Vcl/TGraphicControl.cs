@@ -89,14 +89,14 @@ namespace Elrevia.Vcl {
 
     [System.CLSCompliant(false)]
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class ph : Elrevia.Vcl.TControl.lr {
+    public class ph : Elrevia.Vcl.TControl.ControlClass {
       public static Elrevia.Vcl.TGraphicControl.ph awe;
       public ph()
       {
         FInstanceTypeHandle = typeof(Elrevia.Vcl.TGraphicControl).TypeHandle;
-        FClassParent = Elrevia.Vcl.TControl.lr.asp;
+        FClassParent = Elrevia.Vcl.TControl.ControlClass.Instance;
       }
-      public override object anz(System.ComponentModel.Component AOwner) {
+      public override object CreateControl(System.ComponentModel.Component AOwner) {
         object b = new Elrevia.Vcl.TGraphicControl(AOwner);
         return b;
       }

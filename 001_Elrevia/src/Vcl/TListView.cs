@@ -1,8 +1,5 @@
 using System;
-using Elrevia.Delphi.Classes;
-using Elrevia.Vcl.Classes;
 using Elrevia.Vcl;
-using Elrevia.Vcl.Types;
 using Elrevia.Delphi;
 
 
@@ -1345,7 +1342,7 @@ namespace Elrevia.Vcl
             /// Builds a new TListView owned by AOwner. It returns it as object, so callers that
             /// work only with class references can create the control without naming the type.
             /// </summary>
-            public override object anz(System.ComponentModel.Component AOwner)
+            public override object CreateControl(System.ComponentModel.Component AOwner)
             {
                 // Every call creates a new instance; nothing is cached or shared between calls.
                 TListView TheResult = new TListView(AOwner);

@@ -1342,7 +1342,7 @@ namespace Elrevia.Vcl {
         
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class MetaClass : TCustomTabControl.tl {
+        public class MetaClass : TCustomTabControl.MetaClass {
             
             public static MetaClass Instance = new MetaClass();
             
@@ -1352,10 +1352,10 @@ namespace Elrevia.Vcl {
             
             public MetaClass() {
                 FInstanceTypeHandle = typeof(TPageControl).TypeHandle;
-                FClassParent = TCustomTabControl.tl.bae;
+                FClassParent = TCustomTabControl.MetaClass.Instance;
             }
             
-            public override object anz(System.ComponentModel.Component AOwner) {
+            public override object CreateControl(System.ComponentModel.Component AOwner) {
                 object Result = new TPageControl(AOwner);
                 return Result;
             }

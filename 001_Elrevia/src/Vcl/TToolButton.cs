@@ -6,7 +6,6 @@ namespace Elrevia.Vcl
     using System.ComponentModel;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
-    using Elrevia.Delphi.System;
     using Elrevia.Vcl;
     using Elrevia.Vcl.Units;
     
@@ -888,7 +887,7 @@ namespace Elrevia.Vcl
         /// </summary>
         protected internal override void ActionChange(object Sender, bool CheckDefaults)
         {
-            TControlAction Value = default(TControlAction);
+            TCustomControlAction Value = default(TCustomControlAction);
             base.ActionChange(Sender, CheckDefaults);
             if (Sender is TCustomAction)
             {
@@ -902,9 +901,9 @@ namespace Elrevia.Vcl
                     ImageIndex = ActionValue.ImageIndex;
                 }
             }
-            if (Sender is TControlAction)
+            if (Sender is TCustomControlAction)
             {
-                Value = (Sender as TControlAction);
+                Value = (Sender as TCustomControlAction);
                 if (!CheckDefaults || PopupMenu == null)
                 {
                     PopupMenu = Value.PopupMenu;
@@ -949,10 +948,10 @@ namespace Elrevia.Vcl
             FUpdateCount--;
         }
         
-        [return: Elrevia.Delphi.TAliasType(typeof(TControlActionLink.nm))]
-        protected internal override TControlActionLink.nm GetActionLinkClass()
+        [return: Elrevia.Delphi.TAliasType(typeof(TControlActionLink.ActionLinkKind))]
+        protected internal override TControlActionLink.ActionLinkKind GetActionLinkClass()
         {
-            TControlActionLink.nm result = TToolButtonActionLink.ru.ayn;
+            TControlActionLink.ActionLinkKind result = TToolButtonActionLink.ru.ayn;
             return result;
         }
         
@@ -1226,7 +1225,7 @@ namespace Elrevia.Vcl
                 RuntimeHelpers.RunClassConstructor(typeof(TToolButton).TypeHandle);
             }
 
-            public override object anz(System.ComponentModel.Component AOwner)
+            public override object CreateControl(System.ComponentModel.Component AOwner)
             {
                 object result = new TToolButton(AOwner);
                 return result;

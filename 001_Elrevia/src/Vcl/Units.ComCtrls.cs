@@ -14,21 +14,21 @@ namespace Elrevia.Vcl
     {
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class MetaClass : TWinControl.lq
+        public class MetaClass : TWinControl.DockSiteClass
         {
 
             public static TCustomTabControl.MetaClass Instance = new TCustomTabControl.MetaClass();
             public MetaClass()
             {
                 this.FInstanceTypeHandle = typeof(TCustomTabControl).TypeHandle;
-                this.FClassParent = TWinControl.lq.aso;
+                this.FClassParent = TWinControl.DockSiteClass.Instance;
             }
             static MetaClass()
             {
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TCustomTabControl).TypeHandle);
             }
 
-            public override object anz(System.ComponentModel.Component AOwner)
+            public override object CreateControl(System.ComponentModel.Component AOwner)
             {
                 return new TCustomTabControl(AOwner);
             }
@@ -226,7 +226,7 @@ namespace Elrevia.Vcl
             {
                 if (Value < 0)
                 {
-                    throw EInvalidOperation.CreateFmt(EInvalidOperation.le.asc, Elrevia.Delphi.Units.System.bcr(typeof(Consts),
+                    throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.bcr(typeof(Consts),
                         "Elrevia.Vcl.Consts:SPropertyOutOfRange"), new object[] { TControl.ClassName(Elrevia.Delphi.Units.System.bdb(this) as MetaClass) });
                 }
                 this.FTabSize.Y = Value;
@@ -269,7 +269,7 @@ namespace Elrevia.Vcl
             {
                 if (Value < 0)
                 {
-                    throw EInvalidOperation.CreateFmt(EInvalidOperation.le.asc, Elrevia.Delphi.Units.System.bcr(typeof(Consts),
+                    throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.bcr(typeof(Consts),
                         "Elrevia.Vcl.Consts:SPropertyOutOfRange"), new object[] { TControl.ClassName(Elrevia.Delphi.Units.System.bdb(this) as MetaClass) });
                 }
                 short num = this.FTabSize.X;

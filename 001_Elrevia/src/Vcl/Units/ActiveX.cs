@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
-using Elrevia.Delphi.Units;
+using Elrevia.Delphi;
+using Elrevia.Win32;
 namespace Elrevia.Vcl.Units
 {
 	[System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming", "CA1716:IdentifiersShouldNotMatchKeywords", Justification = "Delphi code conversion")]

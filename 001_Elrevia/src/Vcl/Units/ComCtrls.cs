@@ -33,7 +33,6 @@ namespace Elrevia.Vcl.Units
 			private byte[] TConversionBuffer;
 			private TConversion TConversion;
 			private TConversionFormat TConversionFormat;
-			private TWidth TWidth;
 			private TListGroupState TListGroupState;
 			private TListGroupStateSet TListGroupStateSet;
 			private TListGroup TListGroup;
@@ -42,10 +41,7 @@ namespace Elrevia.Vcl.Units
 			private TListColumns TListColumns;
 			private TDisplayCode TDisplayCode;
 			private TListItem TListItem;
-			private TListItemsEnumerator TListItemsEnumerator;
 			private TListItems TListItems;
-			private TWorkArea TWorkArea;
-			private TWorkAreas TWorkAreas;
 			private TIconArrangement TIconArrangement;
 			private TIconOptions TIconOptions;
 			private TOwnerDrawState TOwnerDrawState;
@@ -86,10 +82,8 @@ namespace Elrevia.Vcl.Units
 			private TLVInfoTipEvent TLVInfoTipEvent;
 			private TLVCreateItemClassEvent TLVCreateItemClassEvent;
 			private TLVCompareProc TLVCompareProc;
-			private TLVInstances TLVInstances;
 			private TCustomListView TCustomListView;
 			private TListView TListView;
-			private TListViewActionLink TListViewActionLink;
 			private System.Object TAnimateResId;
 			private TToolButtonStyle TToolButtonStyle;
 			private TToolButtonActionLink TToolButtonActionLink;
@@ -104,19 +98,12 @@ namespace Elrevia.Vcl.Units
 			private TTBCustomizeQueryEvent TTBCustomizeQueryEvent;
 			private TTBNewButtonEvent TTBNewButtonEvent;
 			private TTBButtonEvent TTBButtonEvent;
-			private TToolBarEnumerator TToolBarEnumerator;
 			private TToolBar TToolBar;
-			private TComboExItem TComboExItem;
-			private TComboExItems TComboExItems;
-			private TComboBoxExStrings TComboBoxExStrings;
 			private TComboBoxExStyle TComboBoxExStyle;
 			private TComboBoxExStyleEx TComboBoxExStyleEx;
 			private TComboBoxExStyles TComboBoxExStyles;
 			private TAutoCompleteOption TAutoCompleteOption;
 			private TAutoCompleteOptions TAutoCompleteOptions;
-			private TComboExInstance TComboExInstance;
-			private TCustomComboBoxEx TCustomComboBoxEx;
-			private TComboBoxExActionLink TComboBoxExActionLink;
 		}
 		
 		/// <summary>
@@ -223,22 +210,17 @@ namespace Elrevia.Vcl.Units
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(RichEdit).TypeHandle));
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(Elrevia.Vcl.Units.ToolWin).TypeHandle));
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(ImgList).TypeHandle));
-			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(ExtCtrls).TypeHandle));
-			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(ListActns).TypeHandle));
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(ShlObj).TypeHandle));
-			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(GraphUtil).TypeHandle));
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(Types).TypeHandle));
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(Variants).TypeHandle));
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(ActnList).TypeHandle));
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(WinUtils).TypeHandle));
-			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(Printers).TypeHandle));
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(Consts).TypeHandle));
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(RTLConsts).TypeHandle));
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(ComStrs).TypeHandle));
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(StdActns).TypeHandle));
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(Themes).TypeHandle));
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(UxTheme).TypeHandle));
-			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(DwmApi).TypeHandle));
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(StrUtils).TypeHandle));
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(CommDlg).TypeHandle));
 

@@ -1,6 +1,5 @@
 using System;
 using Elrevia.Delphi.Units;
-using Elrevia.Vcl.Windows.Forms;
 using Elrevia.Vcl.Units;
 
 namespace Elrevia.Vcl.Units

@@ -1,5 +1,7 @@
 namespace Elrevia.Vcl.Units
 {
+	using Elrevia.Delphi;
+	using Elrevia.Win32;
 	using System;
 	using System.Collections;
 	using System.Runtime.InteropServices;
@@ -154,7 +156,6 @@ namespace Elrevia.Vcl.Units
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Math).TypeHandle);
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Themes).TypeHandle);
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(UxTheme).TypeHandle);
-			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(DwmApi).TypeHandle);
 			// Runs last, after the other units' class constructors have been forced, because
 			// InitControls uses Forms, Classes and Windows.
 			InitControlDefaults();
@@ -846,6 +847,49 @@ namespace Elrevia.Vcl.Units
 				// A failed start leaves no drag in progress and rethrows the exception.
 				DragControl = null;
 				throw;
+			}
+		}
+
+		/// <summary>
+		/// Starts the drag with ADragObject: the mouse is captured for it, and a dock drag notes
+		/// where in the dock outline the mouse holds it, so the outline follows at that spot. An
+		/// immediate drag moves at once; otherwise DragTo waits for the pointer to pass Threshold.
+		/// </summary>
+		internal static void DragInit(TDragObject ADragObject, bool Immediate, int Threshold)
+		{
+			DragObject = ADragObject;
+			DragObject.DragTarget = null;
+			Windows.GetCursorPos(out DragStartPos);
+			DragObject.DragPos = DragStartPos;
+			DragSaveCursor = Windows.GetCursor();
+			DragCapture = DragObject.Capture();
+			DragThreshold = Threshold;
+			ActiveDrag = DragActionKind.dopNone;
+			TDragDockObject DockObject = ADragObject as TDragDockObject;
+			if (DockObject != null)
+			{
+				TRect R = DockObject.FDockRect;
+				DockObject.FMouseDeltaX = R.Right > R.Left ? (double) (DragStartPos.X - R.Left) / (R.Right - R.Left) : 0;
+				DockObject.FMouseDeltaY = R.Bottom > R.Top ? (double) (DragStartPos.Y - R.Top) / (R.Bottom - R.Top) : 0;
+				if (Immediate)
+				{
+					ActiveDrag = DragActionKind.dopDock;
+					DockObject.DrawDragDockImage();
+				}
+			}
+			else if (Immediate)
+			{
+				ActiveDrag = DragActionKind.dopDrag;
+			}
+			DragImageList = DragObject.GetDragImages();
+			if (DragImageList != null)
+			{
+				DragImageList.BeginDrag(Windows.GetDesktopWindow(), DragStartPos.X, DragStartPos.Y);
+			}
+			QualifyingSites = new QualifyingSiteList();
+			if (ActiveDrag != DragActionKind.dopNone)
+			{
+				DragTo(DragStartPos);
 			}
 		}
 

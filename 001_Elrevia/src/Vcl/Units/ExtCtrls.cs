@@ -91,7 +91,6 @@ namespace Elrevia.Vcl.Units
 
 		private sealed class TypeReferences
 		{
-			private TImage TImage;
 			private TTimer TTimer;
 			private TBalloonFlags TBalloonFlags;
 			private TCustomTrayIcon TCustomTrayIcon;

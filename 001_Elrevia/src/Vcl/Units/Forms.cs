@@ -53,8 +53,10 @@ namespace Elrevia.Vcl.Units
 
     static Forms()
     {
-      // Runs once, before the first use of any Forms member.
+      // Runs once, before the first use of any Forms member. The Controls unit's initialization
+      // creates Application and Screen, so it is run here too.
       InitializeUnit();
+      RuntimeHelpers.RunClassConstructor(typeof(Controls).TypeHandle);
     }
 
     internal static Elrevia.Delphi.LongBool IsIconic([In] [THandle] IntPtr hWnd)
@@ -282,7 +284,7 @@ namespace Elrevia.Vcl.Units
 
     internal static bool ForegroundTaskCheck(bool CheckAll)
     {
-      TaskWindowFinder finder = new TaskWindowFinder();
+      TTaskWindowCheck finder = new TTaskWindowCheck();
       finder.FocusWnd = Windows.GetActiveWindow();
       finder.Found = false;
       TFNWndEnumProc enumFunc = new TFNWndEnumProc(finder.CheckTaskWindow);
@@ -401,7 +403,7 @@ namespace Elrevia.Vcl.Units
       // Throws instead of returning null, naming the control in the message.
       if (parentForm == null)
       {
-        EInvalidOperation.InvalidOperationCode code = EInvalidOperation.InvalidOperationCode.asc;
+        EInvalidOperation.OperationErrorKind code = EInvalidOperation.OperationErrorKind.Instance;
         string sParentRequired = Elrevia.Delphi.Units.System.bcr(typeof (Consts), "Elrevia.Vcl.Consts:SParentRequired");
         object[] objArray = new object[1];
         objArray[0] = (object) Control.Name;
@@ -641,11 +643,8 @@ namespace Elrevia.Vcl.Units
       private TScrollingWinControl TScrollingWinControl;
       private TFormBorderStyle TFormBorderStyle;
       private TBorderStyle TBorderStyle;
-      private TScrollBox TScrollBox;
       private IDesignerHook IDesignerHook;
       private IOleForm IOleForm;
-      private TPopupWnd TPopupWnd;
-      private TPopupWnd[] TPopupWndArray;
       private TFormStyle TFormStyle;
       private TBorderIcon TBorderIcon;
       private TBorderIcons TBorderIcons;
@@ -653,7 +652,6 @@ namespace Elrevia.Vcl.Units
       private TDefaultMonitor TDefaultMonitor;
       private TPrintScale TPrintScale;
       private TShowAction TShowAction;
-      private TTileMode TTileMode;
       private TCloseAction TCloseAction;
       private TCloseEvent TCloseEvent;
       private TCloseQueryEvent TCloseQueryEvent;
@@ -661,7 +659,6 @@ namespace Elrevia.Vcl.Units
       private TShortCutEvent TShortCutEvent;
       private THelpEvent THelpEvent;
       private TPopupMode TPopupMode;
-      private TGlassFrame TGlassFrame;
       private IMDIForm IMDIForm;
       private TCustomForm TCustomForm;
       private TForm TForm;
@@ -672,9 +669,6 @@ namespace Elrevia.Vcl.Units
       private TCursorInfo TCursorInfo;
       private TMonitorDefaultTo TMonitorDefaultTo;
       private TScreen TScreen;
-      private TTimerMode TTimerMode;
-      private TPopupForm TPopupForm;
-      private TPopupForm[] TPopupFormArray;
       private TMessageEvent TMessageEvent;
       private TExceptionEvent TExceptionEvent;
       private TGetHandleEvent TGetHandleEvent;
@@ -683,7 +677,6 @@ namespace Elrevia.Vcl.Units
       private TWindowHook TWindowHook;
       private TSettingChangeEvent TSettingChangeEvent;
       private object TTaskWindowList;
-      private TApplicationResources TApplicationResources;
       private TApplication TApplication;
       private TSetLayeredWindowAttributes TSetLayeredWindowAttributes;
     }

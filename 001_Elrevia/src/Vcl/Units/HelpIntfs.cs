@@ -1,5 +1,4 @@
 using Elrevia.Delphi.Units;
-using Elrevia.Vcl.Windows.Forms;
 using Elrevia.Vcl.Units;
 
 namespace Elrevia.Vcl.Units

@@ -4,7 +4,6 @@ using dword = System.UInt32;
 
 namespace Elrevia.Vcl.Units
 {
-	using Elrevia.Delphi.System;
 	using Elrevia.Delphi.Units;
 	public sealed class Menus
 	{
@@ -231,7 +230,7 @@ namespace Elrevia.Vcl.Units
 		/// GroupIndex is above the current group. Index is left at that child. It returns true as
 		/// soon as Func returns true.
 		/// </summary>
-		internal static bool IterItems(ref IterRec IterInfo, ref int Index, TMenuItem MenuItem, TIterator AFunc)
+		internal static bool IterItems(ref IteratorState IterInfo, ref int Index, TMenuItem MenuItem, TIterator AFunc)
 		{
 			TMenuItem ChildItem;
 			bool Result = false;
@@ -255,7 +254,7 @@ namespace Elrevia.Vcl.Units
 		/// </summary>
 		internal static void IterateMenus(TIterator Func, TMenuItem Menu1, TMenuItem Menu2)
 		{
-			IterRec IterInfo = default(IterRec);
+			IteratorState IterInfo = default(IteratorState);
 			int Count1, Count2;
 			int Item1 = 0, Item2 = 0;
 			IterInfo.Func = Func;
@@ -359,7 +358,7 @@ namespace Elrevia.Vcl.Units
 					Result |= scShift;
 				if (Windows.GetKeyState(VK_CONTROL) < 0)
 					Result |= scCtrl;
-				if ((Message.KeyData & AltDownFlag) != 0L)
+				if ((Message.KeyData.ToInt64() & AltDownFlag) != 0L)
 					Result |= scAlt;
 			}
 			return Result;
@@ -510,15 +509,12 @@ namespace Elrevia.Vcl.Units
 			TMenuItemAutoFlag TMenuItemAutoFlag;
 			TMenuAutoFlag TMenuAutoFlag;
 			TMenuActionLink TMenuActionLink;
-			TMenuHandle TMenuHandle;
-			TMenuItemEnumerator TMenuItemEnumerator;
 			IMenuItem IMenuItem;
 			TMenuItem TMenuItem;
 			TFindItemKind TFindItemKind;
 			TMenu TMenu;
 			TMainMenu TMainMenu;
 			TPopupAlignment TPopupAlignment;
-			TTrackButton TTrackButton;
 			TMenuAnimations TMenuAnimations;
 			TMenuAnimation TMenuAnimation;
 			TPopupMenu TPopupMenu;

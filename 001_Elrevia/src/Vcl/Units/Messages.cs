@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using Elrevia.Delphi;
 using Elrevia.Delphi.Units;
 namespace Elrevia.Vcl.Units
 {
@@ -141,6 +142,18 @@ namespace Elrevia.Vcl.Units
 			private static TWMPrint TWMPrint;
 			private static TWMPrint TWMPrintClient;
 		}
+		// The control notifications (CN_) are the window messages reflected back to the control,
+		// offset by 0xBC00; the control messages (CM_) start at 0xB000.
+		public const int WM_SETTEXT = 12;
+		public const int WM_ERASEBKGND = 20;
+		public const int WM_LBUTTONDOWN = 513;
+		public const int WM_LBUTTONDBLCLK = 515;
+		public const int CM_DIALOGKEY = 45061;
+		public const int CM_DIALOGCHAR = 45062;
+		public const int CN_NOTIFY = 48206;
+		public const int CN_COMMAND = 48401;
+		public const int CN_CTLCOLORBTN = 48437;
+		public const int CN_CTLCOLORSTATIC = 48440;
 		/// <summary>
 		/// Both parameters are passed by reference, so the window procedure receives pointers to
 		/// the two values and can write results back through them.
@@ -169,7 +182,7 @@ namespace Elrevia.Vcl.Units
 		/// freed once SendMessage returns, so the receiver must not keep the pointer.
 		/// </summary>
 		[return: THandle]
-		public static IntPtr SendTextMessage([THandle] IntPtr hWnd, uint Msg, [THandle] IntPtr wParam, string lParam)
+		public static IntPtr SendTextMessage([THandle] IntPtr hWnd, uint Msg, [THandle] nint wParam, string lParam)
 		{
 			IntPtr Result;
 	
@@ -188,7 +201,7 @@ namespace Elrevia.Vcl.Units
 		/// terminating null fits after a full buffer.
 		/// </summary>
 		[return: THandle]
-		public static IntPtr SendGetTextMessage([THandle] IntPtr hWnd, uint Msg, [THandle] IntPtr wParam, ref string lParam, [DefaultParameterValue(1024)] Int32 BufferSize, [DefaultParameterValue(true)] bool ResultIsLen)
+		public static IntPtr SendGetTextMessage([THandle] IntPtr hWnd, uint Msg, [THandle] nint wParam, ref string lParam, [DefaultParameterValue(1024)] Int32 BufferSize, [DefaultParameterValue(true)] bool ResultIsLen)
 		{
 			IntPtr Result;
 	
@@ -216,7 +229,7 @@ namespace Elrevia.Vcl.Units
 		/// type sets the buffer size; a null LParam throws before anything is allocated.
 		/// </summary>
 		[return: THandle]
-		public static IntPtr SendStructMessage([THandle] IntPtr Handle, uint Msg, [THandle] IntPtr WParam, [In] object LParam)
+		public static IntPtr SendStructMessage([THandle] IntPtr Handle, uint Msg, [THandle] nint WParam, [In] object LParam)
 		{
 			IntPtr Result;
 	
@@ -239,7 +252,7 @@ namespace Elrevia.Vcl.Units
 		/// sees uninitialised memory and must fill the whole structure.
 		/// </summary>
 		[return: THandle]
-		public static IntPtr SendGetStructMessage([THandle] IntPtr Handle, uint Msg, [THandle] IntPtr WParam, ref object LParam, [DefaultParameterValue(false)] bool InitFromLParam)
+		public static IntPtr SendGetStructMessage([THandle] IntPtr Handle, uint Msg, [THandle] nint WParam, ref object LParam, [DefaultParameterValue(false)] bool InitFromLParam)
 		{
 			IntPtr Result;
 	

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Security;
 using Elrevia.Delphi.Units;
-using Elrevia.Vcl.Windows.Forms;
+using Elrevia.Delphi;
 
 namespace Elrevia.Vcl.Units
 {
@@ -39,7 +39,7 @@ namespace Elrevia.Vcl.Units
 		{
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(MultiMon).TypeHandle);
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Delphi.Units.System).TypeHandle);
-			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Delphi.Units.Windows).TypeHandle);
+			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.Units.Windows).TypeHandle);
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Types).TypeHandle);
 			MultiMon.__InitContainer__();
 		}
@@ -50,8 +50,8 @@ namespace Elrevia.Vcl.Units
 		/// </summary>
 		internal static void CheckMMAvailability()
 		{
-			IntPtr Hi = Elrevia.Delphi.Units.Windows.GetModuleHandle("USER32.DLL");
-			_MMAvailable = (Elrevia.Delphi.Units.Windows.GetProcAddress(Hi, "MonitorFromWindow") != IntPtr.Zero);
+			IntPtr Hi = Elrevia.Vcl.Units.Windows.GetModuleHandle("USER32.DLL");
+			_MMAvailable = (Elrevia.Vcl.Units.Windows.GetProcAddress(Hi, "MonitorFromWindow") != IntPtr.Zero);
 			_MMAvailableChecked = true;
 		}
 		
@@ -103,7 +103,7 @@ namespace Elrevia.Vcl.Units
 			// Only unmapped or remapped indexes reach the system call, so 78 becomes a query for
 			// index 0.
 			if ((Result == -1))
-				Result = Elrevia.Delphi.Units.Windows.GetSystemMetrics(nIndex);
+				Result = Elrevia.Vcl.Units.Windows.GetSystemMetrics(nIndex);
 			return Result;
 		}
 		
@@ -145,10 +145,10 @@ namespace Elrevia.Vcl.Units
 			{
 				// A minimized window's rectangle is taken from its restored placement; otherwise
 				// the current window rectangle is used.
-				if (Elrevia.Delphi.Units.Windows.IsIconic(hWnd) != 0)
-					Elrevia.Delphi.Units.Windows.GetWindowPlacement(hWnd, ref WindowPlacement);
+				if (Elrevia.Vcl.Units.Windows.IsIconic(hWnd) != 0)
+					Elrevia.Vcl.Units.Windows.GetWindowPlacement(hWnd, ref WindowPlacement);
 				else
-					Elrevia.Delphi.Units.Windows.GetWindowRect(hWnd, out WindowPlacement.rcNormalPosition);
+					Elrevia.Vcl.Units.Windows.GetWindowRect(hWnd, out WindowPlacement.rcNormalPosition);
 				Result = MonitorFromRect(WindowPlacement.rcNormalPosition, dwFlags);
 			}
 
@@ -188,7 +188,7 @@ namespace Elrevia.Vcl.Units
 				TRect WorkArea = new TRect();
 				// Succeeds only for the fallback handle, a cbSize at least the structure size, and
 				// a working area read through SystemParametersInfo.
-				if (((hMonitor == new IntPtr(305397826)) && (lpMonitorInfo.cbSize >= (uint)(Marshal.SizeOf(typeof(tagMONITORINFO))))) && (Elrevia.Delphi.Units.Windows.SystemParametersInfo(48u, 0u, ref WorkArea, 0u) != 0))
+				if (((hMonitor == new IntPtr(305397826)) && (lpMonitorInfo.cbSize >= (uint)(Marshal.SizeOf(typeof(tagMONITORINFO))))) && (Elrevia.Vcl.Units.Windows.SystemParametersInfo(48u, 0u, ref WorkArea, 0u) != 0))
 				{
 					lpMonitorInfo.rcMonitor.Left = 0;
 					lpMonitorInfo.rcMonitor.Top = 0;
@@ -228,15 +228,15 @@ namespace Elrevia.Vcl.Units
 					if (hdc != IntPtr.Zero)
 					{
 						TRect ClipBox = new TRect();
-						RegionType = Elrevia.Delphi.Units.Windows.GetClipBox(hdc, out ClipBox);
+						RegionType = Elrevia.Vcl.Units.Windows.GetClipBox(hdc, out ClipBox);
 						TPoint HOrigin = new TPoint();
 						// If the context origin cannot be read, enumeration stops and reports
 						// false.
-						if (Elrevia.Delphi.Units.Windows.GetDCOrgEx(hdc, out HOrigin) == 0)
+						if (Elrevia.Vcl.Units.Windows.GetDCOrgEx(hdc, out HOrigin) == 0)
 							return Result;
 
-						Elrevia.Delphi.Units.Windows.OffsetRect(ref rcIntersect, -HOrigin.X, -HOrigin.Y);
-						if ((Elrevia.Delphi.Units.Windows.IntersectRect(out rcIntersect, ref rcIntersect, ref ClipBox) == 0) || ((lprcIntersect != IntPtr.Zero) && (Elrevia.Delphi.Units.Windows.IntersectRect(out rcIntersect, ref rcIntersect, lprcIntersect) == 0)))
+						Elrevia.Vcl.Units.Windows.OffsetRect(ref rcIntersect, -HOrigin.X, -HOrigin.Y);
+						if ((Elrevia.Vcl.Units.Windows.IntersectRect(out rcIntersect, ref rcIntersect, ref ClipBox) == 0) || ((lprcIntersect != IntPtr.Zero) && (Elrevia.Vcl.Units.Windows.IntersectRect(out rcIntersect, ref rcIntersect, lprcIntersect) == 0)))
 						{
 							// An empty intersection counts as success only when the clip box call
 							// reported region type 1; otherwise false.
@@ -248,7 +248,7 @@ namespace Elrevia.Vcl.Units
 							return Result;
 						}
 					}
-					else if ((lprcIntersect != IntPtr.Zero) && (Elrevia.Delphi.Units.Windows.IntersectRect(out rcIntersect, ref rcIntersect, lprcIntersect) == 0))
+					else if ((lprcIntersect != IntPtr.Zero) && (Elrevia.Vcl.Units.Windows.IntersectRect(out rcIntersect, ref rcIntersect, lprcIntersect) == 0))
 					{
 						// An empty intersection with the caller's rectangle is success with no
 						// callback.

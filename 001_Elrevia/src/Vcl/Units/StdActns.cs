@@ -2,7 +2,6 @@ using System;
 using qword = System.UInt64;
 using Elrevia.Delphi.Units;
 using Elrevia.Delphi;
-using Elrevia.Delphi.System;
 
 namespace Elrevia.Vcl.Units
 {
@@ -17,10 +16,6 @@ namespace Elrevia.Vcl.Units
 		}
 		public static void Initialize()
 		{
-		}
-		class UnitTypes
-		{
-			THintAction THintAction;
 		}
 		/// <summary>
 		/// The first entry maps to 1 and the second to 0, which inverts a zero-or-one index.

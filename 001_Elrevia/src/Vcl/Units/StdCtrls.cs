@@ -92,17 +92,7 @@ namespace Elrevia.Vcl.Units
 			private TFNDrawText TFNDrawText;
 			private TCustomLabel TCustomLabel;
 			private TLabel TLabel;
-			private TCustomComboBoxStrings TCustomComboBoxStrings;
-			private TComboChildren TComboChildren;
-			private TCustomCombo TCustomCombo;
-			private TButtonActionLink TButtonActionLink;
-			private TButtonControl TButtonControl;
 			private TImageAlignment TImageAlignment;
-			private TImageMargins TImageMargins;
-			private TPushButtonActionLink TPushButtonActionLink;
-			private TCustomButton TCustomButton;
-			private TButton TButton;
-			private TSelection TSelection;
 		}
 	}
 }

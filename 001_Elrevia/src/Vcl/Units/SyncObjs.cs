@@ -162,8 +162,6 @@ namespace Elrevia.Vcl.Units
 
 			private static	 TWaitResult TWaitResult;
 
-			private static	 THandleObject THandleObject;
-
 			private static	 TEvent TEvent;
 
 		}

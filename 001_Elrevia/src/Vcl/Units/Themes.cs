@@ -271,11 +271,8 @@ namespace Elrevia.Vcl.Units {
 		private sealed class TypeReferences
 		{
 			private TContainedAction TContainedAction;
-			private TActionListEnumerator TActionListEnumerator;
 			private TActionEvent TActionEvent;
 			private TActionListState TActionListState;
-			private TCustomActionList TCustomActionList;
-			private TShortCutList TShortCutList;
 			private THintEvent THintEvent;
 			private TCustomAction TCustomAction;
 			private TActionLink TActionLink;

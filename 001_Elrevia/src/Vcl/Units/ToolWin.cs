@@ -28,7 +28,6 @@ namespace Elrevia.Vcl.Units
 			private TEdgeStyle TEdgeStyle;
 			private TToolWindow TToolWindow;
 			private TSizingOrientation TSizingOrientation;
-			private TToolDockForm TToolDockForm;
 		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using Elrevia.Delphi;
 using Elrevia.Delphi.Units;
 using System.Runtime.CompilerServices;
 using System.Security.Permissions;
@@ -76,7 +77,7 @@ namespace Elrevia.Vcl.Units
 		/// With no Buffer a new block of Sz * Length bytes is allocated and the caller owns it; a
 		/// supplied buffer must hold at least that many bytes.
 		/// </summary>
-		public static IntPtr ArrayToNativeBuf(System.Array Data, [DefaultParameterValue(0)] IntPtr Buffer)
+		public static IntPtr ArrayToNativeBuf(System.Array Data, [Optional] IntPtr Buffer)
 		{
 			Int32 I, J, Sz;
 
@@ -133,7 +134,7 @@ namespace Elrevia.Vcl.Units
 				Windows.RegisterClass(ref UtilWindowClass);
 			// A zero-sized popup tool window is never shown and stays out of the taskbar; it
 			// exists only to receive messages.
-			Result = Windows.CreateWindowEx(WS_EX.WS_EX_TOOLWINDOW, UtilWindowClass.lpszClassName, "", WS.WS_POPUP, 0, 0, 0, 0, System.IntPtr.Zero, System.IntPtr.Zero, HInstance(), System.IntPtr.Zero);
+			Result = Windows.CreateWindowEx(Windows.WS_EX_TOOLWINDOW, UtilWindowClass.lpszClassName, "", Windows.WS_POPUP, 0, 0, 0, 0, System.IntPtr.Zero, System.IntPtr.Zero, HInstance(), System.IntPtr.Zero);
 			if (Method != null) {
 				TFNWndProc Instance = MakeObjectInstance(Method);
 				if (Instances == null)
@@ -141,7 +142,7 @@ namespace Elrevia.Vcl.Units
 				// Storing the delegate in Instances keeps it alive for as long as the window is
 				// subclassed to it.
 				Instances[Result] = Instance as object;
-				Windows.SetWindowLong(Result, unchecked(((Int32)GWL.GWL_WNDPROC)), Instance);
+				Windows.SetWindowLong(Result, Windows.GWL_WNDPROC, Instance);
 			}
 			return Result;
 		}

@@ -1,0 +1,39 @@
+using System;
+using System.Runtime.InteropServices;
+using Elrevia.Delphi;
+
+namespace Elrevia.Vcl
+{
+	/// <summary>
+	/// Raised when a list is given an index outside it, or an item it refuses.
+	/// </summary>
+	[TUnitName("Elrevia.Vcl.Classes")]
+	public class EListError : Exception
+	{
+		public EListError(string Msg) : base(Msg)
+		{
+		}
+
+		public static Exception CreateResFmt(hw Self, string Msg, object[] Args)
+		{
+			return (Exception)Self.anz(Elrevia.Vcl.Units.SysUtils.Format(Msg, Args));
+		}
+
+		[ComVisible(false)]
+		[CLSCompliant(false)]
+		public class hw : ComponentClassRef
+		{
+			public static hw aox = new hw();
+
+			public hw()
+			{
+				FInstanceTypeHandle = typeof(EListError).TypeHandle;
+			}
+
+			public virtual object anz(string Msg)
+			{
+				return new EListError(Msg);
+			}
+		}
+	}
+}

@@ -1,0 +1,35 @@
+using System;
+using Elrevia.Delphi;
+
+namespace Elrevia.Vcl
+{
+    /// <summary>
+    /// The class that the registered text and rich-text formats name as their converter; the
+    /// formats refer to it through its class reference.
+    /// </summary>
+    [TUnitName("Elrevia.Vcl.ComCtrls")]
+    public class TConversion
+    {
+        [CLSCompliant(false)]
+        [System.Runtime.InteropServices.ComVisible(false)]
+        public class pf : Elrevia.Delphi.h
+        {
+            public static TConversion.pf awc;
+
+            public pf()
+            {
+                FInstanceTypeHandle = typeof(TConversion).TypeHandle;
+            }
+
+            static pf()
+            {
+                awc = new TConversion.pf();
+            }
+
+            public virtual object anz()
+            {
+                return new TConversion();
+            }
+        }
+    }
+}

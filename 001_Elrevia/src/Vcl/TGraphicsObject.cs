@@ -1,0 +1,130 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Threading;
+using Elrevia.Delphi;
+
+namespace Elrevia.Vcl
+{
+	/// <summary>
+	/// Base of fonts, brushes and pens: each holds a shared resource from its manager and tells
+	/// one listener about every change.
+	/// </summary>
+	[TUnitName("Elrevia.Vcl.Graphics")]
+	public class TGraphicsObject : MarshalByRefObject, IPersistentObject
+	{
+		internal TNotifyEvent FOnChange;
+		internal TResource FResource;
+		internal object FOwnerLock;
+
+		protected internal virtual void Changed()
+		{
+			if (FOnChange != null)
+			{
+				FOnChange(this);
+			}
+		}
+
+		/// <summary>
+		/// An object owned by a canvas locks the canvas, so drawing and changing the object never
+		/// run at once.
+		/// </summary>
+		public void Lock()
+		{
+			Monitor.Enter(FOwnerLock ?? this);
+		}
+
+		public void Unlock()
+		{
+			Monitor.Exit(FOwnerLock ?? this);
+		}
+
+		[Browsable(false)]
+		public object OwnerLock
+		{
+			get { return FOwnerLock; }
+			set { FOwnerLock = value; }
+		}
+
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		public TNotifyEvent get_OnChange()
+		{
+			return FOnChange;
+		}
+
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		public void set_OnChange(TNotifyEvent Value)
+		{
+			FOnChange = Value;
+		}
+
+		public virtual void Assign(MarshalByRefObject Source)
+		{
+			TPersistentHelper.Assign(this, Source);
+		}
+
+		protected internal virtual void AssignTo(MarshalByRefObject Dest)
+		{
+			TPersistentHelper.AssignTo(this, Dest);
+		}
+
+		void IPersistentObject.AssignTo(MarshalByRefObject Dest)
+		{
+			AssignTo(Dest);
+		}
+
+		void IPersistentObject.DefineProperties(TFiler Filer)
+		{
+			TPersistentHelper.DefineProperties(this, Filer);
+		}
+
+		MarshalByRefObject IPersistentObject.GetOwner()
+		{
+			return TPersistentHelper.GetOwner(this);
+		}
+
+		public virtual string GetNamePath()
+		{
+			return TPersistentHelper.GetNamePath(this);
+		}
+
+		public virtual IDesignerNotify GetRootDesigner()
+		{
+			return TPersistentHelper.GetRootDesigner(this);
+		}
+
+		public void Free()
+		{
+			TObjectHelper.Free(this);
+		}
+
+		static TGraphicsObject()
+		{
+			RuntimeHelpers.RunClassConstructor(typeof(Units.Graphics).TypeHandle);
+		}
+
+		[CLSCompliant(false)]
+		[ComVisible(false)]
+		public class GraphicsObjectFactory : ComponentClassRef
+		{
+			public static GraphicsObjectFactory arm;
+
+			public GraphicsObjectFactory()
+			{
+				FInstanceTypeHandle = typeof(TGraphicsObject).TypeHandle;
+			}
+
+			static GraphicsObjectFactory()
+			{
+				arm = new GraphicsObjectFactory();
+				RuntimeHelpers.RunClassConstructor(typeof(TGraphicsObject).TypeHandle);
+			}
+
+			public virtual object CreateInstance()
+			{
+				return new TGraphicsObject();
+			}
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace Elrevia.Vcl
+{
+    /// <summary>
+    /// What a hint shows and for which control; CM_HINTSHOW handlers may change HintStr.
+    /// </summary>
+    public struct THintInfo
+    {
+        public TControl HintControl;
+        public string HintStr;
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using Elrevia.Delphi;
+
+namespace Elrevia.Vcl
+{
+    [TUnitName("Elrevia.Vcl.ComCtrls")]
+    public class TListGroups : TOwnedCollection
+    {
+        internal TCustomListView FOwner;
+
+        public TListGroups(TCustomListView AOwner) : base(AOwner, TListGroup.tw.bap)
+        {
+            FOwner = AOwner;
+        }
+
+        public new TCustomListView Owner()
+        {
+            return FOwner;
+        }
+
+        public new TListGroup this[int Index]
+        {
+            get { return (TListGroup)GetItem(Index); }
+        }
+
+        /// <summary>
+        /// One more than the highest ID in use, so a new group never takes an existing ID.
+        /// </summary>
+        public int NextGroupID
+        {
+            get
+            {
+                int Result = 0;
+                for (int i = 0; i < Count; i++)
+                {
+                    if (this[i].GroupID >= Result) Result = this[i].GroupID + 1;
+                }
+                return Result;
+            }
+        }
+
+        public void UpdateGroups()
+        {
+            FOwner.UpdateGroups();
+        }
+    }
+}

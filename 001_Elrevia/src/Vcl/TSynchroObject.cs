@@ -1,0 +1,13 @@
+namespace Elrevia.Vcl
+{
+    using System;
+
+    [Elrevia.Delphi.TUnitName("Elrevia.Vcl.SyncObjs")]
+    public class TSynchroObject : IDisposable
+    {
+        public virtual void Acquire() { }
+        public virtual void Release() { }
+        public virtual void Dispose() { }
+        public void Free() { Dispose(); }
+    }
+}
