@@ -62,12 +62,12 @@ namespace Tests.Program
         [Fact]
         public void Job3_AColumnClickSortsByThatColumnAndASecondClickReverses()
         {
-            run.ColumnClick(2);
+            run.Notify(Form.TabSheet1, Form.ListView1, -108, 2);
             ProgramRun.Until(() => Ordered(Column(Form.ListView1, 2), 1), "ascending English names");
             Assert.False(Ordered(Column(Form.ListView1, 2), -1));
-            run.ColumnClick(2);
+            run.Notify(Form.TabSheet1, Form.ListView1, -108, 2);
             ProgramRun.Until(() => Ordered(Column(Form.ListView1, 2), -1), "descending English names");
-            run.ColumnClick(1);
+            run.Notify(Form.TabSheet1, Form.ListView1, -108, 1);
             ProgramRun.Until(() => Ordered(Column(Form.ListView1, 1), 1), "a new column starting ascending");
         }
 
@@ -80,6 +80,19 @@ namespace Tests.Program
             Assert.Equal(Culture.CurrentCulture.EnglishName, Form.SystemCultureNameLabel.Caption);
             Assert.Equal(Culture.InstalledUICulture.LCID.ToString("X4"), Form.InstalledCultureLCIDLabel.Caption);
             Assert.Equal(Culture.InstalledUICulture.EnglishName, Form.InstalledCultureNameLabel.Caption);
+        }
+
+        [Fact]
+        public void Job4_Tabs_TheActivePageFollowsTheTabSelection()
+        {
+            foreach (TTabSheet page in new[] { Form.TabSheet2, Form.TabSheet1 })
+            {
+                ProgramRun.PostMessage(Form.PageControl1.Handle, 0x130C, (IntPtr)page.PageIndex, IntPtr.Zero);
+                run.Notify(Form, Form.PageControl1, -551, 0);
+                ProgramRun.Until(() => Form.PageControl1.ActivePage == page, page.Name + " active");
+                Assert.True(page.Visible);
+            }
+            Assert.False(Form.TabSheet2.Visible);
         }
 
         [Fact]

@@ -54,16 +54,19 @@ namespace Tests.Program
             PostMessage(MainForm.Handle, WM_COMMAND, (IntPtr)item.Command, IntPtr.Zero);
         }
 
-        /// <summary>The list view's column-click notification (LVN_COLUMNCLICK, an NMLISTVIEW) to its parent.</summary>
-        public void ColumnClick(int column)
+        /// <summary>
+        /// A control's notification to its parent, as the native control sends it: an NMHDR with
+        /// the code, then (for a list view's column click, an NMLISTVIEW) the item and the column.
+        /// </summary>
+        public void Notify(Elrevia.Vcl.TWinControl parent, Elrevia.Vcl.TWinControl control, int code, int column)
         {
             IntPtr nm = Marshal.AllocHGlobal(64);
             for (int i = 0; i < 64; i += 4) Marshal.WriteInt32(nm, i, 0);
-            Marshal.WriteIntPtr(nm, 0, MainForm.ListView1.Handle);
-            Marshal.WriteInt32(nm, 2 * IntPtr.Size, -108);
+            Marshal.WriteIntPtr(nm, 0, control.Handle);
+            Marshal.WriteInt32(nm, 2 * IntPtr.Size, code);
             Marshal.WriteInt32(nm, 3 * IntPtr.Size, -1);
             Marshal.WriteInt32(nm, 3 * IntPtr.Size + 4, column);
-            PostMessage(MainForm.TabSheet1.Handle, WM_NOTIFY, IntPtr.Zero, nm);
+            PostMessage(parent.Handle, WM_NOTIFY, IntPtr.Zero, nm);
         }
     }
 

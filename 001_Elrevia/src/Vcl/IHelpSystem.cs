@@ -1,7 +1,8 @@
 namespace Elrevia.Vcl
 {
     /// <summary>
-    /// The help system HelpIntfs.GetHelpSystem hands out; IHelpSystem3 extends it.
+    /// The help system IHelpSystem3 (Delphi/CultureInfo.cs) extends; HelpIntfs, which would hand
+    /// one out, is outside the build.
     /// </summary>
     public interface IHelpSystem { }
 
