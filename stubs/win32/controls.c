@@ -1,14 +1,13 @@
-/* Plain stand-in for the built-in window classes of user32.dll and comctl32.dll (BUTTON,
-   STATIC, SysListView32, SysTabControl32, ...), so that windows of these classes can be created
-   and subclassed. Each keeps only the state its owner reads back through messages: a button its
-   check, a tab control its number of tabs and its selection, a list view its groups' states.
-   Items, captions and sorting live in the library's objects; nothing is drawn, no notification
-   is sent. */
+/* Plain stand-in for the built-in window classes of comctl32.dll that the library subclasses
+   (SysListView32, SysTabControl32, ToolbarWindow32), so that windows of these classes can be
+   created. Each keeps only the state its owner reads back through messages: a tab control its
+   number of tabs and its selection, a list view its groups' states. Items, captions and sorting
+   live in the library's objects; nothing is drawn, no notification is sent. */
 #include "user32.h"
 #include <stdlib.h>
 #include <string.h>
 
-enum { K_PLAIN = 1, K_BUTTON, K_LISTVIEW, K_TAB };
+enum { K_LISTVIEW = 1, K_TAB };
 
 /* ---- SysTabControl32 ---- */
 typedef struct { POINT pt; UINT flags; } TCHITTESTINFO;
@@ -23,7 +22,6 @@ static LRESULT tab_proc(Wnd *w, UINT m, WPARAM wp, LPARAM lp)
   if (!t) return 0;
   if (t->n == 0) t->cur = -1;
   switch (m) {
-  case 0x1304: return t->n;                                              /* TCM_GETITEMCOUNT */
   case 0x1306: case 0x133D: return i >= 0 && i < t->n;                   /* TCM_SETITEM */
   case 0x1307: case 0x133E:                                              /* TCM_INSERTITEM: the first becomes selected */
     if (i < 0) return -1;
@@ -97,7 +95,6 @@ static LRESULT lv_proc(Wnd *w, UINT m, WPARAM wp, LPARAM lp)
     if (k == v->n) return -1;
     memmove(&v->grp[k], &v->grp[k + 1], (--v->n - k) * sizeof *v->grp);
     return k;
-  case 0x10A0: v->n = 0; return 0;                                       /* LVM_REMOVEALLGROUPS */
   case 0x105C:                                                           /* LVM_GETGROUPSTATE */
     for (k = 0; k < v->n; k++) if (v->grp[k].id == i) return v->grp[k].state & (UINT)lp;
     return 0;
@@ -113,26 +110,8 @@ static LRESULT ctl_proc(HWND h, UINT m, WPARAM wp, LPARAM lp, int kind)
   Wnd *w = Win32Stub_Find(h);
   if (!w) return 0;
   if (!w->kind) w->kind = kind;
-  if (m == WM_SETFONT) { w->font = (HGDIOBJ)wp; return 0; }
-  if (m == WM_GETFONT) return w->font;
-  switch (w->kind) {
-  case K_TAB: return tab_proc(w, m, wp, lp);
-  case K_LISTVIEW: return lv_proc(w, m, wp, lp);
-  case K_BUTTON:
-    switch (m) {
-    case 0xF0: return w->check;                                          /* BM_GETCHECK */
-    case 0xF1: w->check = (LONG_PTR)wp; return 0;                        /* BM_SETCHECK */
-    case 0xF2: return w->check;                                          /* BM_GETSTATE */
-    case 0xF4: w->style = (w->style & ~0xFu) | ((DWORD)wp & 0xF); return 0; /* BM_SETSTYLE */
-    case 0xF5:                                                            /* BM_CLICK: the parent hears BN_CLICKED */
-      return SendMessage(w->parent, WM_COMMAND, (WPARAM)(w->id & 0xFFFF), h);
-    }
-    break;
-  }
-  return DefWindowProc(h, m, wp, lp);
+  return w->kind == K_TAB ? tab_proc(w, m, wp, lp) : lv_proc(w, m, wp, lp);
 }
-static LRESULT plain_proc(HWND h, UINT m, WPARAM wp, LPARAM lp) { return ctl_proc(h, m, wp, lp, K_PLAIN); }
-static LRESULT button_proc(HWND h, UINT m, WPARAM wp, LPARAM lp) { return ctl_proc(h, m, wp, lp, K_BUTTON); }
 static LRESULT listview_proc(HWND h, UINT m, WPARAM wp, LPARAM lp) { return ctl_proc(h, m, wp, lp, K_LISTVIEW); }
 static LRESULT tab_wndproc(HWND h, UINT m, WPARAM wp, LPARAM lp) { return ctl_proc(h, m, wp, lp, K_TAB); }
 
@@ -144,18 +123,11 @@ void Ctl_Free(Wnd *w)
 
 void Ctl_RegisterClasses(void)
 {
-  static const struct { const char *name; int kind; } cls[] = {
-    { "BUTTON", K_BUTTON }, { "STATIC", K_PLAIN }, { "EDIT", K_PLAIN }, { "LISTBOX", K_PLAIN },
-    { "COMBOBOX", K_PLAIN }, { "SCROLLBAR", K_PLAIN }, { "MDICLIENT", K_PLAIN },
-    { "SysListView32", K_LISTVIEW }, { "SysTabControl32", K_TAB }, { "SysHeader32", K_PLAIN },
-    { "msctls_updown32", K_PLAIN }, { "msctls_statusbar32", K_PLAIN }, { "ToolbarWindow32", K_PLAIN },
-    { "tooltips_class32", K_PLAIN }, { "msctls_progress32", K_PLAIN }, { "msctls_trackbar32", K_PLAIN },
-    { "SysTreeView32", K_PLAIN }, { "ReBarWindow32", K_PLAIN }, { "ComboBoxEx32", K_PLAIN },
-    { "SysAnimate32", K_PLAIN }, { "msctls_hotkey32", K_PLAIN } };
+  static const struct { const char *name; WNDPROC proc; } cls[] = {
+    { "SysListView32", listview_proc }, { "SysTabControl32", tab_wndproc }, { "ToolbarWindow32", DefWindowProc } };
   for (size_t i = 0; i < sizeof cls / sizeof *cls; i++) {
-    static const WNDPROC procs[] = { NULL, plain_proc, button_proc, listview_proc, tab_wndproc };
-    WNDCLASS wc = { 8 /* CS_DBLCLKS */, procs[cls[i].kind], 0, 0, 0, 0, 0, 0, NULL, cls[i].name };
-    Win32Stub_AddClass(&wc, cls[i].kind);
+    WNDCLASS wc = { 8 /* CS_DBLCLKS */, cls[i].proc, 0, 0, 0, 0, 0, 0, NULL, cls[i].name };
+    Win32Stub_AddClass(&wc);
   }
-  Win32Stub_InitDesktop(plain_proc);
+  Win32Stub_InitDesktop(DefWindowProc);
 }

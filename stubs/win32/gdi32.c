@@ -1,7 +1,7 @@
 /* Plain stand-in for gdi32.dll, for running the Elrevia.Vcl library on machines without Win32.
    Device contexts and GDI objects are plain handles: a DC keeps its selected objects, colours,
-   modes, origins and current position; fonts keep their LOGFONT, from whose height the text
-   metrics and extents are estimated. Drawing draws nothing and succeeds. */
+   modes, origins and current position; fonts keep their LOGFONT, from whose height text
+   extents are estimated. Drawing draws nothing and succeeds. */
 #include "win32.h"
 #include <pthread.h>
 #include <stdlib.h>
@@ -11,7 +11,7 @@ enum { OBJ_PEN = 1, OBJ_BRUSH, OBJ_DC, OBJ_PAL = 5, OBJ_FONT, OBJ_BITMAP, OBJ_RE
 typedef struct {
   int type, stock, dead;
   LOGFONT lf;                 /* font */
-  LONG w, h; RECT rc;         /* bitmap size, region box */
+  LONG w, h;                  /* bitmap size */
   struct { UINT style; COLORREF color; intptr_t hatch; } lb; /* brush */
   HGDIOBJ sel[11];            /* DC: selected object per type */
   COLORREF text, bk; int bkmode, rop2, saved; POINT cur, worg, vorg; RECT box;
@@ -51,7 +51,7 @@ EXPORT HGDIOBJ GetStockObject(int i)
     GObj *o = get(h);
     o->stock = 1;
     if (o->type == OBJ_BRUSH) { static const COLORREF c[6] = { 0xFFFFFF, 0xC0C0C0, 0x808080, 0x404040, 0, 0 }; o->lb.style = i == 5; o->lb.color = i < 6 ? c[i] : 0xC8D0D4; }
-    if (o->type == OBJ_FONT) { o->lf.lfHeight = (i == 17 ? -11 : 16); strcpy(o->lf.lfFaceName, i == 17 ? "MS Shell Dlg" : "System"); }
+    if (o->type == OBJ_FONT) { o->lf.lfHeight = 16; strcpy(o->lf.lfFaceName, "System"); }
     stock[i] = h;
   }
   return stock[i];
@@ -77,12 +77,7 @@ EXPORT HGDIOBJ CreateBrushIndirect(const void *lb) { HGDIOBJ h = add(OBJ_BRUSH);
 EXPORT HGDIOBJ CreatePen(int style, int width, COLORREF c) { return add(OBJ_PEN); }
 EXPORT HGDIOBJ CreateCompatibleBitmap(HDC dc, int w, int h) { HGDIOBJ b = add(OBJ_BITMAP); get(b)->w = w; get(b)->h = h; return b; }
 EXPORT HGDIOBJ CreateBitmap(int w, int h, UINT planes, UINT bits, const void *data) { return CreateCompatibleBitmap(0, w, h); }
-EXPORT HGDIOBJ CreateRectRgn(int l, int t, int r, int b)
-{
-  HGDIOBJ h = add(OBJ_REGION);
-  get(h)->rc = (RECT){ l, t, r, b };
-  return h;
-}
+EXPORT HGDIOBJ CreateRectRgn(int l, int t, int r, int b) { return add(OBJ_REGION); }
 
 /* A region selected answers its complexity (SIMPLEREGION), as Win32 does. */
 EXPORT HGDIOBJ SelectObject(HDC dc, HGDIOBJ h)
@@ -173,41 +168,19 @@ EXPORT BOOL RestoreDC(HDC dc, int n)
   return TRUE;
 }
 
-EXPORT int GetDeviceCaps(HDC dc, int i)
-{
-  switch (i) {
-  case 8: return 1024;   /* HORZRES */
-  case 10: return 768;   /* VERTRES */
-  case 12: return 32;    /* BITSPIXEL */
-  case 14: return 1;     /* PLANES */
-  case 88: case 90: return 96; /* LOGPIXELSX/Y */
-  case 104: return 256;  /* SIZEPALETTE */
-  default: return 0;
-  }
-}
+EXPORT int GetDeviceCaps(HDC dc, int i) { return i == 90 ? 96 : 0; /* LOGPIXELSY */ }
 
 /* Text size from the selected font's height: a negative lfHeight is the character height. */
-EXPORT int Win32Stub_FontHeight(HDC dc)
+static int font_height(HDC dc)
 {
   GObj *d = get(dc), *f = d ? get(d->sel[OBJ_FONT]) : NULL;
   LONG h = f ? f->lf.lfHeight : 16;
   return h < 0 ? -h + (-h + 4) / 6 : h ? h : 16;
 }
-EXPORT BOOL GetTextMetrics(HDC dc, TEXTMETRIC *tm)
-{
-  if (!get(dc)) return FALSE;
-  int h = Win32Stub_FontHeight(dc);
-  memset(tm, 0, sizeof *tm);
-  tm->tmHeight = h; tm->tmAscent = h * 4 / 5; tm->tmDescent = h - tm->tmAscent;
-  tm->tmInternalLeading = h / 6; tm->tmAveCharWidth = (h * 9 + 10) / 20; tm->tmMaxCharWidth = h;
-  tm->tmWeight = 400; tm->tmDigitizedAspectX = tm->tmDigitizedAspectY = 96;
-  tm->tmFirstChar = 32; tm->tmLastChar = 255; tm->tmDefaultChar = '?'; tm->tmBreakChar = ' ';
-  return TRUE;
-}
 EXPORT BOOL GetTextExtentPoint32(HDC dc, const char *s, int n, SIZE *sz)
 {
   if (!get(dc)) return FALSE;
-  int h = Win32Stub_FontHeight(dc);
+  int h = font_height(dc);
   sz->cx = n * ((h * 9 + 10) / 20); sz->cy = h;
   return TRUE;
 }

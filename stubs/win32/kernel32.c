@@ -90,14 +90,13 @@ EXPORT HANDLE CreateEvent(void *sa, BOOL manual, BOOL initial, const char *name)
   k->type = K_EVENT; k->manual = manual; k->signaled = initial != 0;
   return k;
 }
-static BOOL set_event(HANDLE h, int v)
+EXPORT BOOL SetEvent(HANDLE h)
 {
   KObj *k = h;
   if (!k || k->type != K_EVENT) return FALSE;
-  pthread_mutex_lock(&klock); k->signaled = v; pthread_cond_broadcast(&kcond); pthread_mutex_unlock(&klock);
+  pthread_mutex_lock(&klock); k->signaled = 1; pthread_cond_broadcast(&kcond); pthread_mutex_unlock(&klock);
   return TRUE;
 }
-EXPORT BOOL SetEvent(HANDLE h) { return set_event(h, 1); }
 
 static void *thread_main(void *arg)
 {

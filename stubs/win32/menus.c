@@ -1,20 +1,12 @@
-/* Plain stand-in for user32.dll: menus as handles. A menu keeps its items (id, type, state,
-   submenu, data, text); a window keeps its menu. Nothing is drawn and nothing is tracked. */
+/* Plain stand-in for user32.dll: menus as handles. A menu keeps its items' submenus, the one
+   thing read back (GetSubMenu); a window keeps its menu. Nothing is drawn and nothing is tracked. */
 #include "user32.h"
 #include <pthread.h>
 #include <stdlib.h>
-#include <string.h>
 
-typedef struct { UINT id, type, state; HMENU sub; UINT_PTR data; char *text; } MI;
-typedef struct Menu { struct Menu *next; HMENU h; MI *items; int n; } Menu;
+typedef struct Menu { struct Menu *next; HMENU h, *subs; int n; } Menu;
 
-#define MF_BYPOSITION 0x400u
 #define MF_POPUP 0x10u
-#define MF_SEPARATOR 0x800u
-#define MF_OWNERDRAW 0x100u
-#define MF_BITMAP 4u
-#define TYPE_BITS (MF_SEPARATOR | MF_OWNERDRAW | MF_BITMAP | 0x20u | 0x40u | 0x200u | 0x4000u)
-#define STATE_BITS (1u | 2u | 8u | 0x80u | 0x1000u)
 
 static pthread_mutex_t ML = PTHREAD_MUTEX_INITIALIZER;
 static Menu *menus;
@@ -39,55 +31,32 @@ EXPORT BOOL DestroyMenu(HMENU h)
   if (m) *p = m->next;
   pthread_mutex_unlock(&ML);
   if (!m) return FALSE;
-  for (int i = 0; i < m->n; i++) { if (m->items[i].sub) DestroyMenu(m->items[i].sub); free(m->items[i].text); }
-  free(m->items); free(m);
+  for (int i = 0; i < m->n; i++) if (m->subs[i]) DestroyMenu(m->subs[i]);
+  free(m->subs); free(m);
   return TRUE;
 }
 
-/* by position, or by command searching the submenus too */
-static MI *item(HMENU h, UINT at, int bypos, Menu **owner, int *pos)
+/* with MF_POPUP the id is the submenu's handle */
+EXPORT BOOL AppendMenu(HMENU h, UINT flags, UINT_PTR id, const char *s)
 {
-  Menu *m = mfind(h);
-  if (!m) return NULL;
-  for (int i = 0; i < m->n; i++) {
-    MI *it = &m->items[i], *r;
-    if (bypos ? (UINT)i == at : (!it->sub && it->id == at)) { if (owner) *owner = m; if (pos) *pos = i; return it; }
-    if (!bypos && it->sub && (r = item(it->sub, at, 0, owner, pos))) return r;
-  }
-  return NULL;
-}
-static MI *insert_at(HMENU h, UINT at, int bypos)
-{
-  Menu *m = mfind(h), *o;
-  int pos;
-  if (!m) return NULL;
-  if (bypos) pos = at > (UINT)m->n ? m->n : (int)at;
-  else if (!item(h, at, 0, &o, &pos) || o != m) pos = m->n;
-  m->items = realloc(m->items, (m->n + 1) * sizeof *m->items);
-  memmove(&m->items[pos + 1], &m->items[pos], (m->n - pos) * sizeof *m->items);
-  m->n++;
-  memset(&m->items[pos], 0, sizeof *m->items);
-  return &m->items[pos];
-}
-static void set_flags(MI *it, UINT flags, UINT_PTR id, const char *s)
-{
-  it->type = flags & TYPE_BITS; it->state = flags & STATE_BITS;
-  if (flags & MF_POPUP) { it->sub = (HMENU)id; it->id = (UINT)-1; } else { it->sub = 0; it->id = (UINT)id; }
-  free(it->text); it->text = NULL;
-  if (flags & (MF_OWNERDRAW | MF_BITMAP)) it->data = (UINT_PTR)s;
-  else if (!(flags & MF_SEPARATOR) && s) it->text = strdup(s);
-}
-static BOOL insert_menu(HMENU h, UINT at, UINT flags, UINT_PTR id, const char *s)
-{
+  Menu *m;
   pthread_mutex_lock(&ML);
-  MI *it = insert_at(h, at, (flags & MF_BYPOSITION) != 0);
-  if (it) set_flags(it, flags, id, s);
+  if ((m = mfind(h))) {
+    m->subs = realloc(m->subs, (m->n + 1) * sizeof *m->subs);
+    m->subs[m->n++] = (flags & MF_POPUP) ? (HMENU)id : 0;
+  }
   pthread_mutex_unlock(&ML);
-  return it != NULL;
+  return m != NULL;
 }
-EXPORT BOOL AppendMenu(HMENU h, UINT flags, UINT_PTR id, const char *s) { return insert_menu(h, (UINT)-1, flags | MF_BYPOSITION, id, s); }
-EXPORT int GetMenuItemCount(HMENU h) { Menu *m = mfind(h); return m ? m->n : -1; }
-EXPORT HMENU GetSubMenu(HMENU h, int pos) { MI *it = item(h, (UINT)pos, 1, NULL, NULL); return it ? it->sub : 0; }
+EXPORT HMENU GetSubMenu(HMENU h, int pos)
+{
+  Menu *m;
+  HMENU r = 0;
+  pthread_mutex_lock(&ML);
+  if ((m = mfind(h)) && pos >= 0 && pos < m->n) r = m->subs[pos];
+  pthread_mutex_unlock(&ML);
+  return r;
+}
 
 /* the menu bar changes the window's frame, so the client area is sized again */
 EXPORT BOOL SetWindowPos(HWND, HWND, int, int, int, int, UINT);

@@ -61,35 +61,23 @@ static Cls *find_class(const char *name)
   return c;
 }
 
-Cls *Win32Stub_AddClass(const WNDCLASS *wc, int kind)
+Cls *Win32Stub_AddClass(const WNDCLASS *wc)
 {
   static ATOM atoms = 0xC000;
   Cls *c = calloc(1, sizeof *c);
   c->wc = *wc;
   c->wc.lpszClassName = c->name = strdup(wc->lpszClassName);
   c->wc.lpszMenuName = (uintptr_t)wc->lpszMenuName < 0x10000 ? wc->lpszMenuName : strdup(wc->lpszMenuName);
-  c->atom = atoms++; c->kind = kind; c->next = classes; classes = c;
+  c->atom = atoms++; c->next = classes; classes = c;
   return c;
 }
 EXPORT ATOM RegisterClass(const WNDCLASS *wc)
 {
   ATOM a = 0;
   LOCK();
-  if (!find_class(wc->lpszClassName)) a = Win32Stub_AddClass(wc, 0)->atom;
+  if (!find_class(wc->lpszClassName)) a = Win32Stub_AddClass(wc)->atom;
   UNLOCK();
   return a;
-}
-EXPORT BOOL UnregisterClass(const char *name, HINSTANCE inst)
-{
-  Cls **p, *c;
-  Wnd *w;
-  BOOL r = FALSE;
-  LOCK();
-  for (p = &classes; (c = *p) && strcasecmp(c->name, name); p = &c->next);
-  for (w = wnds; c && w && w->cls != c; w = w->next);
-  if (c && !w && !c->kind) { *p = c->next; free(c->name); free(c); r = TRUE; }
-  UNLOCK();
-  return r;
 }
 /* the names are copies: a marshaller may free what it gets back */
 EXPORT BOOL GetClassInfo(HINSTANCE inst, const char *name, WNDCLASS *wc)
@@ -176,7 +164,6 @@ EXPORT int MapWindowPoints(HWND from, HWND to, POINT *pts, UINT n)
 }
 EXPORT BOOL ClientToScreen(HWND h, POINT *p) { MapWindowPoints(h, 0, p, 1); return find(h) != NULL; }
 
-EXPORT BOOL InflateRect(RECT *r, int dx, int dy) { r->left -= dx; r->top -= dy; r->right += dx; r->bottom += dy; return TRUE; }
 EXPORT BOOL OffsetRect(RECT *r, int dx, int dy) { r->left += dx; r->top += dy; r->right += dx; r->bottom += dy; return TRUE; }
 EXPORT BOOL IntersectRect(RECT *d, const RECT *a, const RECT *b)
 {
@@ -212,7 +199,7 @@ static HWND top_of(HWND h)
   while (w && (w->style & WS_CHILD) && find(w->parent)) w = find(w->parent);
   return w ? w->h : 0;
 }
-EXPORT HWND SetActiveWindow(HWND h)
+static HWND SetActiveWindow(HWND h)
 {
   HWND old;
   LOCK();
@@ -267,14 +254,12 @@ EXPORT HWND CreateWindowEx(DWORD ex, const char *cls, const char *name, DWORD st
   if (!(c = find_class(cls)) || ((style & WS_CHILD) && !find(parent))) { UNLOCK(); return 0; }
   w = calloc(1, sizeof *w);
   w->h = h = (next_handle += 2);
-  w->cls = c; w->proc = c->wc.lpfnWndProc; w->kind = c->kind; w->inst = inst;
+  w->cls = c; w->proc = c->wc.lpfnWndProc;
   w->style = style & ~WS_VISIBLE; w->ex = ex; w->tid = GetCurrentThreadId();
   if (style & WS_CHILD) { w->parent = parent; w->id = (LONG_PTR)menu; }
   else { w->owner = top_of(parent); w->menu = menu; }
   w->x = x == (int)CW_USEDEFAULT ? 0 : x; w->y = x == (int)CW_USEDEFAULT ? 0 : y;
   w->w = cx == (int)CW_USEDEFAULT ? 400 : cx; w->hgt = cx == (int)CW_USEDEFAULT ? 300 : cy;
-  w->nextra = c->wc.cbWndExtra > 0 ? c->wc.cbWndExtra : 0;
-  w->extra = calloc(1, w->nextra + 1);
   w->next = wnds; wnds = w;
   UNLOCK();
   CREATESTRUCT cs = { param, inst, menu, parent, w->hgt, w->w, w->y, w->x, (LONG)style, name, cls, ex };
@@ -315,7 +300,7 @@ static void destroy(HWND h)
     *p = w->next;
     if (!(w->style & WS_CHILD) && w->menu) DestroyMenu(w->menu);
     Ctl_Free(w);
-    free(w->text); free(w->extra); free(w);
+    free(w->text); free(w);
   }
   UNLOCK();
 }
@@ -344,18 +329,6 @@ EXPORT HWND GetParent(HWND h)
   Wnd *w = find(h);
   return !w ? 0 : (w->style & WS_CHILD) ? w->parent : (w->style & WS_POPUP) ? w->owner : 0;
 }
-EXPORT HWND SetParent(HWND h, HWND parent)
-{
-  Wnd *w;
-  HWND old = 0;
-  LOCK();
-  if ((w = find(h)) && (!parent || find(parent))) {
-    old = (w->style & WS_CHILD) ? w->parent : 0;
-    if (parent) w->parent = parent; else w->style &= ~WS_CHILD, w->parent = 0;
-  }
-  UNLOCK();
-  return old;
-}
 EXPORT HWND GetDesktopWindow(void) { LOCK(); UNLOCK(); return desktop; }
 
 static int siblings(Wnd *a, Wnd *b)
@@ -368,12 +341,8 @@ EXPORT HWND GetWindow(HWND h, UINT cmd)
   if (!w) return 0;
   LOCK();
   switch (cmd) {
-  case GW_HWNDFIRST: for (v = wnds; v && !siblings(w, v); v = v->next); r = v; break;
-  case GW_HWNDLAST: for (v = wnds; v; v = v->next) if (siblings(w, v)) r = v; break;
   case GW_HWNDNEXT: for (v = w->next; v && !siblings(w, v); v = v->next); r = v; break;
-  case GW_HWNDPREV: for (v = wnds; v != w; v = v->next) if (siblings(w, v)) r = v; break;
   case GW_OWNER: r = find(w->owner); break;
-  case GW_CHILD: for (v = wnds; v && !((v->style & WS_CHILD) && v->parent == h); v = v->next); r = v; break;
   }
   UNLOCK();
   return r ? r->h : 0;
@@ -395,7 +364,6 @@ EXPORT HWND FindWindowEx(HWND parent, HWND after, const char *cls, const char *n
   for (w = w ? w->next : wnds; w && !r; w = w->next) {
     if (parent ? !((w->style & WS_CHILD) && w->parent == parent) : ((w->style & WS_CHILD) || w->h == desktop)) continue;
     if (cls && (uintptr_t)cls < 0x10000 ? w->cls->atom != (ATOM)(uintptr_t)cls : cls && strcasecmp(w->cls->name, cls)) continue;
-    if (name && strcmp(w->text ? w->text : "", name)) continue;
     r = w->h;
   }
   UNLOCK();
@@ -470,10 +438,6 @@ EXPORT BOOL SetWindowPos(HWND h, HWND after, int x, int y, int cx, int cy, UINT 
   if (show && !(flags & SWP_NOACTIVATE) && find(h) && !(find(h)->style & WS_CHILD)) SetActiveWindow(h);
   return TRUE;
 }
-EXPORT BOOL MoveWindow(HWND h, int x, int y, int cx, int cy, BOOL repaint)
-{
-  return SetWindowPos(h, 0, x, y, cx, cy, SWP_NOZORDER | SWP_NOACTIVATE);
-}
 EXPORT BOOL ShowWindow(HWND h, int cmd)
 {
   Wnd *w = find(h);
@@ -515,21 +479,10 @@ EXPORT BOOL GetWindowPlacement(HWND h, WINDOWPLACEMENT *wp)
   return TRUE;
 }
 
-/* ---- text and longs ---- */
-EXPORT BOOL SetWindowText(HWND h, const char *s) { return (BOOL)SendMessage(h, WM_SETTEXT, 0, (LPARAM)s); }
-EXPORT int GetWindowText(HWND h, char *buf, int n) { if (n > 0) *buf = 0; return (int)SendMessage(h, WM_GETTEXT, n, (LPARAM)buf); }
-EXPORT int GetWindowTextLength(HWND h) { return (int)SendMessage(h, WM_GETTEXTLENGTH, 0, 0); }
-
+/* ---- window longs ---- */
 static LONG_PTR *long_slot(Wnd *w, int i)
 {
-  switch (i) {
-  case GWL_WNDPROC: return (LONG_PTR *)&w->proc;
-  case GWL_HINSTANCE: return (LONG_PTR *)&w->inst;
-  case GWL_HWNDPARENT: return (LONG_PTR *)&w->owner;
-  case GWL_ID: return &w->id;
-  case GWL_USERDATA: return &w->user;
-  default: return i >= 0 && i + (int)sizeof(LONG_PTR) <= w->nextra ? (LONG_PTR *)(w->extra + i) : NULL;
-  }
+  return i == GWL_WNDPROC ? (LONG_PTR *)&w->proc : i == GWL_ID ? &w->id : NULL;
 }
 EXPORT LONG_PTR GetWindowLong(HWND h, int i)
 {
@@ -557,8 +510,6 @@ EXPORT LONG_PTR SetWindowLong(HWND h, int i, LONG_PTR v)
   UNLOCK();
   return r;
 }
-EXPORT LONG_PTR GetWindowLongPtr(HWND h, int i) { return GetWindowLong(h, i); }
-EXPORT LONG_PTR SetWindowLongPtr(HWND h, int i, LONG_PTR v) { return SetWindowLong(h, i, v); }
 
 /* ---- default window procedure ---- */
 static void set_text(Wnd *w, const char *s) { free(w->text); w->text = s ? strdup(s) : NULL; }
@@ -633,9 +584,7 @@ EXPORT BOOL PostMessage(HWND h, UINT m, WPARAM w, LPARAM l)
   Wnd *v;
   BOOL r = TRUE;
   LOCK();
-  if (!h) post(queue_of(GetCurrentThreadId()), 0, m, w, l);
-  else if (h == HWND_BROADCAST) { for (v = wnds; v; v = v->next) if (!(v->style & WS_CHILD) && v->h != desktop) post(queue_of(v->tid), v->h, m, w, l); }
-  else if ((v = find(h))) post(queue_of(v->tid), h, m, w, l);
+  if ((v = find(h))) post(queue_of(v->tid), h, m, w, l);
   else r = FALSE;
   UNLOCK();
   return r;
@@ -779,22 +728,15 @@ EXPORT COLORREF GetSysColor(int i)
     0x404040, 0xC8D0D4, 0, 0xE1FFFF, 0xB5B5B5, 0x800000, 0xF0CAA6, 0xC0C0C0, 0x6A240A, 0xC8D0D4 };
   return i >= 0 && i < 31 ? c[i] : 0;
 }
+/* the screen (0, 1), a large icon (12), a maximized window's width with its frame (61), a wheel (75) */
 EXPORT int GetSystemMetrics(int i)
 {
   switch (i) {
-  case 0: case 16: case 78: return 1024;
-  case 1: case 79: return 768;
-  case 17: return 718;
-  case 2: case 3: case 9: case 10: case 20: case 21: return 17;
-  case 4: case 15: return 20;
-  case 5: case 6: return 1;
-  case 7: case 8: return 3;
-  case 11: case 12: case 13: case 14: return 32;
-  case 32: case 33: case 36: case 37: case 68: case 69: return 4;
-  case 45: case 46: return 2;
-  case 49: case 50: return 16;
-  case 71: case 72: return 13;
-  case 19: case 43: case 75: case 80: return i == 43 ? 3 : 1;
+  case 0: return 1024;
+  case 1: return 768;
+  case 12: return 32;
+  case 61: return 1032;
+  case 75: return 1;
   default: return 0;
   }
 }
@@ -826,7 +768,6 @@ EXPORT BOOL SystemParametersInfo(UINT action, UINT ui, void *pv, UINT ini)
   case 72: ((int *)pv)[1] = 0; return TRUE;                                   /* SPI_GETANIMATION: iMinAnimate */
   case 73: return TRUE;                                                        /* SPI_SETANIMATION */
   case 104: *(UINT *)pv = 3; return TRUE;                                      /* SPI_GETWHEELSCROLLLINES */
-  case 38: case 0x1002: case 0x1012: case 0x1022: case 0x100A: *(BOOL *)pv = action == 0x100A; return TRUE;
   default: return FALSE;
   }
 }
@@ -889,8 +830,8 @@ void Win32Stub_InitDesktop(WNDPROC proc)
 {
   WNDCLASS wc = { 0, proc, 0, 0, 0, 0, 0, 0, NULL, "#32769" };
   Wnd *w = calloc(1, sizeof *w);
-  w->cls = Win32Stub_AddClass(&wc, 1);
+  w->cls = Win32Stub_AddClass(&wc);
   w->h = desktop = (next_handle += 2); w->proc = proc; w->style = WS_VISIBLE | WS_POPUP;
-  w->w = 1024; w->hgt = 768; w->extra = calloc(1, 1);
+  w->w = 1024; w->hgt = 768;
   w->next = wnds; wnds = w;
 }

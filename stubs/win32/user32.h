@@ -4,11 +4,11 @@
 #define USER32_STUB_H
 #include "win32.h"
 
-typedef struct Cls { struct Cls *next; char *name; WNDCLASS wc; ATOM atom; int kind; } Cls;
+typedef struct Cls { struct Cls *next; char *name; WNDCLASS wc; ATOM atom; } Cls;
 typedef struct Wnd {
-  struct Wnd *next; HWND h, parent, owner; Cls *cls; WNDPROC proc; HINSTANCE inst;
-  DWORD style, ex, tid; int x, y, w, hgt, kind, dying, nextra;
-  char *text, *extra; LONG_PTR id, user, check; HMENU menu; HGDIOBJ font; void *ctl;
+  struct Wnd *next; HWND h, parent, owner; Cls *cls; WNDPROC proc;
+  DWORD style, ex, tid; int x, y, w, hgt, kind, dying;
+  char *text; LONG_PTR id; HMENU menu; void *ctl;
 } Wnd;
 
 #define WS_POPUP 0x80000000u
@@ -24,22 +24,14 @@ typedef struct Wnd {
 #define WS_EX_CLIENTEDGE 0x200u
 #define CW_USEDEFAULT 0x80000000u
 #define GWL_WNDPROC (-4)
-#define GWL_HINSTANCE (-6)
-#define GWL_HWNDPARENT (-8)
 #define GWL_ID (-12)
 #define GWL_STYLE (-16)
 #define GWL_EXSTYLE (-20)
-#define GWL_USERDATA (-21)
-#define GW_HWNDFIRST 0
-#define GW_HWNDLAST 1
 #define GW_HWNDNEXT 2
-#define GW_HWNDPREV 3
 #define GW_OWNER 4
-#define GW_CHILD 5
 #define HWND_TOP ((HWND)0)
 #define HWND_BOTTOM ((HWND)1)
 #define HWND_MESSAGE ((HWND)-3)
-#define HWND_BROADCAST ((HWND)0xFFFF)
 #define SWP_NOSIZE 1u
 #define SWP_NOMOVE 2u
 #define SWP_NOZORDER 4u
@@ -70,8 +62,6 @@ typedef struct Wnd {
 #define WM_QUERYOPEN 0x13
 #define WM_SHOWWINDOW 0x18
 #define WM_MOUSEACTIVATE 0x21
-#define WM_SETFONT 0x30
-#define WM_GETFONT 0x31
 #define WM_WINDOWPOSCHANGING 0x46
 #define WM_WINDOWPOSCHANGED 0x47
 #define WM_NOTIFYFORMAT 0x55
@@ -84,14 +74,13 @@ typedef struct Wnd {
 #define WM_CHAR 0x102
 #define WM_SYSKEYDOWN 0x104
 #define WM_SYSKEYUP 0x105
-#define WM_COMMAND 0x111
 #define WM_SYSCOMMAND 0x112
 #define WM_MOUSEMOVE 0x200
 #define WM_MOUSELAST 0x20D
 #define WM_CAPTURECHANGED 0x215
 
 Wnd *Win32Stub_Find(HWND h);
-Cls *Win32Stub_AddClass(const WNDCLASS *wc, int kind);
+Cls *Win32Stub_AddClass(const WNDCLASS *wc);
 void Win32Stub_ClientSize(Wnd *w, int *cw, int *ch);
 void Win32Stub_InitDesktop(WNDPROC proc);
 void Ctl_RegisterClasses(void);

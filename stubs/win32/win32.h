@@ -6,7 +6,7 @@
 #include <stdint.h>
 #include <stddef.h>
 
-typedef intptr_t LPARAM, LRESULT, LONG_PTR, INT_PTR;
+typedef intptr_t LPARAM, LRESULT, LONG_PTR;
 typedef uintptr_t WPARAM, UINT_PTR;
 typedef void *HANDLE;
 typedef intptr_t HWND, HMENU, HGDIOBJ, HDC, HINSTANCE, HHOOK;
@@ -45,7 +45,6 @@ typedef struct {
 #define FALSE 0
 #define EXPORT __attribute__((visibility("default")))
 
-/* gdi32 helpers that user32 uses for the DCs it hands out */
+/* the gdi32 helper that user32 uses for the DCs it hands out */
 EXPORT void Win32Stub_SetDCBox(HDC dc, int w, int h);
-EXPORT int Win32Stub_FontHeight(HDC dc);
 #endif

@@ -7,7 +7,8 @@ namespace Elrevia.Vcl
 {
   // The message records: each cracks the TMessage it wraps, so a handler that writes Result or a
   // parameter writes the sender's message. The constructor taking TMessage is what TMessage.ToType
-  // looks for when a message is dispatched to a handler that asks for the record.
+  // looks for when a message is dispatched to a handler that asks for the record; the records only
+  // Messages' type list names have no handler and no such constructor.
 
   public class TWMNoParams : TMessageCracker { public TWMNoParams(TMessage Message) : base(Message) { } }
 
@@ -60,16 +61,10 @@ namespace Elrevia.Vcl
   {
     public TWMCommand(TMessage Message) : base(Message) { }
     public ushort ItemID { get { return WParamLo; } }
-    public ushort NotifyCode { get { return WParamHi; } }
     public IntPtr Ctl { get { return LParam; } }
   }
 
-  public class TWMCtlColor : TMessageCracker
-  {
-    public TWMCtlColor(TMessage Message) : base(Message) { }
-    public IntPtr ChildDC { get { return WParam; } }
-    public IntPtr ChildWnd { get { return LParam; } }
-  }
+  public class TWMCtlColor : TMessageCracker { }
 
   public class TWMEraseBkgnd : TMessageCracker
   {
@@ -91,13 +86,7 @@ namespace Elrevia.Vcl
 
   public class TWMNCPaint : TMessageCracker { public TWMNCPaint(TMessage Message) : base(Message) { } }
 
-  public class TWMSize : TMessageCracker
-  {
-    public TWMSize(TMessage Message) : base(Message) { }
-    public int SizeType { get { return (int)WParam; } }
-    public ushort Width { get { return LParamLo; } }
-    public ushort Height { get { return LParamHi; } }
-  }
+  public class TWMSize : TMessageCracker { public TWMSize(TMessage Message) : base(Message) { } }
 
   public class TWMSetText : TMessageCracker
   {
@@ -112,7 +101,7 @@ namespace Elrevia.Vcl
   {
     public TWMGetText(TMessage Message) : base(Message) { }
     public int TextMax { get { return (int)WParam; } }
-    public string Text { get { return GetLParamLPSTR(); } set { SetLParamLPSTR(value); } }
+    public string Text { set { SetLParamLPSTR(value); } }
   }
 
   /// <summary>
@@ -128,14 +117,7 @@ namespace Elrevia.Vcl
   public class TWMNotify : TMessageCracker
   {
     public TWMNotify(TMessage Message) : base(Message) { }
-    public int IDCtrl { get { return (int)WParam; } }
     public tagNMHDR NMHdr { get { return (tagNMHDR)Marshal.PtrToStructure(LParam, typeof(tagNMHDR)); } }
-  }
-
-  public class TWMNotifyButton : TWMNotify
-  {
-    public TWMNotifyButton(TMessage Message) : base(Message) { }
-    public tagNMBCDROPDOWN BCDropDown { get { return (tagNMBCDROPDOWN)Marshal.PtrToStructure(LParam, typeof(tagNMBCDROPDOWN)); } }
   }
 
   public class TWMNotifyFormat : TMessageCracker
@@ -166,36 +148,36 @@ namespace Elrevia.Vcl
     }
   }
 
-  public class TWMScroll : TMessageCracker { public TWMScroll(TMessage Message) : base(Message) { } }
-  public class TWMActivate : TMessageCracker { public TWMActivate(TMessage Message) : base(Message) { } }
-  public class TWMActivateApp : TMessageCracker { public TWMActivateApp(TMessage Message) : base(Message) { } }
-  public class TWMCharToItem : TMessageCracker { public TWMCharToItem(TMessage Message) : base(Message) { } }
-  public class TWMCompareItem : TMessageCracker { public TWMCompareItem(TMessage Message) : base(Message) { } }
-  public class TWMCreate : TMessageCracker { public TWMCreate(TMessage Message) : base(Message) { } }
-  public class TWMDeleteItem : TMessageCracker { public TWMDeleteItem(TMessage Message) : base(Message) { } }
-  public class TWMEnable : TMessageCracker { public TWMEnable(TMessage Message) : base(Message) { } }
-  public class TWMEndSession : TMessageCracker { public TWMEndSession(TMessage Message) : base(Message) { } }
-  public class TWMGetMinMaxInfo : TMessageCracker { public TWMGetMinMaxInfo(TMessage Message) : base(Message) { } }
-  public class TWMInitMenu : TMessageCracker { public TWMInitMenu(TMessage Message) : base(Message) { } }
-  public class TWMInitMenuPopup : TMessageCracker { public TWMInitMenuPopup(TMessage Message) : base(Message) { } }
-  public class TWMKillFocus : TMessageCracker { public TWMKillFocus(TMessage Message) : base(Message) { } }
-  public class TWMMDIActivate : TMessageCracker { public TWMMDIActivate(TMessage Message) : base(Message) { } }
-  public class TWMMeasureItem : TMessageCracker { public TWMMeasureItem(TMessage Message) : base(Message) { } }
-  public class TWMMenuChar : TMessageCracker { public TWMMenuChar(TMessage Message) : base(Message) { } }
-  public class TWMMenuSelect : TMessageCracker { public TWMMenuSelect(TMessage Message) : base(Message) { } }
-  public class TWMMouseActivate : TMessageCracker { public TWMMouseActivate(TMessage Message) : base(Message) { } }
-  public class TWMNCCalcSize : TMessageCracker { public TWMNCCalcSize(TMessage Message) : base(Message) { } }
-  public class TWMNCCreate : TMessageCracker { public TWMNCCreate(TMessage Message) : base(Message) { } }
-  public class TWMNextDlgCtl : TMessageCracker { public TWMNextDlgCtl(TMessage Message) : base(Message) { } }
-  public class TWMParentNotify : TMessageCracker { public TWMParentNotify(TMessage Message) : base(Message) { } }
-  public class TWMQueryEndSession : TMessageCracker { public TWMQueryEndSession(TMessage Message) : base(Message) { } }
-  public class TWMSetCursor : TMessageCracker { public TWMSetCursor(TMessage Message) : base(Message) { } }
+  public class TWMScroll : TMessageCracker { }
+  public class TWMActivate : TMessageCracker { }
+  public class TWMActivateApp : TMessageCracker { }
+  public class TWMCharToItem : TMessageCracker { }
+  public class TWMCompareItem : TMessageCracker { }
+  public class TWMCreate : TMessageCracker { }
+  public class TWMDeleteItem : TMessageCracker { }
+  public class TWMEnable : TMessageCracker { }
+  public class TWMEndSession : TMessageCracker { }
+  public class TWMGetMinMaxInfo : TMessageCracker { }
+  public class TWMInitMenu : TMessageCracker { }
+  public class TWMInitMenuPopup : TMessageCracker { }
+  public class TWMKillFocus : TMessageCracker { }
+  public class TWMMDIActivate : TMessageCracker { }
+  public class TWMMeasureItem : TMessageCracker { }
+  public class TWMMenuChar : TMessageCracker { }
+  public class TWMMenuSelect : TMessageCracker { }
+  public class TWMMouseActivate : TMessageCracker { }
+  public class TWMNCCalcSize : TMessageCracker { }
+  public class TWMNCCreate : TMessageCracker { }
+  public class TWMNextDlgCtl : TMessageCracker { }
+  public class TWMParentNotify : TMessageCracker { }
+  public class TWMQueryEndSession : TMessageCracker { }
+  public class TWMSetCursor : TMessageCracker { }
   public class TWMSetFocus : TMessageCracker { public TWMSetFocus(TMessage Message) : base(Message) { } }
-  public class TWMShowWindow : TMessageCracker { public TWMShowWindow(TMessage Message) : base(Message) { } }
-  public class TWMSysCommand : TMessageCracker { public TWMSysCommand(TMessage Message) : base(Message) { } }
-  public class TWMWinIniChange : TMessageCracker { public TWMWinIniChange(TMessage Message) : base(Message) { } }
-  public class TWMSettingChange : TMessageCracker { public TWMSettingChange(TMessage Message) : base(Message) { } }
-  public class TWMHelp : TMessageCracker { public TWMHelp(TMessage Message) : base(Message) { } }
+  public class TWMShowWindow : TMessageCracker { }
+  public class TWMSysCommand : TMessageCracker { }
+  public class TWMWinIniChange : TMessageCracker { }
+  public class TWMSettingChange : TMessageCracker { }
+  public class TWMHelp : TMessageCracker { }
 
   /// <summary>
   /// The base of the records that carry objects: an object parameter holds a GC handle to it, and
@@ -274,14 +256,12 @@ namespace Elrevia.Vcl
 
   public class TCMMouseActivate : TCMObjectMsg
   {
-    public TCMMouseActivate() { }
     public TCMMouseActivate(TMessage Message) : base(Message) { }
-    public TMouseActivateRec MouseActivateRec { get { return (TMouseActivateRec)GetObject(LParam); } set { LParam = SetObject(LParam, value); } }
+    public TMouseActivateRec MouseActivateRec { get { return (TMouseActivateRec)GetObject(LParam); } }
   }
 
   public class TCMHintInfo : TCMObjectMsg
   {
-    public TCMHintInfo() { }
     public TCMHintInfo(TMessage Message) : base(Message) { }
     public THintInfo HintInfo { get { return (THintInfo)GetObject(LParam); } set { LParam = SetObject(LParam, value); } }
   }

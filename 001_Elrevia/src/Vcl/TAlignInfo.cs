@@ -1,17 +1,13 @@
 using Elrevia.Delphi;
-using System.Collections.Generic;
 
 namespace Elrevia.Vcl
 {
     /// <summary>
-    /// Where an alCustom child stands in the alignment pass that places it (OnAlignPosition):
-    /// the children aligned alike, in order, and this one's index among them.
+    /// Where an alCustom child stands in an alignment pass, as TAlignPositionEvent names it; no
+    /// control here raises that event, so nothing fills one.
     /// </summary>
     [TUnitName("Elrevia.Vcl.Controls")]
     public class TAlignInfo
     {
-        public List<TControl> AlignList;
-        public int ControlIndex;
-        public TAlign Align;
     }
 }

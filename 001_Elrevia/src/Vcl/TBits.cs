@@ -11,12 +11,6 @@ namespace Elrevia.Vcl
 	{
 		internal BitArray FBits = new BitArray(0);
 
-		public int Size
-		{
-			get { return FBits.Length; }
-			set { FBits.Length = value; }
-		}
-
 		public bool this[int Index]
 		{
 			get { return Index < FBits.Length && FBits[Index]; }
@@ -37,11 +31,5 @@ namespace Elrevia.Vcl
 			while (Result < FBits.Length && FBits[Result])
 				Result++;
 			return Result;
-		}
-
-		public void Free()
-		{
-			TObjectHelper.Free(this);
-		}
-	}
+		}	}
 }

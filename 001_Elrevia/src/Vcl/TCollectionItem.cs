@@ -12,7 +12,6 @@ namespace Elrevia.Vcl
 	public class TCollectionItem : MarshalByRefObject, IPersistentObject, IDisposable
 	{
 		internal TCollection FCollection;
-		internal int FID;
 		protected internal bool Disposed_;
 
 		static TCollectionItem()
@@ -31,21 +30,10 @@ namespace Elrevia.Vcl
 			set { SetCollection(value); }
 		}
 
-		public int ID
-		{
-			get { return FID; }
-		}
-
 		public int Index
 		{
 			get { return FCollection == null ? -1 : FCollection.FItems.IndexOf(this); }
 			set { SetIndex(value); }
-		}
-
-		public string DisplayName
-		{
-			get { return GetDisplayName(); }
-			set { SetDisplayName(value); }
 		}
 
 		protected internal virtual string GetDisplayName()
@@ -53,28 +41,11 @@ namespace Elrevia.Vcl
 			return GetType().Name;
 		}
 
-		protected internal virtual void SetDisplayName([In] string Value)
-		{
-			Changed(false);
-		}
-
 		protected internal virtual void SetIndex(int Value)
 		{
 			int CurIndex = Index;
 			if (CurIndex >= 0 && CurIndex != Value)
-			{
 				FCollection.FItems.Move(CurIndex, Value);
-				Changed(true);
-			}
-		}
-
-		/// <summary>
-		/// AllItems tells the collection that more than this item changed, as a move does.
-		/// </summary>
-		protected internal void Changed(bool AllItems)
-		{
-			if (FCollection != null && FCollection.FUpdateCount == 0)
-				FCollection.Update(AllItems ? null : this);
 		}
 
 		internal void SetCollection(TCollection Value)

@@ -19,12 +19,12 @@ namespace Elrevia.Vcl
 
 		public Component Current
 		{
-			get { return TComponentHelper.get_Components(FComponent, FIndex); }
+			get { return (Component)TComponentHelper.GetSiteObject(FComponent).FComponents[FIndex]; }
 		}
 
 		public bool MoveNext()
 		{
-			return ++FIndex < TComponentHelper.get_ComponentCount(FComponent);
+			return ++FIndex < TComponentHelper.GetSiteObject(FComponent).FComponents.Count;
 		}
 	}
 }

@@ -62,11 +62,6 @@ namespace Elrevia.Vcl
 				Site.FComponentState &= ~State;
 		}
 
-		public static TComponentStyle get_ComponentStyle(Component Self)
-		{
-			return GetSiteObject(Self).FComponentStyle;
-		}
-
 		public static Component get_Owner(Component Self)
 		{
 			return GetSiteObject(Self).FOwner;
@@ -75,16 +70,6 @@ namespace Elrevia.Vcl
 		public static MarshalByRefObject GetOwner(Component Self)
 		{
 			return get_Owner(Self);
-		}
-
-		public static int get_ComponentCount(Component Self)
-		{
-			return GetSiteObject(Self).FComponents.Count;
-		}
-
-		public static Component get_Components(Component Self, int Index)
-		{
-			return (Component)GetSiteObject(Self).FComponents[Index];
 		}
 
 		public static TComponentEnumerator GetEnumerator(Component Self)
@@ -573,16 +558,6 @@ namespace Elrevia.Vcl
 			IComponentCore Core = Self as IComponentCore;
 			IComponentProtected Prot = Self as IComponentProtected;
 			return Core != null ? Core.GetChildOwner() : Prot != null ? Prot.GetChildOwner() : GetChildOwner(Self);
-		}
-
-		internal static void DoSetChildOrder(Component Self, Component Child, int Order)
-		{
-			IComponentCore Core = Self as IComponentCore;
-			IComponentProtected Prot = Self as IComponentProtected;
-			if (Core != null)
-				Core.SetChildOrder(Child, Order);
-			else if (Prot != null)
-				Prot.SetChildOrder(Child, Order);
 		}
 
 		internal static void DoDefineProperties(object Self, TFiler Filer)

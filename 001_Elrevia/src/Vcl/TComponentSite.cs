@@ -26,11 +26,6 @@ namespace Elrevia.Vcl
 			FComponent = AComponent;
 		}
 
-		public Component Component
-		{
-			get { return FComponent; }
-		}
-
 		IComponent ISite.Component
 		{
 			get { return FComponent; }

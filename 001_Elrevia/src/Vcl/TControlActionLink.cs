@@ -89,12 +89,6 @@ namespace Elrevia.Vcl
                 FClient.Hint = Value;
         }
 
-        protected internal virtual void SetHelpContext(THelpContext Value)
-        {
-            if (IsHelpContextLinked())
-                FClient.HelpContext = Value;
-        }
-
         protected internal override void SetVisible(bool Value)
         {
             if (IsVisibleLinked())

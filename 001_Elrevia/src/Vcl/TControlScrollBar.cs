@@ -4,23 +4,10 @@ using System;
 namespace Elrevia.Vcl
 {
     /// <summary>
-    /// One scroll bar (horizontal or vertical, by Kind) of a scrolling windowed control.
+    /// One scroll bar of a scrolling windowed control; the Forms unit only names the type.
     /// </summary>
     [TUnitName("Elrevia.Vcl.Forms")]
     public class TControlScrollBar : MarshalByRefObject
     {
-        internal TScrollingWinControl FControl;
-        internal TScrollBarKind FKind;
-
-        public TControlScrollBar(TScrollingWinControl AControl, TScrollBarKind AKind)
-        {
-            FControl = AControl;
-            FKind = AKind;
-        }
-
-        public TScrollBarKind Kind
-        {
-            get { return FKind; }
-        }
     }
 }

@@ -25,11 +25,6 @@ namespace Elrevia.Vcl
             {
                 awc = new TConversion.pf();
             }
-
-            public virtual object anz()
-            {
-                return new TConversion();
-            }
         }
     }
 }

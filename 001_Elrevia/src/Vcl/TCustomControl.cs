@@ -30,20 +30,6 @@ namespace Elrevia.Vcl
             }
         }
 
-        [Elrevia.Delphi.MessageMethod(15)]
-        public override void WMPaint(ref TWMPaint Message)
-        {
-            FControlState |= TControlState.csCustomPaint;
-            try
-            {
-                base.WMPaint(ref Message);
-            }
-            finally
-            {
-                FControlState &= ~TControlState.csCustomPaint;
-            }
-        }
-
         /// <summary>
         /// The canvas holds the paint's device context only while Paint runs; it is detached
         /// before the lock is released.

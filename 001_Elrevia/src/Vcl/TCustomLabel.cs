@@ -17,10 +17,6 @@ namespace Elrevia.Vcl
 
         public TCustomLabel(System.ComponentModel.Component AOwner) : base(AOwner)
         {
-            // csSetCaption makes a new label show its name until a caption is set.
-            ControlStyle = ControlStyle | TControlStyle.csSetCaption | TControlStyle.csReplicatable;
-            Width = 65;
-            Height = 17;
             AutoSize = true;
         }
 
@@ -80,30 +76,6 @@ namespace Elrevia.Vcl
             Canvas.FillRect(R);
             Canvas.Font = Font;
             Canvas.TextRect(R, R.Left, R.Top, Caption);
-        }
-
-        [CLSCompliant(false)]
-        [System.Runtime.InteropServices.ComVisible(false)]
-        public class MetaClass : TGraphicControl.ph
-        {
-            public static TCustomLabel.MetaClass Instance;
-
-            public MetaClass()
-            {
-                FInstanceTypeHandle = typeof(TCustomLabel).TypeHandle;
-                FClassParent = TGraphicControl.ph.awe;
-            }
-
-            static MetaClass()
-            {
-                Instance = new TCustomLabel.MetaClass();
-                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TCustomLabel).TypeHandle);
-            }
-
-            public override object CreateControl(System.ComponentModel.Component AOwner)
-            {
-                return new TCustomLabel(AOwner);
-            }
         }
     }
 }

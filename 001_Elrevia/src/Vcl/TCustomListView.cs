@@ -361,7 +361,7 @@ namespace Elrevia.Vcl
         protected internal bool RowSelect { get { return FRowSelect; } set { SetExStyle(ref FRowSelect, value); } }
         protected internal bool ShowColumnHeaders { get { return FShowColumnHeaders; } set { SetStyle(ref FShowColumnHeaders, value); } }
         /// <summary>
-        /// Kept for the layout; no work areas are defined, so it changes nothing on screen.
+        /// No work areas are defined, so it changes nothing on screen.
         /// </summary>
         protected internal bool ShowWorkAreas { get { return FShowWorkAreas; } set { FShowWorkAreas = value; } }
         protected internal TCustomImageList SmallImages { get { return FSmallImages; } set { SetImages(1, value); } }

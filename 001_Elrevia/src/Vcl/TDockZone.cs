@@ -34,10 +34,5 @@ namespace Elrevia.Vcl
                 return Elrevia.Vcl.Units.Controls.NextVisibleZone(FChildZones) != null;
             }
         }
-
-        public TControl ChildControl
-        {
-            get { return FChildControl; }
-        }
     }
 }

@@ -19,7 +19,6 @@ namespace Elrevia.Vcl
         internal bool FDropped;
         internal bool FCancelling;
         internal bool FAlwaysShowDragImages;
-        internal bool FRightClickCancels;
 
         private const int WM_KEYDOWN = 256;
         private const int WM_KEYUP = 257;
@@ -138,8 +137,8 @@ namespace Elrevia.Vcl
 
         /// <summary>
         /// The capture window sits at the screen origin, so its client coordinates are screen
-        /// coordinates. Releasing the right button cancels when FRightClickCancels; Escape always
-        /// cancels, and Ctrl shows the changed drop cursor at once.
+        /// coordinates. Releasing either button drops; Escape cancels, and Ctrl shows the changed
+        /// drop cursor at once.
         /// </summary>
         protected internal virtual void WndProc(ref TMessage Message)
         {
@@ -157,7 +156,7 @@ namespace Elrevia.Vcl
                     break;
                 case WM_LBUTTONUP:
                 case WM_RBUTTONUP:
-                    Controls.DragDone(!FRightClickCancels || Message.Msg == WM_LBUTTONUP);
+                    Controls.DragDone(true);
                     break;
                 case WM_KEYDOWN:
                 case WM_KEYUP:

@@ -7,12 +7,7 @@ namespace Elrevia.Vcl
 	public enum TFileMode : ushort
 	{
 		fmOpenRead = 0x0000,
-		fmOpenWrite = 0x0001,
-		fmOpenReadWrite = 0x0002,
-		fmShareExclusive = 0x0010,
 		fmShareDenyWrite = 0x0020,
-		fmShareDenyRead = 0x0030,
-		fmShareDenyNone = 0x0040,
 		fmCreate = 0xFF00
 	}
 }

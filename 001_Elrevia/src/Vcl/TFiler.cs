@@ -14,9 +14,7 @@ namespace Elrevia.Vcl
 	{
 		internal TStream FStream;
 		internal Component FRoot;
-		internal Component FLookupRoot;
 		internal MarshalByRefObject FAncestor;
-		internal bool FIgnoreChildren;
 
 		/// <summary>
 		/// The stream is read and written directly, so BufSize is not needed.
@@ -26,27 +24,10 @@ namespace Elrevia.Vcl
 			FStream = Stream;
 		}
 
-		public Component Root
-		{
-			get { return FRoot; }
-			set { FRoot = value; }
-		}
-
-		public Component LookupRoot
-		{
-			get { return FLookupRoot; }
-		}
-
 		public MarshalByRefObject Ancestor
 		{
 			get { return FAncestor; }
 			set { FAncestor = value; }
-		}
-
-		public bool IgnoreChildren
-		{
-			get { return FIgnoreChildren; }
-			set { FIgnoreChildren = value; }
 		}
 
 		public abstract void DefineProperty(string Name, TReaderProc ReadData, TWriterProc WriteData, bool HasData);

@@ -25,29 +25,5 @@ namespace Elrevia.Vcl
             get { return base.Caption; }
             set { base.Caption = value; }
         }
-
-        [CLSCompliant(false)]
-        [System.Runtime.InteropServices.ComVisible(false)]
-        public class MetaClass : TCustomLabel.MetaClass
-        {
-            public static new TLabel.MetaClass Instance;
-
-            public MetaClass()
-            {
-                FInstanceTypeHandle = typeof(TLabel).TypeHandle;
-                FClassParent = TCustomLabel.MetaClass.Instance;
-            }
-
-            static MetaClass()
-            {
-                Instance = new TLabel.MetaClass();
-                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TLabel).TypeHandle);
-            }
-
-            public override object CreateControl(System.ComponentModel.Component AOwner)
-            {
-                return new TLabel(AOwner);
-            }
-        }
     }
 }

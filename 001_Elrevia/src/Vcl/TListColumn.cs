@@ -20,7 +20,7 @@ namespace Elrevia.Vcl
             if (ListView.HandleAllocated()) ListView.InsertNativeColumn(Index);
         }
 
-        internal TCustomListView ListView { get { return ((TListColumns)Collection).FOwner; } }
+        internal TCustomListView ListView { get { return (TCustomListView)Collection.GetOwner(); } }
 
         /// <summary>
         /// The native column goes with the object, so a layout read again does not leave the
@@ -32,13 +32,7 @@ namespace Elrevia.Vcl
             {
                 if (ListView.HandleAllocated()) Elrevia.Vcl.Units.CommCtrl.ListView_DeleteColumn(ListView.Handle, Index);
                 base.Dispose();
-                Disposed_ = true;
             }
-        }
-
-        protected internal override string GetDisplayName()
-        {
-            return string.IsNullOrEmpty(FCaption) ? base.GetDisplayName() : FCaption;
         }
 
         [System.ComponentModel.Browsable(true)]

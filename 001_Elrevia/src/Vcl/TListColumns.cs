@@ -10,21 +10,8 @@ namespace Elrevia.Vcl
     [TUnitName("Elrevia.Vcl.ComCtrls")]
     public class TListColumns : TOwnedCollection
     {
-        internal TCustomListView FOwner;
-
         public TListColumns(TCustomListView AOwner) : base(AOwner, TListColumn.MetaClass.Instance)
         {
-            FOwner = AOwner;
-        }
-
-        public new TCustomListView Owner()
-        {
-            return FOwner;
-        }
-
-        public new TListColumn Add()
-        {
-            return (TListColumn)base.Add();
         }
 
         public new TListColumn this[int Index]

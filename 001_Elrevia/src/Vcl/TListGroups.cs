@@ -6,16 +6,13 @@ namespace Elrevia.Vcl
     [TUnitName("Elrevia.Vcl.ComCtrls")]
     public class TListGroups : TOwnedCollection
     {
-        internal TCustomListView FOwner;
-
         public TListGroups(TCustomListView AOwner) : base(AOwner, TListGroup.tw.bap)
         {
-            FOwner = AOwner;
         }
 
         public new TCustomListView Owner()
         {
-            return FOwner;
+            return (TCustomListView)FOwner;
         }
 
         public new TListGroup this[int Index]
@@ -41,7 +38,7 @@ namespace Elrevia.Vcl
 
         public void UpdateGroups()
         {
-            FOwner.UpdateGroups();
+            Owner().UpdateGroups();
         }
     }
 }

@@ -13,7 +13,6 @@ namespace Elrevia.Vcl
         internal TListItems FOwner;
         internal string FCaption;
         internal TStringList FSubItems;
-        internal object FData;
         internal int FGroupID = -1;
 
         public TListItem(TListItems AOwner)
@@ -22,8 +21,6 @@ namespace Elrevia.Vcl
             FSubItems = new TStringList();
             FSubItems.OnChange += SubItemsChange;
         }
-
-        public TListItems Owner { get { return FOwner; } }
 
         public TCustomListView ListView { get { return FOwner.FOwner; } }
 
@@ -48,8 +45,6 @@ namespace Elrevia.Vcl
             get { return FSubItems; }
             set { FSubItems.Assign(value); }
         }
-
-        public object Data { get { return FData; } set { FData = value; } }
 
         /// <summary>
         /// -1 puts the row in no group.

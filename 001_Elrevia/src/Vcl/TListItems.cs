@@ -20,8 +20,6 @@ namespace Elrevia.Vcl
             FOwner = AOwner;
         }
 
-        public TCustomListView Owner { get { return FOwner; } }
-
         public int Count { get { return FItems.Count; } }
 
         public TListItem this[int Index] { get { return FItems[Index]; } }
@@ -41,7 +39,7 @@ namespace Elrevia.Vcl
         }
 
         /// <summary>
-        /// Replaces the rows with copies of Source's captions, sub-items and data.
+        /// Replaces the rows with copies of Source's captions and sub-items.
         /// </summary>
         public void Assign(TListItems Source)
         {
@@ -50,7 +48,6 @@ namespace Elrevia.Vcl
             {
                 TListItem Item = Add();
                 Item.Caption = Source[i].Caption;
-                Item.Data = Source[i].Data;
                 Item.SubItems.Assign(Source[i].SubItems);
             }
         }

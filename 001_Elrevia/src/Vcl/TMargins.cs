@@ -80,11 +80,6 @@ namespace Elrevia.Vcl
                 FOnChange(this);
         }
 
-        public TNotifyEvent get_OnChange()
-        {
-            return FOnChange;
-        }
-
         public void set_OnChange(TNotifyEvent Value)
         {
             FOnChange = Value;

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using Elrevia.Delphi;
 
 namespace Elrevia.Vcl
@@ -21,30 +20,5 @@ namespace Elrevia.Vcl
 		protected internal override MarshalByRefObject GetOwner()
 		{
 			return FOwner;
-		}
-
-		[ComVisible(false)]
-		[CLSCompliant(false)]
-		public class ub : TCollection.CollectionClass
-		{
-			public static ub bau;
-
-			public ub()
-			{
-				FInstanceTypeHandle = typeof(TOwnedCollection).TypeHandle;
-				FClassParent = TCollection.CollectionClass.Instance;
-			}
-
-			static ub()
-			{
-				bau = new ub();
-				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TOwnedCollection).TypeHandle);
-			}
-
-			public virtual object anz(MarshalByRefObject AOwner, [TAliasType(typeof(TCollectionItem.je))] TCollectionItem.je ItemClass)
-			{
-				return new TOwnedCollection(AOwner, ItemClass);
-			}
-		}
-	}
+		}	}
 }

@@ -38,15 +38,6 @@ namespace Elrevia.Vcl
 		}
 
 		/// <summary>
-		/// The owner given to components created while reading children.
-		/// </summary>
-		public Component Owner
-		{
-			get { return FOwner; }
-			set { FOwner = value; }
-		}
-
-		/// <summary>
 		/// The component whose children are being read; a control takes it as its Parent in
 		/// ReadState.
 		/// </summary>
@@ -62,12 +53,9 @@ namespace Elrevia.Vcl
 			int I = 0;
 			ReadSignature();
 			ReadPrefix(ref Flags, ref I);
-			string ClassName = ReadStr();
+			ReadStr();
 			string Name = ReadStr();
-			if (Root == null)
-				Root = CreateComponent(FindComponentClass(ClassName), null);
 			FRoot = Root;
-			FLookupRoot = Root;
 			FOwner = Root;
 			TComponentHelper.SetState(Root, TComponentState.csLoading | TComponentState.csReading, true);
 			FLoaded.Add(Root);
@@ -97,30 +85,22 @@ namespace Elrevia.Vcl
 		}
 
 		/// <summary>
-		/// Reads one component entry and its children. Component, when given, is the one to
-		/// update; otherwise it is found (inherited) or created, named, and put under Parent.
+		/// Reads one component entry and its children. The component is found (inherited) or
+		/// created, named, and put under Parent.
 		/// </summary>
-		public Component ReadComponent(Component Component)
+		public Component ReadComponent()
 		{
 			TFilerFlags Flags = 0;
 			int Position = 0;
 			ReadPrefix(ref Flags, ref Position);
 			string CompClass = ReadStr();
 			string CompName = ReadStr();
-			Component Owner = FOwner ?? FRoot;
-			Component Result = Component;
-			bool Created = false;
-			if (Result == null && (Flags & TFilerFlags.ffInherited) != 0)
-			{
-				Result = TComponentHelper.FindComponent(Owner, CompName);
-				if (Result == null)
-					throw new EReadError(string.Format("Ancestor for '{0}' not found", CompName));
-			}
-			else if (Result == null)
-			{
-				Result = CreateComponent(FindComponentClass(CompClass), Owner);
-				Created = true;
-			}
+			Component Result;
+			bool Created = (Flags & TFilerFlags.ffInherited) == 0;
+			if (Created)
+				Result = CreateComponent(FindComponentClass(CompClass), FOwner);
+			else if ((Result = TComponentHelper.FindComponent(FOwner, CompName)) == null)
+				throw new EReadError(string.Format("Ancestor for '{0}' not found", CompName));
 			TComponentHelper.SetState(Result, TComponentState.csLoading | TComponentState.csReading, true);
 			if (!FLoaded.Contains(Result))
 				FLoaded.Add(Result);
@@ -131,8 +111,6 @@ namespace Elrevia.Vcl
 			// control takes Parent itself in ReadState. An inherited one is already in place.
 			if (Created && FParent != null && Core != null && Core.HasParent())
 				Core.SetParentComponent(FParent);
-			if ((Flags & TFilerFlags.ffChildPos) != 0 && FParent != null)
-				TComponentHelper.DoSetChildOrder(FParent, Result, Position);
 			TComponentHelper.DoReadState(Result, this);
 			TComponentHelper.SetState(Result, TComponentState.csReading, false);
 			return Result;
@@ -153,7 +131,7 @@ namespace Elrevia.Vcl
 			{
 				FOwner = TComponentHelper.DoGetChildOwner(Instance) ?? FRoot;
 				while (!EndOfList())
-					ReadComponent(null);
+					ReadComponent();
 				ReadListEnd();
 			}
 			finally
@@ -212,33 +190,21 @@ namespace Elrevia.Vcl
 		}
 
 		/// <summary>
-		/// The items replace the collection's: each entry (an optional order number, then a
-		/// property list) becomes a new item.
+		/// The items replace the collection's: each entry, a property list, becomes a new item.
 		/// </summary>
 		public void ReadCollection(TCollection Collection)
 		{
-			Collection.BeginUpdate();
-			try
+			if (!EndOfList())
+				Collection.Clear();
+			while (!EndOfList())
 			{
-				if (!EndOfList())
-					Collection.Clear();
+				TCollectionItem Item = Collection.Add();
+				ReadListBegin();
 				while (!EndOfList())
-				{
-					TValueType Next = NextValue();
-					if (Next == TValueType.vaInt8 || Next == TValueType.vaInt16 || Next == TValueType.vaInt32)
-						ReadInteger();
-					TCollectionItem Item = Collection.Add();
-					ReadListBegin();
-					while (!EndOfList())
-						ReadProperty(Item);
-					ReadListEnd();
-				}
+					ReadProperty(Item);
 				ReadListEnd();
 			}
-			finally
-			{
-				Collection.EndUpdate();
-			}
+			ReadListEnd();
 		}
 
 		public override void DefineProperty(string Name, TReaderProc ReadData, TWriterProc WriteData, bool HasData)
@@ -271,11 +237,7 @@ namespace Elrevia.Vcl
 		{
 			Flags = 0;
 			if (((byte)NextValue() & 0xF0) == 0xF0)
-			{
 				Flags = (TFilerFlags)((byte)ReadValue() & 0x0F);
-				if ((Flags & TFilerFlags.ffChildPos) != 0)
-					AChildPos = ReadInteger();
-			}
 		}
 
 		public void ReadSignature()
@@ -332,28 +294,9 @@ namespace Elrevia.Vcl
 			return ReadValue() == TValueType.vaTrue;
 		}
 
-		public string ReadString()
-		{
-			string Value = ReadAny() as string;
-			if (Value == null)
-				PropValueError();
-			return Value;
-		}
-
-		public string ReadIdent()
-		{
-			object Value = ReadAny();
-			if (Value is Ident)
-				return ((Ident)Value).Name;
-			if (Value is bool)
-				return (bool)Value ? "True" : "False";
-			PropValueError();
-			return null;
-		}
-
 		/// <summary>
 		/// Any value but a collection: numbers, strings, identifiers (as Ident), booleans, sets
-		/// (string[]), lists (object[]), binary data (byte[]), nil and Null (null).
+		/// (string[]), lists (object[]), nil and Null (null).
 		/// </summary>
 		internal object ReadAny()
 		{
@@ -369,26 +312,15 @@ namespace Elrevia.Vcl
 					return (int)BitConverter.ToInt16(ReadBytes(2), 0);
 				case TValueType.vaInt32:
 					return BitConverter.ToInt32(ReadBytes(4), 0);
-				case TValueType.vaInt64:
-					return BitConverter.ToInt64(ReadBytes(8), 0);
-				case TValueType.vaSingle:
-					return BitConverter.ToSingle(ReadBytes(4), 0);
-				case TValueType.vaDouble:
-					return BitConverter.ToDouble(ReadBytes(8), 0);
 				case TValueType.vaString:
 					return ReadStr();
-				case TValueType.vaLString:
 				case TValueType.vaUTF8String:
 					return Encoding.UTF8.GetString(ReadBytes(BitConverter.ToInt32(ReadBytes(4), 0)));
-				case TValueType.vaWString:
-					return Encoding.Unicode.GetString(ReadBytes(BitConverter.ToInt32(ReadBytes(4), 0) * 2));
 				case TValueType.vaIdent:
 					return new Ident(ReadStr());
 				case TValueType.vaFalse:
 				case TValueType.vaTrue:
 					return Value == TValueType.vaTrue;
-				case TValueType.vaBinary:
-					return ReadBytes(BitConverter.ToInt32(ReadBytes(4), 0));
 				case TValueType.vaSet:
 					List<string> Set = new List<string>();
 					for (string S = ReadStr(); S != ""; S = ReadStr())
@@ -446,9 +378,6 @@ namespace Elrevia.Vcl
 					return Enum.ToObject(T, Value);
 				if (T.IsPrimitive)
 					return Convert.ChangeType(Value, T);
-				foreach (MethodInfo M in T.GetMethods(BindingFlags.Public | BindingFlags.Static))
-					if ((M.Name == "op_Implicit" || M.Name == "op_Explicit") && M.ReturnType == T && M.GetParameters()[0].ParameterType.IsInstanceOfType(Value))
-						return M.Invoke(null, new object[] { Value });
 			}
 			catch (Exception E) when (E is ArgumentException || E is InvalidCastException || E is FormatException || E is OverflowException)
 			{
@@ -458,9 +387,8 @@ namespace Elrevia.Vcl
 		}
 
 		/// <summary>
-		/// A property, then an event, then a set_ or Set method of one parameter, searched from the
-		/// most derived class up so that a redeclared property wins; failing those, a get_ or Get
-		/// method (for a collection).
+		/// A property, then an event, searched from the most derived class up so that a
+		/// redeclared property wins.
 		/// </summary>
 		internal static MemberInfo FindMember(Type T, string Name)
 		{
@@ -472,58 +400,25 @@ namespace Elrevia.Vcl
 				EventInfo E = C.GetEvent(Name, Members);
 				if (E != null)
 					return E;
-				MethodInfo M = FindMethod(C, "set_", "Set", Name, 1);
-				if (M != null)
-					return M;
 			}
-			for (Type C = T; C != null; C = C.BaseType)
-			{
-				MethodInfo M = FindMethod(C, "get_", "Get", Name, 0);
-				if (M != null)
-					return M;
-			}
-			return null;
-		}
-
-		internal static MethodInfo FindMethod(Type T, string Prefix1, string Prefix2, string Name, int ParamCount)
-		{
-			foreach (MethodInfo M in T.GetMethods(Members))
-				if ((string.Equals(M.Name, Prefix1 + Name, StringComparison.OrdinalIgnoreCase) || string.Equals(M.Name, Prefix2 + Name, StringComparison.OrdinalIgnoreCase)) && M.GetParameters().Length == ParamCount)
-					return M;
 			return null;
 		}
 
 		internal static Type MemberType(MemberInfo Member)
 		{
-			if (Member is PropertyInfo)
-				return ((PropertyInfo)Member).PropertyType;
-			if (Member is EventInfo)
-				return ((EventInfo)Member).EventHandlerType;
-			ParameterInfo[] Params = ((MethodInfo)Member).GetParameters();
-			return Params.Length == 0 ? ((MethodInfo)Member).ReturnType : Params[0].ParameterType;
+			return Member is PropertyInfo ? ((PropertyInfo)Member).PropertyType : ((EventInfo)Member).EventHandlerType;
 		}
 
-		/// <summary>
-		/// The value of a property, or of a get_ or Get method, by name.
-		/// </summary>
 		internal static object GetMember(object Instance, string Name)
 		{
-			for (Type T = Instance.GetType(); T != null; T = T.BaseType)
-			{
-				foreach (PropertyInfo P in T.GetProperties(Members))
-					if (string.Equals(P.Name, Name, StringComparison.OrdinalIgnoreCase) && P.GetIndexParameters().Length == 0 && P.GetGetMethod(true) != null)
-						return Invoke(P.GetGetMethod(true), Instance);
-				MethodInfo M = FindMethod(T, "get_", "Get", Name, 0);
-				if (M != null)
-					return Invoke(M, Instance);
-			}
-			return null;
+			PropertyInfo P = FindMember(Instance.GetType(), Name) as PropertyInfo;
+			return P == null || P.GetGetMethod(true) == null ? null : Invoke(P.GetGetMethod(true), Instance);
 		}
 
 		internal static void SetMember(object Instance, MemberInfo Member, object Value)
 		{
-			MethodInfo Setter = Member is PropertyInfo ? ((PropertyInfo)Member).GetSetMethod(true) : Member is EventInfo ? ((EventInfo)Member).GetAddMethod(true) : (MethodInfo)Member;
-			if (Setter == null || Setter.GetParameters().Length != 1)
+			MethodInfo Setter = Member is PropertyInfo ? ((PropertyInfo)Member).GetSetMethod(true) : ((EventInfo)Member).GetAddMethod(true);
+			if (Setter == null)
 				throw new EReadError(string.Format("Property {0} is read-only", Member.Name));
 			Invoke(Setter, Instance, Value);
 		}
@@ -545,8 +440,7 @@ namespace Elrevia.Vcl
 		}
 
 		/// <summary>
-		/// The class of the root's field of that type name first, then a registered or loaded
-		/// component class of that name.
+		/// The class of the root's field of that type name first, then a registered class.
 		/// </summary>
 		internal Type FindComponentClass(string ClassName)
 		{
@@ -578,17 +472,12 @@ namespace Elrevia.Vcl
 		}
 
 		/// <summary>
-		/// A name, or a dotted path, among the root's components; the first part may also be the
-		/// root itself or a component found globally.
+		/// A name among the root's components, the root itself, or a component found globally.
 		/// </summary>
 		internal Component FindReference(string Name)
 		{
-			string[] Parts = Name.Split('.');
-			Component Result = string.Equals(Parts[0], TComponentHelper.get_Name(FRoot), StringComparison.OrdinalIgnoreCase) ? FRoot
-				: TComponentHelper.FindComponent(FRoot, Parts[0]) ?? Elrevia.Vcl.Units.Classes.FindGlobalComponent(Parts[0]);
-			for (int I = 1; Result != null && I < Parts.Length; I++)
-				Result = TComponentHelper.FindComponent(Result, Parts[I]);
-			return Result;
+			return string.Equals(Name, TComponentHelper.get_Name(FRoot), StringComparison.OrdinalIgnoreCase) ? FRoot
+				: TComponentHelper.FindComponent(FRoot, Name) ?? Elrevia.Vcl.Units.Classes.FindGlobalComponent(Name);
 		}
 
 		internal void CheckValue(TValueType Value)

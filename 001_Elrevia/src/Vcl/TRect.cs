@@ -75,7 +75,6 @@ namespace Elrevia.Vcl
 
     public TPoint BottomRight
     {
-      get { return TPoint.Create(Right, Bottom); }
       set { Right = value.X; Bottom = value.Y; }
     }
   }

@@ -10,16 +10,17 @@ namespace Elrevia.Vcl
     [TUnitName("Elrevia.Vcl.Controls")]
     public class TSizeConstraints : MarshalByRefObject
     {
-        internal TControl FControl;
         internal TConstraintSize FMaxHeight;
         internal TConstraintSize FMaxWidth;
         internal TConstraintSize FMinHeight;
         internal TConstraintSize FMinWidth;
         internal TNotifyEvent FOnChange;
 
+        /// <summary>
+        /// Control hears of changes through the OnChange it sets; the constraints keep no link back.
+        /// </summary>
         public TSizeConstraints(TControl Control)
         {
-            FControl = Control;
         }
 
         /// <summary>
@@ -79,11 +80,6 @@ namespace Elrevia.Vcl
             FMinWidth = S.FMinWidth;
             FMaxWidth = S.FMaxWidth;
             Change();
-        }
-
-        public TNotifyEvent get_OnChange()
-        {
-            return FOnChange;
         }
 
         public void set_OnChange(TNotifyEvent Value)

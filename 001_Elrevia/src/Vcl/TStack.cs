@@ -3,14 +3,10 @@ using Elrevia.Delphi;
 namespace Elrevia.Vcl
 {
 	/// <summary>
-	/// Last in, first out.
+	/// Last in, first out; the menu unit keeps one of shortcut items.
 	/// </summary>
 	[TUnitName("Elrevia.Vcl.Classes")]
 	public class TStack : TOrderedList
 	{
-		protected internal override void PushItem(object AItem)
-		{
-			FList.Add(AItem);
-		}
 	}
 }

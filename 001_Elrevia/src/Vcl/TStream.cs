@@ -41,19 +41,6 @@ namespace Elrevia.Vcl
 			SetLength(NewSize);
 		}
 
-		public int Read(ref byte Buffer, int Count)
-		{
-			byte[] B = new byte[Math.Max(Count, 1)];
-			int Result = Read(B, 0, Count);
-			Buffer = B[0];
-			return Result;
-		}
-
-		public int Read(ref byte[] Buffer, int Count)
-		{
-			return Read(Buffer, 0, Count);
-		}
-
 		public int Write(byte[] Buffer, int Count)
 		{
 			Write(Buffer, 0, Count);

@@ -14,9 +14,7 @@ namespace Elrevia.Vcl
 		internal List<KeyValuePair<string, object>> FList = new List<KeyValuePair<string, object>>();
 		internal bool FSorted;
 		internal TDuplicates FDuplicates = TDuplicates.dupIgnore;
-		internal bool FCaseSensitive;
 		internal TNotifyEvent FOnChange;
-		internal TNotifyEvent FOnChanging;
 
 		public bool Sorted
 		{
@@ -38,31 +36,10 @@ namespace Elrevia.Vcl
 			set { FDuplicates = value; }
 		}
 
-		public bool CaseSensitive
-		{
-			get { return FCaseSensitive; }
-			set
-			{
-				FCaseSensitive = value;
-				if (FSorted)
-				{
-					FSorted = false;
-					Sort();
-					FSorted = true;
-				}
-			}
-		}
-
 		public event TNotifyEvent OnChange
 		{
 			add { FOnChange = value; }
 			remove { if (FOnChange == value) FOnChange = null; }
-		}
-
-		public event TNotifyEvent OnChanging
-		{
-			add { FOnChanging = value; }
-			remove { if (FOnChanging == value) FOnChanging = null; }
 		}
 
 		protected internal override string Get(int Index)
@@ -85,7 +62,6 @@ namespace Elrevia.Vcl
 		protected internal override void PutObject(int Index, object AObject)
 		{
 			Check(Index);
-			Changing();
 			FList[Index] = new KeyValuePair<string, object>(FList[Index].Key, AObject);
 			Changed();
 		}
@@ -98,22 +74,14 @@ namespace Elrevia.Vcl
 			if (FSorted)
 				throw new EStringListError("Operation not allowed on sorted list");
 			Check(Index);
-			Changing();
 			FList[Index] = new KeyValuePair<string, object>(S, FList[Index].Value);
 			Changed();
 		}
 
 		protected internal override void SetUpdateState(bool Updating)
 		{
-			if (Updating)
-				Changing();
-			else
+			if (!Updating)
 				Changed();
-		}
-
-		protected internal override int CompareStrings(string S1, string S2)
-		{
-			return string.Compare(S1, S2, FCaseSensitive ? StringComparison.CurrentCulture : StringComparison.CurrentCultureIgnoreCase);
 		}
 
 		public override int Add(string S)
@@ -152,7 +120,6 @@ namespace Elrevia.Vcl
 		public override void Delete(int Index)
 		{
 			Check(Index);
-			Changing();
 			FList.RemoveAt(Index);
 			Changed();
 		}
@@ -161,7 +128,6 @@ namespace Elrevia.Vcl
 		{
 			if (FList.Count == 0)
 				return;
-			Changing();
 			FList.Clear();
 			Changed();
 		}
@@ -216,7 +182,6 @@ namespace Elrevia.Vcl
 		{
 			if (FSorted || FList.Count < 2)
 				return;
-			Changing();
 			int[] Order = new int[FList.Count];
 			for (int I = 0; I < Order.Length; I++)
 				Order[I] = I;
@@ -228,12 +193,6 @@ namespace Elrevia.Vcl
 			Changed();
 		}
 
-		protected internal virtual void Changing()
-		{
-			if (FUpdateCount == 0 && FOnChanging != null)
-				FOnChanging(this);
-		}
-
 		protected internal virtual void Changed()
 		{
 			if (FUpdateCount == 0 && FOnChange != null)
@@ -242,7 +201,6 @@ namespace Elrevia.Vcl
 
 		private void InsertItem(int Index, string S, object AObject)
 		{
-			Changing();
 			FList.Insert(Index, new KeyValuePair<string, object>(S, AObject));
 			Changed();
 		}

@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using Elrevia.Delphi;
 
 namespace Elrevia.Vcl
@@ -71,41 +70,6 @@ namespace Elrevia.Vcl
 			return GetObject(Index);
 		}
 
-		public void set_Objects(int Index, object Value)
-		{
-			PutObject(Index, Value);
-		}
-
-		/// <summary>
-		/// The lines joined by CR LF, the last one ended too; setting splits at CR, LF or CR LF.
-		/// </summary>
-		public string Text
-		{
-			get
-			{
-				StringBuilder S = new StringBuilder();
-				for (int I = 0; I < Count; I++)
-					S.Append(Get(I)).Append("\r\n");
-				return S.ToString();
-			}
-			set
-			{
-				BeginUpdate();
-				try
-				{
-					Clear();
-					string[] Lines = value.Replace("\r\n", "\n").Replace('\r', '\n').Split('\n');
-					int Last = Lines.Length - (Lines[Lines.Length - 1].Length == 0 ? 1 : 0);
-					for (int I = 0; I < Last; I++)
-						Add(Lines[I]);
-				}
-				finally
-				{
-					EndUpdate();
-				}
-			}
-		}
-
 		public virtual int Add(string S)
 		{
 			int Result = GetCount();
@@ -151,35 +115,9 @@ namespace Elrevia.Vcl
 			return -1;
 		}
 
-		public int IndexOfObject(object AObject)
-		{
-			for (int I = 0; I < GetCount(); I++)
-				if (GetObject(I) == AObject)
-					return I;
-			return -1;
-		}
-
 		protected internal virtual int CompareStrings(string S1, string S2)
 		{
 			return string.Compare(S1, S2, StringComparison.CurrentCultureIgnoreCase);
-		}
-
-		public virtual void Exchange(int Index1, int Index2)
-		{
-			BeginUpdate();
-			try
-			{
-				string S = Get(Index1);
-				object O = GetObject(Index1);
-				Put(Index1, Get(Index2));
-				PutObject(Index1, GetObject(Index2));
-				Put(Index2, S);
-				PutObject(Index2, O);
-			}
-			finally
-			{
-				EndUpdate();
-			}
 		}
 
 		/// <summary>

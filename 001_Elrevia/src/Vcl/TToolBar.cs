@@ -118,9 +118,6 @@ namespace Elrevia.Vcl
             RepositionButtons(Index);
         }
 
-        /// <summary>
-        /// Pushes the button's state bits to its native entry.
-        /// </summary>
         public void UpdateButton(int Index)
         {
             if (HandleAllocated()) Perform(1041u, (IntPtr)Index, (IntPtr)this[Index].GetButtonState());

@@ -4,7 +4,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using System.Security.Permissions;
 
 namespace Elrevia.Vcl
 {
@@ -43,7 +42,6 @@ namespace Elrevia.Vcl
         internal TBevelCut FBevelInner;
         internal TBevelCut FBevelOuter;
         internal TBevelWidth FBevelWidth;
-        internal TImeMode FImeMode;
         internal IDockManager FDockManager;
         internal TNotifyEvent FOnEnter;
         internal TNotifyEvent FOnExit;
@@ -54,7 +52,6 @@ namespace Elrevia.Vcl
         internal TDockOverEvent FOnDockOver;
         internal TGetSiteInfoEvent FOnGetSiteInfo;
         internal TUnDockEvent FOnUnDock;
-        internal TAlignPositionEvent FOnAlignPosition;
 
         private const int WM_DESTROY = 2;
         private const int WM_SIZE = 5;
@@ -65,7 +62,6 @@ namespace Elrevia.Vcl
         private const int WM_GETTEXTLENGTH = 14;
         private const int WM_PAINT = 15;
         private const int WM_ERASEBKGND = 20;
-        private const int WM_WINDOWPOSCHANGED = 71;
         private const int WM_NOTIFY = 78;
         private const int WM_CONTEXTMENU = 123;
         private const int WM_NCDESTROY = 130;
@@ -73,8 +69,6 @@ namespace Elrevia.Vcl
         private const int WM_KEYDOWN = 256;
         private const int WM_KEYUP = 257;
         private const int WM_CHAR = 258;
-        private const int WM_SYSKEYDOWN = 260;
-        private const int WM_SYSKEYUP = 261;
         private const int WM_COMMAND = 273;
         private const int WM_CTLCOLORMSGBOX = 306;
         private const int WM_CTLCOLORSTATIC = 312;
@@ -90,19 +84,15 @@ namespace Elrevia.Vcl
         private const int CM_PARENTCTL3DCHANGED = 45073;
         private const int CM_TEXTCHANGED = 45074;
         private const int CM_SHOWINGCHANGED = 45081;
-        private const int CM_ENTER = 45082;
-        private const int CM_EXIT = 45083;
         private const int CM_PARENTSHOWHINTCHANGED = 45091;
         private const int CM_SYSCOLORCHANGE = 45092;
         private const int CM_TABSTOPCHANGED = 45096;
-        private const int CM_SYSFONTCHANGED = 45109;
         private const int CM_BORDERCHANGED = 45115;
         private const int CM_PARENTBIDIMODECHANGED = 45117;
         private const int CM_PARENTBACKGROUNDCHANGED = 45136;
         private const int CM_PARENTFONTCHANGED = 45320;
         private const int CN_BASE = 48128;
         private const uint WS_CHILD = 0x40000000;
-        private const uint WS_VISIBLE = 0x10000000;
         private const uint WS_CLIPSIBLINGS = 0x04000000;
         private const uint WS_CLIPCHILDREN = 0x02000000;
         private const uint WS_BORDER = 0x00800000;
@@ -594,16 +584,8 @@ namespace Elrevia.Vcl
         /// </summary>
         protected internal virtual void PaintWindow([THandle] IntPtr DC)
         {
-            TMessage LMessage = new TMessage(WM_PAINT, DC, IntPtr.Zero);
-            object LBoxed = LMessage;
-            DefaultHandlerOfClass(ref LBoxed);
-        }
-
-        private void DefaultHandlerOfClass(ref object Message)
-        {
-            TMessage M = Messages.UnwrapMessage(Message);
             if (WindowHandle != IntPtr.Zero)
-                M.Result = FDefWndProc(WindowHandle, (uint)M.Msg, M.WParam, M.LParam);
+                FDefWndProc(WindowHandle, WM_PAINT, DC, IntPtr.Zero);
         }
 
         /// <summary>
@@ -739,18 +721,10 @@ namespace Elrevia.Vcl
                 DefaultHandler(ref LMessage);
         }
 
-        [Elrevia.Delphi.MessageMethod(WM_SETFOCUS)]
-        public virtual void WMSetFocus(ref TWMSetFocus Message)
-        {
-            object LMessage = Message;
-            DefaultHandler(ref LMessage);
-            Controls.SetImeMode(WindowHandle, FImeMode);
-        }
-
         [Elrevia.Delphi.MessageMethod(WM_KEYDOWN)]
         public virtual void WMKeyDown(ref TWMKey Message)
         {
-            if (!DoKeyDown(ref Message))
+            if (!DoKey(ref Message, FOnKeyDown))
             {
                 object LMessage = Message;
                 DefaultHandler(ref LMessage);
@@ -760,7 +734,7 @@ namespace Elrevia.Vcl
         [Elrevia.Delphi.MessageMethod(WM_KEYUP)]
         public virtual void WMKeyUp(ref TWMKey Message)
         {
-            if (!DoKeyUp(ref Message))
+            if (!DoKey(ref Message, FOnKeyUp))
             {
                 object LMessage = Message;
                 DefaultHandler(ref LMessage);
@@ -778,49 +752,25 @@ namespace Elrevia.Vcl
         }
 
         /// <summary>
-        /// A key is the control's to handle when the OnKeyDown handler leaves it non-zero; a
-        /// handler that sets it to zero has eaten it.
+        /// A key is the control's to handle when the OnKeyDown/OnKeyUp handler leaves it non-zero;
+        /// a handler that sets it to zero has eaten it.
         /// </summary>
-        internal bool DoKeyDown(ref TWMKey Message)
+        private bool DoKey(ref TWMKey Message, TKeyEvent Handler)
         {
             ushort LKey = (ushort)Message.CharCode;
-            KeyDown(ref LKey, Forms.KeyDataToShiftState((int)Message.KeyData));
+            if (Handler != null)
+                Handler(this, ref LKey, Forms.KeyDataToShiftState((int)Message.KeyData));
             Message.OriginalMessage.WParam = (IntPtr)LKey;
             return LKey == 0;
         }
 
-        internal bool DoKeyUp(ref TWMKey Message)
-        {
-            ushort LKey = (ushort)Message.CharCode;
-            KeyUp(ref LKey, Forms.KeyDataToShiftState((int)Message.KeyData));
-            Message.OriginalMessage.WParam = (IntPtr)LKey;
-            return LKey == 0;
-        }
-
-        internal bool DoKeyPress(ref TWMKey Message)
+        private bool DoKeyPress(ref TWMKey Message)
         {
             char LKey = (char)Message.CharCode;
-            KeyPress(ref LKey);
+            if (FOnKeyPress != null)
+                FOnKeyPress(this, ref LKey);
             Message.OriginalMessage.WParam = (IntPtr)LKey;
             return LKey == '\0';
-        }
-
-        protected internal virtual void KeyDown(ref ushort Key, TShiftState Shift)
-        {
-            if (FOnKeyDown != null)
-                FOnKeyDown(this, ref Key, Shift);
-        }
-
-        protected internal virtual void KeyUp(ref ushort Key, TShiftState Shift)
-        {
-            if (FOnKeyUp != null)
-                FOnKeyUp(this, ref Key, Shift);
-        }
-
-        protected internal virtual void KeyPress(ref char Key)
-        {
-            if (FOnKeyPress != null)
-                FOnKeyPress(this, ref Key);
         }
 
         /// <summary>
@@ -839,9 +789,6 @@ namespace Elrevia.Vcl
             Broadcast(Message.OriginalMessage);
         }
 
-        /// <summary>
-        /// Sends the message to each child in turn until one sets its Result.
-        /// </summary>
         public void Broadcast(TMessage Message)
         {
             for (int I = 0; I < ControlCount; I++)
@@ -853,30 +800,6 @@ namespace Elrevia.Vcl
             }
         }
 
-        [Elrevia.Delphi.MessageMethod(CM_ENTER)]
-        public virtual void CMEnter(ref TMessage Message)
-        {
-            DoEnter();
-        }
-
-        [Elrevia.Delphi.MessageMethod(CM_EXIT)]
-        public virtual void CMExit(ref TMessage Message)
-        {
-            DoExit();
-        }
-
-        protected internal virtual void DoEnter()
-        {
-            if (FOnEnter != null)
-                FOnEnter(this);
-        }
-
-        protected internal virtual void DoExit()
-        {
-            if (FOnExit != null)
-                FOnExit(this);
-        }
-
         [Elrevia.Delphi.MessageMethod(CM_TEXTCHANGED)]
         public virtual void CMTextChanged(ref TMessage Message)
         {
@@ -884,9 +807,6 @@ namespace Elrevia.Vcl
             DefaultHandler(ref LMessage);
         }
 
-        /// <summary>
-        /// Shows or hides the window to match Showing.
-        /// </summary>
         [Elrevia.Delphi.MessageMethod(CM_SHOWINGCHANGED)]
         public virtual void CMShowingChanged(ref TMessage Message)
         {
@@ -1263,9 +1183,6 @@ namespace Elrevia.Vcl
             return base.GetClientRect();
         }
 
-        /// <summary>
-        /// The screen position of the client area's top-left corner.
-        /// </summary>
         protected internal override TPoint GetClientOrigin()
         {
             TPoint LPoint = Types.Point(0, 0);
@@ -1337,27 +1254,18 @@ namespace Elrevia.Vcl
         }
 
         /// <summary>
-        /// Docks the children in Rect in the order top, bottom, left, right, client, custom: each
-        /// aligned child takes a strip off the remaining rectangle (with its margins when
+        /// Docks the children in Rect in the order top, bottom, left, right, client: each aligned
+        /// child takes a strip off the remaining rectangle (with its margins when
         /// AlignWithMargins). Children aligned alNone that are anchored right or bottom then keep
-        /// their distance to those edges.
+        /// their distance to those edges; alCustom ones keep their bounds.
         /// </summary>
         protected internal virtual void AlignControls(TControl AControl, ref TRect Rect)
         {
             AdjustClientRect(ref Rect);
             TRect LWhole = Rect;
-            foreach (TAlign LAlign in new[] { TAlign.alTop, TAlign.alBottom, TAlign.alLeft, TAlign.alRight, TAlign.alClient, TAlign.alCustom, TAlign.alNone })
-            {
-                System.Collections.Generic.List<TControl> LList = AlignList(AControl, LAlign);
-                TAlignInfo LInfo = new TAlignInfo();
-                LInfo.AlignList = LList;
-                LInfo.Align = LAlign;
-                for (int I = 0; I < LList.Count; I++)
-                {
-                    LInfo.ControlIndex = I;
-                    AlignOne(LList[I], ref Rect, LWhole, LInfo);
-                }
-            }
+            foreach (TAlign LAlign in new[] { TAlign.alTop, TAlign.alBottom, TAlign.alLeft, TAlign.alRight, TAlign.alClient, TAlign.alNone })
+                foreach (TControl C in AlignList(AControl, LAlign))
+                    AlignOne(C, ref Rect, LWhole);
         }
 
         /// <summary>
@@ -1404,7 +1312,7 @@ namespace Elrevia.Vcl
             }
         }
 
-        private void AlignOne(TControl C, ref TRect Rect, TRect Whole, TAlignInfo Info)
+        private void AlignOne(TControl C, ref TRect Rect, TRect Whole)
         {
             TMargins M = C.Margins;
             bool LWithMargins = C.AlignWithMargins;
@@ -1430,9 +1338,6 @@ namespace Elrevia.Vcl
                     break;
                 case TAlign.alClient:
                     L = Rect.Left + ML; T = Rect.Top + MT; W = Rect.Right - Rect.Left - ML - MR; H = Rect.Bottom - Rect.Top - MT - MB;
-                    break;
-                case TAlign.alCustom:
-                    CustomAlignPosition(C, ref L, ref T, ref W, ref H, ref Rect, Info);
                     break;
                 case TAlign.alNone:
                     AnchorPosition(C, Whole, ref L, ref T, ref W, ref H);
@@ -1488,15 +1393,6 @@ namespace Elrevia.Vcl
                 else
                     T = LParentH - (LSize.Y - C.FAnchorRules.Y);
             }
-        }
-
-        /// <summary>
-        /// An alCustom child is placed by OnAlignPosition; without a handler it keeps its bounds.
-        /// </summary>
-        protected internal virtual void CustomAlignPosition(TControl Control, ref int NewLeft, ref int NewTop, ref int NewWidth, ref int NewHeight, ref TRect AlignRect, TAlignInfo AlignInfo)
-        {
-            if (FOnAlignPosition != null)
-                FOnAlignPosition(this, Control, ref NewLeft, ref NewTop, ref NewWidth, ref NewHeight, ref AlignRect, AlignInfo);
         }
 
         /// <summary>
@@ -2016,15 +1912,6 @@ namespace Elrevia.Vcl
             set { if (FBevelWidth != value) { FBevelWidth = value; Perform(CM_BORDERCHANGED, IntPtr.Zero, IntPtr.Zero); } }
         }
 
-        /// <summary>
-        /// The input method state the control wants; it is applied whenever it gets the focus.
-        /// </summary>
-        public TImeMode ImeMode
-        {
-            get { return FImeMode; }
-            set { FImeMode = value; }
-        }
-
         public TNotifyEvent get_OnEnter() { return FOnEnter; }
         public void set_OnEnter(TNotifyEvent Value) { FOnEnter = Value; }
         public event TNotifyEvent OnEnter { add { set_OnEnter(value); } remove { if (get_OnEnter() == value) set_OnEnter(null); } }
@@ -2060,10 +1947,6 @@ namespace Elrevia.Vcl
         public TUnDockEvent get_OnUnDock() { return FOnUnDock; }
         public void set_OnUnDock(TUnDockEvent Value) { FOnUnDock = Value; }
         public event TUnDockEvent OnUnDock { add { set_OnUnDock(value); } remove { if (get_OnUnDock() == value) set_OnUnDock(null); } }
-
-        public TAlignPositionEvent get_OnAlignPosition() { return FOnAlignPosition; }
-        public void set_OnAlignPosition(TAlignPositionEvent Value) { FOnAlignPosition = Value; }
-        public event TAlignPositionEvent OnAlignPosition { add { set_OnAlignPosition(value); } remove { if (get_OnAlignPosition() == value) set_OnAlignPosition(null); } }
         #endregion
 
         static TWinControl()

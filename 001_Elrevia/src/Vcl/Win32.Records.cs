@@ -98,12 +98,6 @@ namespace Elrevia.Vcl
     public int code;
   }
 
-  public struct tagNMBCDROPDOWN
-  {
-    public tagNMHDR hdr;
-    public TRect rcButton;
-  }
-
   public struct tagDRAWITEMSTRUCT
   {
     public uint CtlType, CtlID, itemID, itemAction, itemState;
@@ -115,20 +109,6 @@ namespace Elrevia.Vcl
   public struct tagINITCOMMONCONTROLSEX
   {
     public uint dwSize, dwICC;
-  }
-
-  public struct _IMAGEINFO
-  {
-    public IntPtr hbmImage, hbmMask;
-    public int Unused1, Unused2;
-    public TRect rcImage;
-  }
-
-  public struct BUTTON_IMAGELIST
-  {
-    public IntPtr himl;
-    public TRect margin;
-    public uint uAlign;
   }
 
   public struct tagLVITEM
@@ -160,19 +140,6 @@ namespace Elrevia.Vcl
     public uint stateMask, state;
   }
 
-  public struct tagLVFINDINFO
-  {
-    public uint flags;
-    public IntPtr psz, lParam;
-  }
-
-  public struct tagLVHITTESTINFO
-  {
-    public TPoint pt;
-    public uint flags;
-    public int iItem, iSubItem;
-  }
-
   public struct tagTCITEM
   {
     public uint mask, dwState, dwStateMask;
@@ -197,16 +164,12 @@ namespace Elrevia.Vcl
     public IntPtr dwData, iString;
   }
 
-  // Only named by the shell and spooler units; nothing fills or reads their fields.
-  public struct _NOTIFYICONDATA
-  {
-  }
-
-  public struct _PRINTER_INFO_4
-  {
-  }
-
-  public struct _PRINTER_INFO_5
-  {
-  }
+  // Only named by declarations nothing in the build calls; nothing fills or reads their fields.
+  public struct _NOTIFYICONDATA { }
+  public struct _IMAGEINFO { }
+  public struct BUTTON_IMAGELIST { }
+  public struct tagLVFINDINFO { }
+  public struct tagLVHITTESTINFO { }
+  public struct _PRINTER_INFO_4 { }
+  public struct _PRINTER_INFO_5 { }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Reflection;
 using System.Threading;
 using Elrevia.Delphi;
 
@@ -78,32 +77,11 @@ namespace Elrevia.Vcl.Units
 			FClasses[T.Name] = T;
 		}
 
-		/// <summary>
-		/// A registered class, or else a component class of that name in a loaded assembly.
-		/// </summary>
 		public static Type GetClass(string AClassName)
 		{
 			Type Result;
-			if (FClasses.TryGetValue(AClassName, out Result))
-				return Result;
-			foreach (Assembly A in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type[] Types;
-				if (A.IsDynamic)
-					continue;
-				try
-				{
-					Types = A.GetTypes();
-				}
-				catch (ReflectionTypeLoadException E)
-				{
-					Types = E.Types;
-				}
-				foreach (Type T in Types)
-					if (T != null && T.Name == AClassName && !T.IsAbstract && typeof(Component).IsAssignableFrom(T))
-						return FClasses[AClassName] = T;
-			}
-			return null;
+			FClasses.TryGetValue(AClassName, out Result);
+			return Result;
 		}
 
 		public static void RegisterIntegerConsts(Type AIntegerType, TIdentToInt AIdentToInt, TIntToIdent AIntToIdent)

@@ -9,8 +9,6 @@ namespace Elrevia.Vcl.Units
 	internal sealed class CommCtrl
 	{
 		internal const uint TCM_HITTEST = 4877;
-		internal const uint BCM_SETSHIELD = 5644;
-		internal const int BCN_DROPDOWN = -1248;
 		[DllImport("comctl32.dll", CharSet = CharSet.Ansi, SetLastError = true, EntryPoint = "InitCommonControls")]
 		[SuppressUnmanagedCodeSecurity()]
 		internal extern static void InitCommonControls();

@@ -142,18 +142,10 @@ namespace Elrevia.Vcl.Units
 			private static TWMPrint TWMPrint;
 			private static TWMPrint TWMPrintClient;
 		}
-		// The control notifications (CN_) are the window messages reflected back to the control,
-		// offset by 0xBC00; the control messages (CM_) start at 0xB000.
 		public const int WM_SETTEXT = 12;
 		public const int WM_ERASEBKGND = 20;
 		public const int WM_LBUTTONDOWN = 513;
 		public const int WM_LBUTTONDBLCLK = 515;
-		public const int CM_DIALOGKEY = 45061;
-		public const int CM_DIALOGCHAR = 45062;
-		public const int CN_NOTIFY = 48206;
-		public const int CN_COMMAND = 48401;
-		public const int CN_CTLCOLORBTN = 48437;
-		public const int CN_CTLCOLORSTATIC = 48440;
 		/// <summary>
 		/// Both parameters are passed by reference, so the window procedure receives pointers to
 		/// the two values and can write results back through them.

@@ -14,14 +14,8 @@ namespace Elrevia.Vcl.Units
 	public sealed partial class Windows
 	{
 		private const string user32 = "user32.dll", gdi32 = "gdi32.dll", kernel32 = "kernel32.dll", advapi32 = "advapi32.dll";
-		internal const uint BM_SETSTYLE = 244;
-		internal const int BN_CLICKED = 0;
-		internal const int BS_MULTILINE = 8192;
 		internal const int GWL_WNDPROC = -4;
-		internal const int GWL_STYLE = -16;
-		internal const int NULL_BRUSH = 5;
 		internal const int SM_CYICON = 12;
-		internal const int VER_PLATFORM_WIN32_NT = 2;
 		internal const int VK_TAB = 9;
 		internal const int VK_SHIFT = 16;
 		internal const int VK_CONTROL = 17;
@@ -126,8 +120,6 @@ namespace Elrevia.Vcl.Units
 		internal static extern LongBool IsChild([THandle] IntPtr hWndParent, [THandle] IntPtr hWnd);
 		[DllImport(user32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
 		[return: THandle] internal static extern IntPtr GetParent([THandle] IntPtr hWnd);
-		[DllImport(user32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
-		[return: THandle] internal static extern IntPtr SetParent([THandle] IntPtr hWndChild, [THandle] IntPtr hWndNewParent);
 		[DllImport(user32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
 		[return: THandle] internal static extern IntPtr GetWindow([THandle] IntPtr hWnd, uint uCmd);
 		[DllImport(user32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
@@ -274,15 +266,11 @@ namespace Elrevia.Vcl.Units
 		[DllImport(user32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
 		internal static extern int DrawTextEx([THandle] IntPtr hdc, StringBuilder lpchText, int cchText, ref TRect lprc, uint format, IntPtr lpdtp);
 		[DllImport(user32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
-		internal static extern LongBool InflateRect(ref TRect lprc, int dx, int dy);
-		[DllImport(user32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
 		internal static extern LongBool OffsetRect(ref TRect lprc, int dx, int dy);
 		[DllImport(user32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
 		internal static extern LongBool IntersectRect(out TRect lprcDst, ref TRect lprcSrc1, ref TRect lprcSrc2);
 		[DllImport(user32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
 		internal static extern LongBool IntersectRect(out TRect lprcDst, ref TRect lprcSrc1, IntPtr lprcSrc2);
-		[DllImport(user32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
-		internal static extern LongBool IntersectClipRect([THandle] IntPtr hdc, int left, int top, int right, int bottom);
 
 		// gdi32
 		[DllImport(gdi32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
@@ -357,6 +345,8 @@ namespace Elrevia.Vcl.Units
 		internal static extern LongBool SetViewportOrgEx([THandle] IntPtr hdc, int x, int y, IntPtr lppt);
 		[DllImport(gdi32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
 		internal static extern int GetClipBox([THandle] IntPtr hdc, out TRect lprect);
+		[DllImport(gdi32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
+		internal static extern int IntersectClipRect([THandle] IntPtr hdc, int left, int top, int right, int bottom);
 		[DllImport(gdi32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
 		internal static extern int ExcludeClipRect([THandle] IntPtr hdc, int left, int top, int right, int bottom);
 		[DllImport(gdi32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
