@@ -1,8 +1,7 @@
 namespace Elrevia.Delphi
 {
 	/// <summary>
-	/// An open text file, as ITextDeviceFactory opens and closes it. Nothing in the program opens
-	/// one, so it carries nothing yet.
+	/// An open text file, as ITextDeviceFactory opens and closes it; nothing in the program opens one.
 	/// </summary>
 	public class Text
 	{

@@ -94,15 +94,6 @@ namespace Elrevia.Delphi.Units
 		}
 
 		/// <summary>
-		/// Removes Count characters from the 1-based Index, as far as S reaches.
-		/// </summary>
-		public static void bea(ref string S, int Index, int Count)
-		{
-			if (S != null && Index >= 1 && Index <= S.Length && Count > 0)
-				S = S.Remove(Index - 1, global::System.Math.Min(Count, S.Length - Index + 1));
-		}
-
-		/// <summary>
 		/// The 1-based place of the first Substr in S, 0 when it is not there.
 		/// </summary>
 		public static int Pos(string Substr, string S)
@@ -150,15 +141,6 @@ namespace Elrevia.Delphi.Units
 		public static dynamic bdb(object AObject)
 		{
 			return TObjectHelper.ClassType(AObject);
-		}
-
-		/// <summary>
-		/// AObject seen through a class helper: the helper's members act on the object itself, so
-		/// the object is its own view and comes back as it is.
-		/// </summary>
-		public static object bcy(object AObject, global::System.Type AHelper)
-		{
-			return AObject;
 		}
 
 		public static dynamic TypeHandleToClass(global::System.RuntimeTypeHandle AHandle)

@@ -15,8 +15,7 @@ namespace Elrevia.Vcl
     }
 
     /// <summary>
-    /// EnumDisplayMonitors callback that adds one TMonitor per display to the list, numbered in
-    /// enumeration order.
+    /// EnumDisplayMonitors callback that adds one TMonitor per display to the list.
     /// </summary>
     internal class MonitorEnumerator
     {
@@ -33,7 +32,6 @@ namespace Elrevia.Vcl
         {
             TMonitor Monitor = new TMonitor();
             Monitor.FHandle = hm;
-            Monitor.FMonitorNum = FList.Count;
             FList.Add(Monitor);
             return true;
         }

@@ -40,9 +40,7 @@ namespace Elrevia.Vcl
 
         public virtual bool Execute(System.ComponentModel.Component AComponent)
         {
-            FAction.ActionComponent = AComponent;
-            try { return FAction.Execute(); }
-            finally { if (FAction != null) FAction.ActionComponent = null; }
+            return FAction.Execute();
         }
 
         public virtual bool Update() { return FAction.Update(); }
@@ -58,8 +56,8 @@ namespace Elrevia.Vcl
         public virtual bool IsOnExecuteLinked() { return FAction != null; }
 
         protected internal virtual void SetCaption(string Value) { }
-        protected internal virtual void SetChecked(bool Value) { }
         protected internal virtual void SetEnabled(bool Value) { }
+        protected internal virtual void SetChecked(bool Value) { }
         protected internal virtual void SetHint(string Value) { }
         protected internal virtual void SetImageIndex(int Value) { }
         protected internal virtual void SetVisible(bool Value) { }

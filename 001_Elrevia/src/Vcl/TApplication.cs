@@ -22,18 +22,16 @@ namespace Elrevia.Vcl
         internal bool FAutoDragDocking = true;
         internal string FTitle = "";
         internal TForm FMainForm;
+        // Stays null (see ShowHint); the screen releases it once no form is left.
         internal THintWindow FHintWindow;
         internal TControl FHintControl;
         internal TIcon FIcon;
         internal IntPtr FTestLib;
-        internal TList FWindowHooks;
-        internal TExceptionEvent FOnException;
         protected internal bool Disposed_;
 
         public TApplication(Component AOwner)
         {
             TComponentHelper.Create(this, AOwner);
-            FWindowHooks = new TList();
         }
 
         public virtual void Dispose()
@@ -41,7 +39,6 @@ namespace Elrevia.Vcl
             if (!Disposed_)
             {
                 ShowHint = false;
-                FWindowHooks.Free();
                 base.Dispose();
                 Disposed_ = true;
             }
@@ -72,7 +69,7 @@ namespace Elrevia.Vcl
 
         public bool Terminated { get { return FTerminate; } }
 
-        public bool AutoDragDocking { get { return FAutoDragDocking; } set { FAutoDragDocking = value; } }
+        public bool AutoDragDocking { get { return FAutoDragDocking; } }
 
         /// <summary>
         /// Creates a form owned by the application and stores it in Reference. The first form
@@ -112,28 +109,7 @@ namespace Elrevia.Vcl
             tagMSG Msg;
             if ((int)Windows.GetMessage(out Msg, IntPtr.Zero, 0, 0) <= 0)
                 FTerminate = true;
-            else
-                DispatchOne(ref Msg);
-        }
-
-        /// <summary>
-        /// Dispatches every message already queued, without waiting.
-        /// </summary>
-        public void ProcessMessages()
-        {
-            tagMSG Msg;
-            while (!FTerminate && (int)Windows.PeekMessage(out Msg, IntPtr.Zero, 0, 0, 1) != 0)
-            {
-                if (Msg.message == 0x0012)
-                    FTerminate = true;
-                else
-                    DispatchOne(ref Msg);
-            }
-        }
-
-        internal void DispatchOne(ref tagMSG Msg)
-        {
-            if (!IsHintMsg(ref Msg))
+            else if (!IsHintMsg(ref Msg))
             {
                 Windows.TranslateMessage(ref Msg);
                 Windows.DispatchMessage(ref Msg);
@@ -146,42 +122,28 @@ namespace Elrevia.Vcl
         }
 
         /// <summary>
-        /// Hands the exception in System.ExceptObject to OnException, or shows its message.
+        /// Shows the message of the exception in System.ExceptObject.
         /// </summary>
         public void HandleException(object Sender)
         {
-            object E = Elrevia.Delphi.Units.System.ExceptObject;
-            if (!(E is Exception))
-                return;
-            if (FOnException != null)
-                FOnException(Sender, E as Exception);
-            else
-                Windows.MessageBox(FMainForm != null && FMainForm.HandleAllocated() ? FMainForm.Handle : IntPtr.Zero, (E as Exception).Message, FTitle, 0x10);
+            Exception E = Elrevia.Delphi.Units.System.ExceptObject as Exception;
+            if (E != null)
+                Windows.MessageBox(FMainForm != null && FMainForm.HandleAllocated() ? FMainForm.Handle : IntPtr.Zero, E.Message, FTitle, 0x10);
         }
 
-        public TExceptionEvent get_OnException() { return FOnException; }
-        public void set_OnException(TExceptionEvent Value) { FOnException = Value; }
-
         /// <summary>
-        /// Switching hints off cancels the current hint and frees its window. No window is made
-        /// when they are switched on: Controls' initialization does that while the Forms unit, and
-        /// so Forms.HintWindowClass, may still be initializing.
+        /// Switching hints off cancels the current hint. No hint window is made: Controls'
+        /// initialization switches hints on while the Forms unit, and so Forms.HintWindowClass,
+        /// may still be initializing.
         /// </summary>
         public bool ShowHint
         {
             get { return FShowHint; }
             set
             {
-                if (FShowHint == value)
-                    return;
                 FShowHint = value;
                 if (!value)
-                {
                     CancelHint();
-                    if (FHintWindow != null)
-                        FHintWindow.Free();
-                    FHintWindow = null;
-                }
             }
         }
 
@@ -200,23 +162,18 @@ namespace Elrevia.Vcl
         }
 
         /// <summary>
-        /// A key or button press hides the hint; the message itself is never consumed.
+        /// A key or button press cancels the hint; the message itself is never consumed.
         /// </summary>
         public bool IsHintMsg(ref tagMSG Msg)
         {
-            if (FHintWindow != null && FHintWindow.HandleAllocated() && ((Msg.message >= 0x0100 && Msg.message <= 0x0109) || (Msg.message >= 0x0201 && Msg.message <= 0x0209 && Msg.message != 0x0200)))
+            if ((Msg.message >= 0x0100 && Msg.message <= 0x0109) || (Msg.message >= 0x0201 && Msg.message <= 0x0209))
                 CancelHint();
             return false;
         }
 
         public void HintTimerExpired() { CancelHint(); }
 
-        public void CancelHint()
-        {
-            if (FHintWindow != null && FHintWindow.HandleAllocated())
-                FHintWindow.ReleaseHandle();
-            FHintControl = null;
-        }
+        public void CancelHint() { FHintControl = null; }
 
         public void ControlDestroyed(TControl Control)
         {
@@ -240,18 +197,9 @@ namespace Elrevia.Vcl
         }
 
         /// <summary>
-        /// Shows the application's window while any form is visible.
+        /// No application window is made (Handle stays zero), so there is none to show or hide.
         /// </summary>
-        public void UpdateVisible()
-        {
-            if (FHandle == IntPtr.Zero)
-                return;
-            bool Visible = false;
-            for (int I = 0; I < Forms.Screen.FormCount; I++)
-                if (Forms.Screen.get_Forms(I).Visible)
-                    Visible = true;
-            Windows.ShowWindow(FHandle, Visible ? 8 : 0);
-        }
+        public void UpdateVisible() { }
 
         public void NotifyForms(int Msg)
         {
@@ -259,14 +207,10 @@ namespace Elrevia.Vcl
                 Forms.Screen.get_Forms(I).Perform((uint)Msg, IntPtr.Zero, IntPtr.Zero);
         }
 
-        public void HookMainWindow(TWindowHook Hook) { FWindowHooks.Add(Hook); }
-
-        public void UnhookMainWindow(TWindowHook Hook)
-        {
-            for (int I = FWindowHooks.Count - 1; I >= 0; I--)
-                if (Classes.DelegatesEqual(FWindowHooks[I] as Delegate, Hook))
-                    FWindowHooks.Delete(I);
-        }
+        /// <summary>
+        /// Nothing hooks the main window, as no application window is made.
+        /// </summary>
+        public void UnhookMainWindow(TWindowHook Hook) { }
 
         /// <summary>
         /// Main-window hook: changed system settings (WM_SETTINGCHANGE, 0x1A) make the screen read

@@ -15,7 +15,6 @@ namespace Elrevia.Vcl
         internal TList FClients;
         internal TNotifyEvent FOnExecute;
         internal TNotifyEvent FOnUpdate;
-        internal Component FActionComponent;
         protected internal bool Disposed_;
 
         public TBasicAction(Component AOwner)
@@ -37,9 +36,6 @@ namespace Elrevia.Vcl
             }
         }
 
-        public void Free() { TObjectHelper.Free(this); }
-
-        public void RemoveFreeNotification(Component AComponent) { TComponentHelper.RemoveFreeNotification(this, AComponent); }
 
         protected internal virtual void Change()
         {
@@ -86,12 +82,6 @@ namespace Elrevia.Vcl
                 return false;
             FOnUpdate(this);
             return true;
-        }
-
-        public Component ActionComponent
-        {
-            get { return FActionComponent; }
-            set { FActionComponent = value; }
         }
 
         public TNotifyEvent get_OnExecute() { return FOnExecute; }

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Elrevia.Delphi;
 using Elrevia.Vcl.Units;
 
@@ -16,7 +15,6 @@ namespace Elrevia.Vcl
 		internal IntPtr FMaskHandle;
 		internal int FWidth;
 		internal int FHeight;
-		internal TBitmapHandleType FHandleType;
 		internal BitmapCanvas FCanvas;
 		protected internal bool Disposed_;
 
@@ -100,13 +98,9 @@ namespace Elrevia.Vcl
 		}
 
 		/// <summary>
-		/// The image is always made device-compatible; the type asked for is kept for readers.
+		/// The image is always made device-compatible; the type asked for is only kept.
 		/// </summary>
-		public TBitmapHandleType HandleType
-		{
-			get { return FHandleType; }
-			set { FHandleType = value; }
-		}
+		public TBitmapHandleType HandleType { get; set; }
 
 		internal IntPtr CreateMask(TColor Color)
 		{
@@ -225,7 +219,6 @@ namespace Elrevia.Vcl
 				return;
 			}
 			SetSize(Bitmap.Width, Bitmap.Height);
-			FHandleType = Bitmap.FHandleType;
 			if (!Empty)
 			{
 				TRect R = Types.Rect(0, 0, FWidth, FHeight);

@@ -4,7 +4,7 @@ using Elrevia.Delphi;
 namespace Elrevia.Vcl
 {
 	/// <summary>
-	/// Tells its owner when the image list it is registered with changes.
+	/// Holds its owner's handler for changes of the image list it is registered with.
 	/// </summary>
 	[TUnitName("Elrevia.Vcl.ImgList")]
 	public class TChangeLink : IDisposable
@@ -12,26 +12,9 @@ namespace Elrevia.Vcl
 		internal TCustomImageList FSender;
 		internal TNotifyEvent FOnChange;
 
-		public TCustomImageList Sender
-		{
-			get { return FSender; }
-			set { FSender = value; }
-		}
-
-		public TNotifyEvent get_OnChange()
-		{
-			return FOnChange;
-		}
-
 		public void set_OnChange(TNotifyEvent Value)
 		{
 			FOnChange = Value;
-		}
-
-		public virtual void Change()
-		{
-			if (FOnChange != null)
-				FOnChange(FSender);
 		}
 
 		/// <summary>
@@ -41,11 +24,6 @@ namespace Elrevia.Vcl
 		{
 			if (FSender != null)
 				FSender.UnRegisterChanges(this);
-		}
-
-		public void Free()
-		{
-			TObjectHelper.Free(this);
 		}
 	}
 }

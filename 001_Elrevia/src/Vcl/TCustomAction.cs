@@ -60,11 +60,7 @@ namespace Elrevia.Vcl
             set { if (FVisible != value) { for (int I = 0; I < FClients.Count; I++) Link(I).SetVisible(value); FVisible = value; Change(); } }
         }
 
-        public THelpContext HelpContext
-        {
-            get { return FHelpContext; }
-            set { if (FHelpContext != value) { FHelpContext = value; Change(); } }
-        }
+        public THelpContext HelpContext { get { return FHelpContext; } }
 
         public THintEvent get_OnHint() { return FOnHint; }
 

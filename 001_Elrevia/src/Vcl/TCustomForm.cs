@@ -19,11 +19,8 @@ namespace Elrevia.Vcl
         internal TModalResult FModalResult;
         internal TFormState FFormState;
         internal TWinControl FActiveControl;
-        internal TWindowState FWindowState;
         internal IDesignerHook FDesigner;
         internal TNotifyEvent FOnCreate;
-        internal TCloseEvent FOnClose;
-        internal TCloseQueryEvent FOnCloseQuery;
 
         /// <summary>
         /// Reads the layout of each form class from the form's own class up to TForm, ancestors
@@ -31,15 +28,7 @@ namespace Elrevia.Vcl
         /// </summary>
         public TCustomForm(Component AOwner) : this(AOwner, 0, default(FormCreateFlags))
         {
-            FFormState |= TFormState.fsCreating;
-            try
-            {
-                ReadLayouts(GetType());
-            }
-            finally
-            {
-                FFormState &= ~TFormState.fsCreating;
-            }
+            ReadLayouts(GetType());
             if (FOnCreate != null)
                 FOnCreate(this);
         }
@@ -148,26 +137,25 @@ namespace Elrevia.Vcl
             set { FModalResult = value; }
         }
 
-        public TFormState FormState { get { return FFormState; } }
-
         public TWinControl ActiveControl
         {
             get { return FActiveControl; }
             set { if (value == null) FActiveControl = null; else FocusControl(value); }
         }
 
+        /// <summary>
+        /// Read from the window's WS_MINIMIZE and WS_MAXIMIZE style bits, which ShowWindow sets.
+        /// </summary>
         public TWindowState WindowState
         {
-            get { return FWindowState; }
-            set
+            get
             {
-                FWindowState = value;
-                if (HandleAllocated() && Visible)
-                    Windows.ShowWindow(Handle, value == TWindowState.wsMinimized ? 6 : value == TWindowState.wsMaximized ? 3 : 1);
+                long Style = HandleAllocated() ? (long)Windows.GetWindowLong(Handle, -16) : 0;
+                return (Style & 0x20000000) != 0 ? TWindowState.wsMinimized : (Style & 0x01000000) != 0 ? TWindowState.wsMaximized : TWindowState.wsNormal;
             }
         }
 
-        public IDesignerHook Designer { get { return FDesigner; } set { FDesigner = value; } }
+        public IDesignerHook Designer { get { return FDesigner; } }
 
         /// <summary>
         /// Showing follows Visible (TWinControl.UpdateShowing); a form's window is a top-level one,
@@ -217,53 +205,23 @@ namespace Elrevia.Vcl
             }
         }
 
-        public virtual bool CloseQuery()
-        {
-            bool CanClose = true;
-            if (FOnCloseQuery != null)
-                FOnCloseQuery(this, ref CanClose);
-            return CanClose;
-        }
-
-        protected internal virtual void DoClose(ref TCloseAction Action)
-        {
-            if (FOnClose != null)
-                FOnClose(this, ref Action);
-        }
-
         /// <summary>
-        /// A modal form only sets ModalResult, which ends its ShowModal loop. Otherwise, unless
-        /// OnCloseQuery or OnClose refuse, closing the main form ends the application and any other
-        /// form is hidden (or freed, when OnClose asks caFree).
+        /// A modal form only sets ModalResult, which ends its ShowModal loop. Closing the main form
+        /// ends the application; any other form is hidden.
         /// </summary>
         public void Close()
         {
             if ((FFormState & TFormState.fsModal) != 0)
-            {
                 ModalResult = TModalResult.mrCancel;
-                return;
-            }
-            if (!CloseQuery())
-                return;
-            TCloseAction Action = TCloseAction.caHide;
-            DoClose(ref Action);
-            if (Action == TCloseAction.caNone)
-                return;
-            if (Forms.Application.MainForm == this)
+            else if (Forms.Application.MainForm == this)
                 Forms.Application.Terminate();
-            else if (Action == TCloseAction.caMinimize)
-                WindowState = TWindowState.wsMinimized;
             else
-            {
                 Visible = false;
-                if (Action == TCloseAction.caFree)
-                    Free();
-            }
         }
 
         /// <summary>
         /// Shows the form with the application's other windows disabled and pumps messages until
-        /// ModalResult is set and OnCloseQuery/OnClose let it close; the form is then hidden.
+        /// ModalResult is set (or the application ends); the form is then hidden.
         /// </summary>
         public virtual TModalResult ShowModal()
         {
@@ -275,20 +233,11 @@ namespace Elrevia.Vcl
                 Show();
                 try
                 {
-                    while (true)
+                    while (FModalResult == TModalResult.mrNone)
                     {
                         Forms.Application.HandleMessage();
                         if (Forms.Application.Terminated)
                             FModalResult = TModalResult.mrCancel;
-                        if (FModalResult != TModalResult.mrNone)
-                        {
-                            TCloseAction Action = CloseQuery() ? TCloseAction.caHide : TCloseAction.caNone;
-                            if (Action != TCloseAction.caNone)
-                                DoClose(ref Action);
-                            if (Action != TCloseAction.caNone || Forms.Application.Terminated)
-                                break;
-                            FModalResult = TModalResult.mrNone;
-                        }
                     }
                 }
                 finally
@@ -330,16 +279,6 @@ namespace Elrevia.Vcl
             base.WMCommand(ref Message);
         }
 
-        public TNotifyEvent get_OnCreate() { return FOnCreate; }
-        public void set_OnCreate(TNotifyEvent Value) { FOnCreate = Value; }
-        public event TNotifyEvent OnCreate { add { set_OnCreate(value); } remove { if (FOnCreate == value) set_OnCreate(null); } }
-
-        public TCloseEvent get_OnClose() { return FOnClose; }
-        public void set_OnClose(TCloseEvent Value) { FOnClose = Value; }
-        public event TCloseEvent OnClose { add { set_OnClose(value); } remove { if (FOnClose == value) set_OnClose(null); } }
-
-        public TCloseQueryEvent get_OnCloseQuery() { return FOnCloseQuery; }
-        public void set_OnCloseQuery(TCloseQueryEvent Value) { FOnCloseQuery = Value; }
-        public event TCloseQueryEvent OnCloseQuery { add { set_OnCloseQuery(value); } remove { if (FOnCloseQuery == value) set_OnCloseQuery(null); } }
+        public event TNotifyEvent OnCreate { add { FOnCreate = value; } remove { if (FOnCreate == value) FOnCreate = null; } }
     }
 }

@@ -12,7 +12,7 @@ namespace Elrevia.Vcl
 	/// one listener about every change.
 	/// </summary>
 	[TUnitName("Elrevia.Vcl.Graphics")]
-	public class TGraphicsObject : MarshalByRefObject, IPersistentObject
+	public class TGraphicsObject : MarshalByRefObject
 	{
 		internal TNotifyEvent FOnChange;
 		internal TResource FResource;
@@ -48,12 +48,6 @@ namespace Elrevia.Vcl
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
-		public TNotifyEvent get_OnChange()
-		{
-			return FOnChange;
-		}
-
-		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void set_OnChange(TNotifyEvent Value)
 		{
 			FOnChange = Value;
@@ -62,36 +56,6 @@ namespace Elrevia.Vcl
 		public virtual void Assign(MarshalByRefObject Source)
 		{
 			TPersistentHelper.Assign(this, Source);
-		}
-
-		protected internal virtual void AssignTo(MarshalByRefObject Dest)
-		{
-			TPersistentHelper.AssignTo(this, Dest);
-		}
-
-		void IPersistentObject.AssignTo(MarshalByRefObject Dest)
-		{
-			AssignTo(Dest);
-		}
-
-		void IPersistentObject.DefineProperties(TFiler Filer)
-		{
-			TPersistentHelper.DefineProperties(this, Filer);
-		}
-
-		MarshalByRefObject IPersistentObject.GetOwner()
-		{
-			return TPersistentHelper.GetOwner(this);
-		}
-
-		public virtual string GetNamePath()
-		{
-			return TPersistentHelper.GetNamePath(this);
-		}
-
-		public virtual IDesignerNotify GetRootDesigner()
-		{
-			return TPersistentHelper.GetRootDesigner(this);
 		}
 
 		public void Free()
@@ -119,11 +83,6 @@ namespace Elrevia.Vcl
 			{
 				arm = new GraphicsObjectFactory();
 				RuntimeHelpers.RunClassConstructor(typeof(TGraphicsObject).TypeHandle);
-			}
-
-			public virtual object CreateInstance()
-			{
-				return new TGraphicsObject();
 			}
 		}
 	}

@@ -5,7 +5,6 @@ namespace Elrevia.Vcl
     /// </summary>
     public struct THintInfo
     {
-        public TControl HintControl;
         public string HintStr;
     }
 }

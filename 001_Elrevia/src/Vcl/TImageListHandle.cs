@@ -4,19 +4,17 @@ using Elrevia.Delphi;
 namespace Elrevia.Vcl
 {
 	/// <summary>
-	/// Owns a native image list: disposing it destroys the list, unless the list is shared with
-	/// others that destroy it themselves.
+	/// Owns a native image list: disposing it destroys the list.
 	/// </summary>
 	[TUnitName("Elrevia.Vcl.ImgList")]
 	public class TImageListHandle : IDisposable
 	{
 		[THandle]
 		public IntPtr Handle;
-		public bool Shared;
 
 		public void Dispose()
 		{
-			if (Handle != IntPtr.Zero && !Shared)
+			if (Handle != IntPtr.Zero)
 				Units.CommCtrl.ImageList_Destroy(Handle);
 			Handle = IntPtr.Zero;
 		}

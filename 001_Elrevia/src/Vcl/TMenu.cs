@@ -14,8 +14,6 @@ namespace Elrevia.Vcl
     {
         internal TMenuItem FItems;
         internal TBiDiMode FBiDiMode;
-        internal bool FParentBiDiMode = true;
-        internal TMenuChangeEvent FOnChange;
         protected internal bool Disposed_;
 
         public TMenu(Component AOwner)
@@ -70,8 +68,6 @@ namespace Elrevia.Vcl
                 UpdateHandle();
                 Windows.DestroyMenu(Old);
             }
-            if (FOnChange != null)
-                FOnChange(this, Source, Rebuild);
         }
 
         /// <summary>
@@ -79,16 +75,12 @@ namespace Elrevia.Vcl
         /// </summary>
         protected internal virtual void UpdateHandle() { }
 
-        public TBiDiMode BiDiMode { get { return FBiDiMode; } set { FBiDiMode = value; FParentBiDiMode = false; } }
-
-        public bool ParentBiDiMode { get { return FParentBiDiMode; } set { FParentBiDiMode = value; } }
-
         /// <summary>
-        /// A popup menu that follows its control's BiDiMode takes it when the control is set.
+        /// A popup menu follows the BiDiMode of the control it is set on.
         /// </summary>
         public void ParentBiDiModeChanged(object AControl)
         {
-            if (FParentBiDiMode && AControl is TControl)
+            if (AControl is TControl)
                 FBiDiMode = (AControl as TControl).BiDiMode;
         }
 

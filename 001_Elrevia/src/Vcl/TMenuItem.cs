@@ -23,7 +23,6 @@ namespace Elrevia.Vcl
         internal string FHint = "";
         internal int FImageIndex = -1;
         internal byte FGroupIndex;
-        internal TShortCut FShortCut;
         internal ushort FCommand;
         internal IntPtr FHandle;
         internal TList FItems;
@@ -71,8 +70,6 @@ namespace Elrevia.Vcl
         [IndexerName("Items")]
         public TMenuItem this[int Index] { get { return FItems[Index] as TMenuItem; } }
 
-        public TMenuItem Parent { get { return FParent; } }
-
         public ushort Command { get { return FCommand; } }
 
         public void Add(TMenuItem Item) { Insert(Count, Item); }
@@ -99,8 +96,6 @@ namespace Elrevia.Vcl
             Item.FOnChange = null;
             MenuChanged(true);
         }
-
-        public int IndexOf(TMenuItem Item) { return FItems == null ? -1 : FItems.IndexOf(Item); }
 
         /// <summary>
         /// Walks up to the root item and returns the menu that holds it, or null.
@@ -235,37 +230,13 @@ namespace Elrevia.Vcl
             set { if (FVisible != value) { FVisible = value; MenuChanged(true); } }
         }
 
-        public bool Default
-        {
-            get { return FDefault; }
-            set { if (FDefault != value) { FDefault = value; MenuChanged(true); } }
-        }
+        public bool Default { get { return FDefault; } }
 
-        public string Hint
-        {
-            get { return FHint; }
-            set { FHint = value; }
-        }
+        public string Hint { get { return FHint; } }
 
-        public int ImageIndex
-        {
-            get { return FImageIndex; }
-            set { if (FImageIndex != value) { FImageIndex = value; MenuChanged(true); } }
-        }
+        public int ImageIndex { get { return FImageIndex; } }
 
-        public void RemoveFreeNotification(Component AComponent) { TComponentHelper.RemoveFreeNotification(this, AComponent); }
-
-        public byte GroupIndex
-        {
-            get { return FGroupIndex; }
-            set { if (FGroupIndex != value) { FGroupIndex = value; MenuChanged(true); } }
-        }
-
-        public TShortCut ShortCut
-        {
-            get { return FShortCut; }
-            set { if (FShortCut != value) { FShortCut = value; MenuChanged(true); } }
-        }
+        public byte GroupIndex { get { return FGroupIndex; } }
 
         public TBasicAction Action
         {
@@ -296,14 +267,10 @@ namespace Elrevia.Vcl
             }
         }
 
-        public TNotifyEvent get_OnClick() { return FOnClick; }
-
-        public void set_OnClick(TNotifyEvent Value) { FOnClick = Value; }
-
         public event TNotifyEvent OnClick
         {
-            add { set_OnClick(value); }
-            remove { if (FOnClick == value) set_OnClick(null); }
+            add { FOnClick = value; }
+            remove { if (FOnClick == value) FOnClick = null; }
         }
 
         public object Tag
@@ -379,8 +346,6 @@ namespace Elrevia.Vcl
                 Instance = new TMenuItem.MetaClass();
                 RuntimeHelpers.RunClassConstructor(typeof(TMenuItem).TypeHandle);
             }
-
-            public virtual object CreateInstance(Component AOwner) { return new TMenuItem(AOwner); }
         }
 
         static TMenuItem()

@@ -3,5 +3,5 @@ namespace Elrevia.Vcl
     /// <summary>
     /// The result a modal form returns; any value but mrNone ends ShowModal.
     /// </summary>
-    public enum TModalResult : int { mrNone = 0, mrOk = 1, mrCancel = 2 }
+    public enum TModalResult : int { mrNone = 0, mrCancel = 2 }
 }

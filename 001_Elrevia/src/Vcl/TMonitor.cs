@@ -13,11 +13,8 @@ namespace Elrevia.Vcl
     public class TMonitor
     {
         internal IntPtr FHandle;
-        internal int FMonitorNum;
 
         public IntPtr Handle { get { return FHandle; } }
-
-        public int MonitorNum { get { return FMonitorNum; } }
 
         internal tagMONITORINFO GetInfo()
         {
@@ -32,9 +29,6 @@ namespace Elrevia.Vcl
         /// </summary>
         public bool Primary { get { return (GetInfo().dwFlags & 1) != 0; } }
 
-        public TRect BoundsRect { get { return GetInfo().rcMonitor; } }
-
-        public TRect WorkareaRect { get { return GetInfo().rcWork; } }
 
         public void Free() { TObjectHelper.Free(this); }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Elrevia.Delphi;
 
 namespace Elrevia.Vcl
@@ -9,23 +8,13 @@ namespace Elrevia.Vcl
 	/// is a raster operation of the canvas and not part of the GDI pen.
 	/// </summary>
 	[TUnitName("Elrevia.Vcl.Graphics")]
-	public class TPen : TGraphicsObject, IDisposable
+	public class TPen : TGraphicsObject
 	{
 		internal TPenMode FMode = TPenMode.pmCopy;
-		protected internal bool Disposed_;
 
 		public TPen()
 		{
 			FResource = Units.Graphics.PenManager.EnterResource(Units.Graphics.DefPenData);
-		}
-
-		public virtual void Dispose()
-		{
-			if (!Disposed_)
-			{
-				Units.Graphics.PenManager.FreeResource(FResource);
-				Disposed_ = true;
-			}
 		}
 
 		internal TPenData Data
@@ -107,13 +96,6 @@ namespace Elrevia.Vcl
 			}
 		}
 
-		[Browsable(false)]
-		[THandle]
-		public IntPtr Handle
-		{
-			get { return GetHandle(); }
-		}
-
 		public TColor Color
 		{
 			get { return Data.Color; }
@@ -121,16 +103,6 @@ namespace Elrevia.Vcl
 			{
 				if (value != Color)
 					Change(D => D.Color = value);
-			}
-		}
-
-		public int Width
-		{
-			get { return Data.Width; }
-			set
-			{
-				if (value != Width)
-					Change(D => D.Width = value);
 			}
 		}
 

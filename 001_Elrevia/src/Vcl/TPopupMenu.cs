@@ -9,17 +9,12 @@ namespace Elrevia.Vcl
     {
         internal bool FAutoPopup = true;
         internal Component FPopupComponent;
-        internal TNotifyEvent FOnPopup;
 
         public TPopupMenu(Component AOwner) : base(AOwner) { }
 
-        public bool AutoPopup { get { return FAutoPopup; } set { FAutoPopup = value; } }
+        public bool AutoPopup { get { return FAutoPopup; } }
 
         public Component PopupComponent { get { return FPopupComponent; } set { FPopupComponent = value; } }
-
-        public TNotifyEvent get_OnPopup() { return FOnPopup; }
-
-        public void set_OnPopup(TNotifyEvent Value) { FOnPopup = Value; }
 
         /// <summary>
         /// Tracks the menu at the screen point and runs the chosen item's Click. TPM_RETURNCMD
@@ -27,8 +22,6 @@ namespace Elrevia.Vcl
         /// </summary>
         public virtual void Popup(int X, int Y)
         {
-            if (FOnPopup != null)
-                FOnPopup(this);
             Menus.PopupList.Add(this);
             try
             {

@@ -3,7 +3,7 @@ namespace Elrevia.Vcl
     using System.ComponentModel;
 
     /// <summary>
-    /// The windowed base of forms; scrolling is not used by any form here, so it adds nothing yet.
+    /// The windowed base of forms; no form here scrolls, so it adds nothing.
     /// </summary>
     [Elrevia.Delphi.TUnitName("Elrevia.Vcl.Forms")]
     public class TScrollingWinControl : TWinControl

@@ -5,8 +5,6 @@ namespace Elrevia.Vcl
     [Elrevia.Delphi.TUnitName("Elrevia.Vcl.SyncObjs")]
     public class TSynchroObject : IDisposable
     {
-        public virtual void Acquire() { }
-        public virtual void Release() { }
         public virtual void Dispose() { }
         public void Free() { Dispose(); }
     }

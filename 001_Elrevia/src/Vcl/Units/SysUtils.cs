@@ -82,11 +82,6 @@ namespace Elrevia.Vcl.Units
 			return string.Compare(S1, S2, true, System.Globalization.CultureInfo.CurrentCulture);
 		}
 
-		public static int WideCompareStr(string S1, string S2)
-		{
-			return string.Compare(S1, S2, false, System.Globalization.CultureInfo.CurrentCulture);
-		}
-
 		public static string UpperCase(string S, TLocaleOptions LocaleOptions)
 		{
 			return LocaleOptions == TLocaleOptions.loUserLocale ? S.ToUpper(System.Globalization.CultureInfo.CurrentCulture) : S.ToUpperInvariant();
@@ -101,125 +96,50 @@ namespace Elrevia.Vcl.Units
 		}
 
 		/// <summary>
-		/// Decimal, or hex after $ or 0x; spaces around are allowed. Anything else throws
-		/// FormatException.
+		/// Decimal, spaces around allowed; anything else throws FormatException.
 		/// </summary>
 		public static int StrToInt(string S)
 		{
-			string text = S.Trim();
-			bool negative = text.StartsWith("-");
-			string digits = negative ? text.Substring(1) : text;
-			if (digits.StartsWith("$") || digits.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
-			{
-				int value = unchecked((int)uint.Parse(digits.Substring(digits[0] == '$' ? 1 : 2), NumberStyles.AllowHexSpecifier, System.Globalization.CultureInfo.InvariantCulture));
-				return negative ? -value : value;
-			}
-			return int.Parse(text, NumberStyles.AllowLeadingSign, System.Globalization.CultureInfo.InvariantCulture);
+			return int.Parse(S.Trim(), NumberStyles.AllowLeadingSign, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
-		/// Fills each "%[index:][-][width][.prec]type" of AFormat from Args: d (integer; prec is the
-		/// least digit count), u, x (hex), s (prec cuts the text), f, e, g, n, m (number, currency;
-		/// prec is the decimals) and p (pointer). Width pads with spaces, on the right after -. A
-		/// width or prec of * is taken from Args. "%%" is a percent sign.
+		/// Fills each "%[.prec]type" of AFormat from Args in turn: d (integer), x (hex, at least prec
+		/// digits; an int shows its 32-bit two's complement) or s.
 		/// </summary>
 		public static string Format(string AFormat, object[] Args)
 		{
 			StringBuilder result = new StringBuilder();
 			int next = 0;
-			int i = 0;
-			while (i < AFormat.Length)
+			for (int i = 0; i < AFormat.Length; i++)
 			{
-				char c = AFormat[i++];
-				if (c != '%')
+				if (AFormat[i] != '%')
 				{
-					result.Append(c);
+					result.Append(AFormat[i]);
 					continue;
 				}
-				if (AFormat[i] == '%')
-				{
-					result.Append(AFormat[i++]);
-					continue;
-				}
-				int number = FormatNumber(AFormat, ref i, Args, ref next);
-				if (AFormat[i] == ':')
-				{
-					next = number;
-					i++;
-					number = -1;
-				}
-				bool left = AFormat[i] == '-';
-				if (left)
-					i++;
-				if (number < 0)
-					number = FormatNumber(AFormat, ref i, Args, ref next);
-				int prec = -1;
+				int start = ++i;
 				if (AFormat[i] == '.')
-				{
-					i++;
-					prec = Math.Max(FormatNumber(AFormat, ref i, Args, ref next), 0);
-				}
+					while (char.IsDigit(AFormat[++i]))
+						;
+				int prec = i > start ? int.Parse(AFormat.Substring(start + 1, i - start - 1)) : 0;
 				object arg = Args[next++];
-				int digits = Math.Max(prec, 0);
-				string text;
-				switch (char.ToLowerInvariant(AFormat[i++]))
+				switch (char.ToLowerInvariant(AFormat[i]))
 				{
 					case 'd':
-						long d = Convert.ToInt64(arg);
-						text = (d < 0 ? "-" : "") + Math.Abs(d).ToString().PadLeft(digits, '0');
-						break;
-					case 'u':
-						text = (arg is int ? unchecked((uint)(int)arg) : Convert.ToUInt64(arg)).ToString().PadLeft(digits, '0');
+						result.Append(Convert.ToInt64(arg));
 						break;
 					case 'x':
-						text = (arg is int ? ((int)arg).ToString("X") : Convert.ToInt64(arg).ToString("X")).PadLeft(digits, '0');
+						result.Append(arg is int ? ((int)arg).ToString("X" + prec) : Convert.ToInt64(arg).ToString("X" + prec));
 						break;
 					case 's':
-						text = Convert.ToString(arg);
-						if (prec >= 0 && text.Length > prec)
-							text = text.Substring(0, prec);
-						break;
-					case 'f':
-						text = Convert.ToDouble(arg).ToString("F" + (prec < 0 ? 2 : prec));
-						break;
-					case 'n':
-						text = Convert.ToDouble(arg).ToString("N" + (prec < 0 ? 2 : prec));
-						break;
-					case 'm':
-						text = Convert.ToDouble(arg).ToString("C" + (prec < 0 ? 2 : prec));
-						break;
-					case 'e':
-						text = Convert.ToDouble(arg).ToString("E" + ((prec < 0 ? 15 : Math.Max(prec, 1)) - 1));
-						break;
-					case 'g':
-						text = Convert.ToDouble(arg).ToString("G" + (prec < 0 ? 15 : prec));
-						break;
-					case 'p':
-						text = ((IntPtr)arg).ToInt64().ToString("X8");
+						result.Append(Convert.ToString(arg));
 						break;
 					default:
 						throw new FormatException("Format '" + AFormat + "' invalid or incompatible with argument");
 				}
-				number = Math.Max(number, 0);
-				result.Append(left ? text.PadRight(number) : text.PadLeft(number));
 			}
 			return result.ToString();
-		}
-
-		/// <summary>
-		/// The digits at AFormat[i], or the next argument for *; -1 when there are none.
-		/// </summary>
-		private static int FormatNumber(string AFormat, ref int i, object[] Args, ref int next)
-		{
-			if (AFormat[i] == '*')
-			{
-				i++;
-				return Convert.ToInt32(Args[next++]);
-			}
-			int start = i;
-			while (char.IsDigit(AFormat[i]))
-				i++;
-			return i > start ? int.Parse(AFormat.Substring(start, i - start)) : -1;
 		}
 	}
 }
