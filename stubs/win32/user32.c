@@ -707,7 +707,6 @@ EXPORT HANDLE LoadCursor(HINSTANCE inst, const char *name) { return (HANDLE)(ico
 EXPORT HANDLE LoadIcon(HINSTANCE inst, const char *name) { return (HANDLE)(icons += 2); }
 EXPORT HANDLE CopyIcon(HANDLE h) { return h ? (HANDLE)(icons += 2) : 0; }
 EXPORT BOOL DestroyCursor(HANDLE h) { return h != 0; }
-EXPORT BOOL DestroyIcon(HANDLE h) { return h != 0; }
 static HANDLE cur_cursor;
 EXPORT HANDLE SetCursor(HANDLE h) { HANDLE old = cur_cursor; cur_cursor = h; return old; }
 EXPORT HANDLE GetCursor(void) { return cur_cursor; }

@@ -56,29 +56,16 @@ namespace Elrevia.Vcl
 		/// </summary>
 		public TThemedElementDetails GetElementDetails(TThemedToolBar Detail)
 		{
-			var Result = new TThemedElementDetails { Element = TThemedElement.teToolBar };
-			if (Detail == TThemedToolBar.ttbButtonHot)
-			{
-				Result.Part = 1;
-				Result.State = 2;
-			}
-			else if (Detail == TThemedToolBar.ttbSeparatorNormal)
-			{
-				Result.Part = 5;
-				Result.State = 1;
-			}
-			return Result;
+			bool Hot = Detail == TThemedToolBar.ttbButtonHot;
+			return new TThemedElementDetails { Element = TThemedElement.teToolBar, Part = Hot ? 1 : 5, State = Hot ? 2 : 1 };
 		}
 
 		/// <summary>
-		/// The tab body is tab part 10, which has no states.
+		/// The tab body, the one tab detail, is tab part 10, which has no states.
 		/// </summary>
 		public TThemedElementDetails GetElementDetails(TThemedTab Detail)
 		{
-			var Result = new TThemedElementDetails { Element = TThemedElement.teTab };
-			if (Detail == TThemedTab.ttBody)
-				Result.Part = 10;
-			return Result;
+			return new TThemedElementDetails { Element = TThemedElement.teTab, Part = 10 };
 		}
 
 		public void DrawElement([THandle] IntPtr DC, TThemedElementDetails Details, TRect R)

@@ -1,16 +1,15 @@
 namespace Elrevia.Vcl
 {
-	// The rest of the TThemed* series of Elrevia.Vcl.cs, with the same DontCare (0) and Root (1)
-	// prefix, and the parts callers name.
-	public enum TThemedStartPanel : byte { tspStartPanelDontCare, tspStartPanelRoot }
-	public enum TThemedStatus : byte { tsStatusDontCare, tsStatusRoot }
-	public enum TThemedTab : byte { ttTabDontCare, ttTabRoot, ttBody }
-	public enum TThemedTaskBand : byte { ttbndTaskBandDontCare, ttbndTaskBandRoot }
-	public enum TThemedTaskBar : byte { ttTaskBarDontCare, ttTaskBarRoot }
-	public enum TThemedToolBar : byte { ttbToolBarDontCare, ttbToolBarRoot, ttbButtonHot, ttbSeparatorNormal }
-	public enum TThemedToolTip : byte { tttToolTipDontCare, tttToolTipRoot }
-	public enum TThemedTrackBar : byte { ttbTrackBarDontCare, ttbTrackBarRoot }
-	public enum TThemedTrayNotify : byte { ttnTrayNotifyDontCare, ttnTrayNotifyRoot }
-	public enum TThemedTreeview : byte { ttTreeviewDontCare, ttTreeviewRoot }
-	public enum TThemedWindow : byte { twWindowDontCare, twWindowRoot }
+	// The rest of the TThemed* series of Elrevia.Vcl.cs, with only the parts callers name.
+	public enum TThemedStartPanel : byte { }
+	public enum TThemedStatus : byte { }
+	public enum TThemedTab : byte { ttBody }
+	public enum TThemedTaskBand : byte { }
+	public enum TThemedTaskBar : byte { }
+	public enum TThemedToolBar : byte { ttbButtonHot, ttbSeparatorNormal }
+	public enum TThemedToolTip : byte { }
+	public enum TThemedTrackBar : byte { }
+	public enum TThemedTrayNotify : byte { }
+	public enum TThemedTreeview : byte { }
+	public enum TThemedWindow : byte { }
 }

@@ -184,8 +184,6 @@ namespace Elrevia.Vcl.Units
 		[DllImport(user32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
 		[return: THandle] internal static extern IntPtr CopyIcon([THandle] IntPtr hIcon);
 		[DllImport(user32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
-		internal static extern LongBool DestroyIcon([THandle] IntPtr hIcon);
-		[DllImport(user32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
 		[return: THandle] internal static extern IntPtr CopyImage([THandle] IntPtr h, uint type, int cx, int cy, uint flags);
 		[DllImport(user32, CharSet = CharSet.Auto), SuppressUnmanagedCodeSecurity]
 		internal static extern int GetSystemMetrics(int nIndex);
