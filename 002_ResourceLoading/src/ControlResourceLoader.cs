@@ -17,6 +17,7 @@ namespace ResourceLoading
         /// uncaught exception ends the work silently.
         /// </summary>
         public static void load_resources(object inst) {
+            FieldInfo[] fieldblock = null;
             try {
 
                 if (inst is Control)
@@ -42,21 +43,22 @@ namespace ResourceLoading
                     if (strm == null)
                         return;
                         
-                    ResourceSet resset = new ResourceSet(strm);
-                    IDictionaryEnumerator xenum = resset.GetEnumerator();
                     // Used only to test whether a list item key exists. Add would throw on a
                     // duplicate key.
                     Hashtable htable = new Hashtable();
-                    while (xenum.MoveNext())
-                        htable.Add( xenum.Key, xenum.Value );
+                    // The set and its stream are closed once read; the manager below reads its own.
+                    using (strm)
+                    using (ResourceSet resset = new ResourceSet(strm)) {
+                        IDictionaryEnumerator xenum = resset.GetEnumerator();
+                        while (xenum.MoveNext())
+                            htable.Add( xenum.Key, xenum.Value );
+                    }
 
                     // An empty set leaves everything unchanged. The finally block still resumes
                     // inst.
                     if (htable.Count == 0)
                         return;
 
-                    FieldInfo[] fieldblock;
-                    
                     // Walks base types up to, but not including, Component, so fields declared by
                     // designer base forms are included. The first pass counts and the second
                     // fills, derived type first.
@@ -221,10 +223,11 @@ namespace ResourceLoading
                         rsrc.ApplyResources ( inst, "$this" );
                     } catch {}
 
+                } finally {
+                    // Resume layouts of all sub dialogs (bottom-up), also when the work above
+                    // ended in an exception.
 
-                    // Resume layouts of all sub dialogs (bottom-up)
-
-                    for (int c = fieldblock.Length-1;c >= 0;c--) {
+                    for (int c = (fieldblock == null ? 0 : fieldblock.Length)-1;c >= 0;c--) {
                         FieldInfo fi = fieldblock[c];
                         if (fi.FieldType.IsClass) {
                             object v = fi.GetValue(inst);
@@ -239,7 +242,6 @@ namespace ResourceLoading
                         }
                     }
 
-                } finally {
                     // Resume Dialog Layout
                     if (inst is Control)
                         ((Control) inst).ResumeLayout(false);

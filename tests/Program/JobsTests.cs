@@ -93,6 +93,23 @@ namespace Tests.Program
                 Assert.True(page.Visible);
             }
             Assert.False(Form.TabSheet2.Visible);
+            Assert.Equal(THitTests.htOnItem, Form.PageControl1.GetHitTestInfoAt(10, 10));
+
+            // Tab 1 of A (hidden), B, C (hidden), D is D.
+            TTabSheet c = new TTabSheet(Form) { PageControl = Form.PageControl1 }, d = new TTabSheet(Form) { PageControl = Form.PageControl1 };
+            try
+            {
+                Form.TabSheet1.TabVisible = c.TabVisible = false;
+                Form.PageControl1.set_TabIndex(1);
+                Assert.Same(d, Form.PageControl1.ActivePage);
+            }
+            finally
+            {
+                c.Free();
+                d.Free();
+                Form.TabSheet1.TabVisible = true;
+                Form.PageControl1.ActivePage = Form.TabSheet1;
+            }
         }
 
         [Fact]

@@ -9,12 +9,19 @@ namespace Tests.ResourceLoading
     {
         public Label title = new Label { Name = "title", Text = "unset" };
         public ListBox choices = new ListBox { Name = "choices" };
+        public Panel box = new Panel();
+        public bool failing;
+
+        // The loader asks the form's properties for the name of the unnamed box.
+        public Panel Box { get { if (failing) throw new System.InvalidOperationException(); return null; } }
 
         public LocalizedForm()
         {
             choices.Items.AddRange(new object[] { "a", "b", "c" });
+            box.Controls.Add(new Label());
             Controls.Add(title);
             Controls.Add(choices);
+            Controls.Add(box);
         }
     }
 
@@ -43,6 +50,16 @@ namespace Tests.ResourceLoading
                 Assert.Equal("Paramètres", form.Text);
                 Assert.Equal("Titre", form.title.Text);
                 Assert.Equal(new object[] { "Oui", "Non", "c" }, new object[] { form.choices.Items[0], form.choices.Items[1], form.choices.Items[2] });
+
+                // A failure part way leaves no child's layout suspended.
+                form = new LocalizedForm { failing = true };
+                int layouts = 0;
+                form.box.Layout += delegate { layouts++; };
+                ControlResourceLoader.load_resources(form);
+                Assert.Equal("Titre", form.title.Text);
+                layouts = 0;
+                form.box.PerformLayout();
+                Assert.Equal(1, layouts);
             });
         }
 

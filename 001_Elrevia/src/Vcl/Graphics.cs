@@ -44,7 +44,8 @@ namespace Elrevia.Vcl
 					icon = System.Drawing.Icon.FromHandle(Graphics.StockIcon);
 					break;
 				case 1:
-					icon = new System.Drawing.Icon(iconImage.FMemoryImage);
+					// A size asked for before decoding picks that image of the icon.
+					icon = (FRequestedSize.X == 0 && FRequestedSize.Y == 0) ? new System.Drawing.Icon(iconImage.FMemoryImage) : new System.Drawing.Icon(iconImage.FMemoryImage, FRequestedSize.X, FRequestedSize.Y);
 					break;
 				default:
 					Graphics.InvalidIcon();
@@ -178,7 +179,7 @@ namespace Elrevia.Vcl
 				}
 				else
 				{
-					num = Windows.GetSystemMetrics((short)Windows.SM_CYICON);
+					num = Windows.GetSystemMetrics((short)Windows.SM_CXICON);
 				}
 			}
 			return num;
@@ -304,9 +305,11 @@ namespace Elrevia.Vcl
 		public IntPtr ReleaseHandle()
 		{
 			TIconImage iconImage = FImage;
+			// A shared image stays with the other icons; this icon takes a copy and releases that.
 			if (iconImage.FRefCount > 1)
 			{
 				NewImage(iconImage.FIcon.Clone() as System.Drawing.Icon, null);
+				iconImage = FImage;
 			}
 			// The caller gets its own copy of the handle, which outlives the freeing of the
 			// managed icon just below.

@@ -32,7 +32,7 @@ namespace Elrevia.Vcl {
         
         public TCustomHintShowHideThread(TCustomHintWindow Hint, TCustomHint HintObject)
                 : 
-                base(false) {
+                base(true) {
             // The event starts unsignalled, so Execute blocks at the end of a pass until
             // ResumeWork or Dispose sets it.
             this.FWaitEvent = new TEvent(false);
@@ -44,6 +44,8 @@ namespace Elrevia.Vcl {
             this.FHideHint = false;
             this.FActive = true;
             this.FHintObject = HintObject;
+            // Started only now: Execute reads the fields set above.
+            this.Resume();
         }
         
         public override void Dispose() {
@@ -262,9 +264,11 @@ namespace Elrevia.Vcl {
                 // The thread sleeps only while the hint owner has more work and the application is
                 // not ending; otherwise it goes straight back to the loop test.
                 if ((!g.FWorkComplete && !Elrevia.Vcl.Units.Forms.Application.Terminated)) {
-                    this.FWaitEvent.ResetEvent();
                     // 4294967295 is the largest uint, passed here to mean wait with no time limit.
+                    // The event is reset only after the wait, so a ResumeWork or Dispose that came
+                    // since the loop test is not lost; the loop test runs again in any case.
                     this.FWaitEvent.WaitFor(4294967295u);
+                    this.FWaitEvent.ResetEvent();
                 }
             }
         }

@@ -250,12 +250,12 @@ namespace Elrevia.Vcl {
         
         /// <summary>
         /// Converts an index among visible tabs into an index in FPages by counting the hidden
-        /// pages up to that point. For example, with pages A(hidden), B, C(hidden), D, tab 1 gives
-        /// 1 + 1 for A = 2. The caller must pass an index that is in range for FPages.
+        /// pages up to the page found. For example, with pages A(hidden), B, C(hidden), D, tab 1
+        /// gives 1 + 1 for A + 1 for C = 3. The caller must pass an index that is in range for FPages.
         /// </summary>
         internal Int32 PageIndexFromTabIndex(Int32 TabIndex) {
             Int32 Result = TabIndex;
-            for (Int32 i = 0; i <= TabIndex; i++) {
+            for (Int32 i = 0; i <= Result; i++) {
                 if (!this[i].TabVisible) {
                     Result++;
                 }

@@ -71,8 +71,8 @@ namespace Elrevia.Vcl {
                 b = TThreadPriority.tpLowest;
                 do {
                     // Maps the runtime priority back to the matching entry of the Priorities
-                    // table, scanning from tpLowest. If no entry matches, the result stays
-                    // tpNormal. The loop stops before testing tpHighest itself.
+                    // table, scanning from tpLowest to tpHighest. If no entry matches, the result
+                    // stays tpNormal.
                     if ((Elrevia.Vcl.Units.Classes.Priorities[((int)(b))] == d)) {
                         f = b;
                         break;
@@ -80,7 +80,7 @@ namespace Elrevia.Vcl {
                     b = (((TThreadPriority)((((byte)(b)) 
                                     + 1))));
                 }
-                while ((b != TThreadPriority.tpHighest));
+                while ((b != TThreadPriority.tpTimeCritical));
             }
             catch (System.Exception g) {
                 Elrevia.Delphi.Units.System.bco = g;
@@ -174,10 +174,11 @@ namespace Elrevia.Vcl {
                     }
                 }
                 if ((!QueueEvent 
-                            && (ASyncRec.FSynchronizeException != null))) {
+                            && (ASyncRec.FThread.FSynchronize.FSynchronizeException != null))) {
                     // An exception raised while the main thread ran the method is thrown again on
-                    // the calling thread.
-                    throw ((System.Exception)(ASyncRec.FSynchronizeException));
+                    // the calling thread. The records travel by value, so CheckSynchronize keeps
+                    // it in the thread's own record.
+                    throw ((System.Exception)(ASyncRec.FThread.FSynchronize.FSynchronizeException));
                 }
             }
         }
@@ -187,7 +188,8 @@ namespace Elrevia.Vcl {
             b = new ThreadRunner(this);
             this.FHandle = new Thread(new ThreadStart(b.ThreadProc));
             // A suspended-at-creation thread is only built here. Its count of 1 lets one Resume
-            // call start it.
+            // call start it. Any other starts here, before a subclass's constructor body runs, so a
+            // subclass whose Execute reads fields it sets is created suspended and resumes itself.
             if (!this.FCreateSuspended) {
                 this.FStarted = true;
                 this.FHandle.Start();
@@ -253,9 +255,13 @@ namespace Elrevia.Vcl {
                 if (((this.FHandle != null) 
                             && (this.FStarted && !this.FFinished))) {
                     this.Terminate();
-                    // A thread that is not alive yet is resumed so it can run, see Terminated and
-                    // end; otherwise WaitFor would block forever.
+                    // A thread that is not alive yet, or suspended, is resumed so it can run, see
+                    // Terminated and end; otherwise WaitFor would block forever. Each Suspend
+                    // takes its own Resume.
                     if (!this.FHandle.IsAlive) {
+                        this.Resume();
+                    }
+                    while (this.FSuspended) {
                         this.Resume();
                     }
                     this.WaitFor();

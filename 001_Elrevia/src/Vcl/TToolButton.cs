@@ -460,8 +460,7 @@ namespace Elrevia.Vcl
             {
                 result = (byte)(result | Elrevia.Vcl.Units.ComCtrls.ButtonStates[3]);
             }
-            // EnableDropdown also sets the same bit as Indeterminate.
-            if (FIndeterminate || FEnableDropdown)
+            if (FIndeterminate)
             {
                 result = (byte)(result | Elrevia.Vcl.Units.ComCtrls.ButtonStates[4]);
             }

@@ -958,7 +958,7 @@ namespace Elrevia.Vcl
             {
                 hitTestInfo.pt.X = X;
                 hitTestInfo.pt.Y = Y;
-                result = CommCtrl.TabCtrl_HitTest(this.Handle, hitTestInfo);
+                result = CommCtrl.TabCtrl_HitTest(this.Handle, ref hitTestInfo);
             }
             return result;
         }
@@ -975,7 +975,7 @@ namespace Elrevia.Vcl
             {
                 hitTestInfo.pt.X = X;
                 hitTestInfo.pt.Y = Y;
-                if (CommCtrl.TabCtrl_HitTest(this.Handle, hitTestInfo) != -1)
+                if (CommCtrl.TabCtrl_HitTest(this.Handle, ref hitTestInfo) != -1)
                 {
                     if ((hitTestInfo.flags & 1u) != 0u)
                     {

@@ -81,7 +81,8 @@ namespace Elrevia.Vcl
     [Elrevia.Delphi.MessageMethod(20)]
     public virtual  void WMEraseBkGnd(ref TWMEraseBkgnd Message)
     {
-      if (Elrevia.Vcl.Units.Themes.ThemeServices().ThemesEnabled)
+      // As in CNCtlColorStatic, only a themed control leaves the erase to its parent's background.
+      if (Elrevia.Vcl.Units.Themes.ThemeControl(this))
       {
         Message.Result = new IntPtr(1);
       }

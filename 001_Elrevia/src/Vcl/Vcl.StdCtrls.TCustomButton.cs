@@ -717,7 +717,7 @@ namespace Elrevia.Vcl
         // has its icon size reset so it matches the new size.
         if (!InternalImageList.HandleAllocated())
         {
-          HandleNeeded();
+          InternalImageList.HandleNeeded();
         }
         else
         {

@@ -54,6 +54,11 @@ namespace Elrevia.Vcl.Units
 				{
 					Entry.SyncRec.FMethod();
 				}
+				catch (Exception E) when (Entry.Signal != null)
+				{
+					// A waiting caller gets the exception back through its thread's record.
+					Entry.SyncRec.FThread.FSynchronize.FSynchronizeException = E;
+				}
 				finally
 				{
 					if (Entry.Signal != null)

@@ -383,7 +383,10 @@ namespace Elrevia.Vcl.Units
 		/// </summary>
 		internal static int ListView_HitTest([THandle()] nint hwndLV, ref tagLVHITTESTINFO pinfo)
 		{
-			int Result = (int)((nint)(Messages.SendStructMessage(hwndLV, 4114/*CommCtrl.LVM_HITTEST*/, global::System.IntPtr.Zero, (object/*tagLVHITTESTINFO*/)(pinfo))));
+			// The control writes the flags and the item back into the caller's structure.
+			var Item1__1 = (object/*tagLVHITTESTINFO*/)(pinfo);
+			int Result = (int)((nint)(Messages.SendGetStructMessage(hwndLV, 4114/*CommCtrl.LVM_HITTEST*/, global::System.IntPtr.Zero, ref Item1__1, true)));
+			pinfo = (tagLVHITTESTINFO)Item1__1;
 			return Result;
 		}
 		internal static LongBool ListView_EnsureVisible([THandle()] nint hwndLV, int i, LongBool fPartialOK)
@@ -703,9 +706,12 @@ namespace Elrevia.Vcl.Units
 		/// <summary>
 		/// Any fields the control writes back into pinfo are not copied to the caller.
 		/// </summary>
-		internal static int TabCtrl_HitTest([THandle()] nint hwndTC, [In()] tagTCHITTESTINFO pinfo)
+		internal static int TabCtrl_HitTest([THandle()] nint hwndTC, ref tagTCHITTESTINFO pinfo)
 		{
-			int Result = (int)((nint)(Messages.SendStructMessage(hwndTC, (uint)4877/*CommCtrl.TCM_HITTEST*/, global::System.IntPtr.Zero, (object/*tagTCHITTESTINFO*/)(pinfo))));
+			// The control writes the flags back into the structure.
+			var Item1__1 = (object/*tagTCHITTESTINFO*/)(pinfo);
+			int Result = (int)((nint)(Messages.SendGetStructMessage(hwndTC, (uint)4877/*CommCtrl.TCM_HITTEST*/, global::System.IntPtr.Zero, ref Item1__1, true)));
+			pinfo = (tagTCHITTESTINFO)Item1__1;
 			return Result;
 		}
 		internal static int TabCtrl_GetRowCount([THandle()] nint hwnd)

@@ -62,7 +62,7 @@ namespace Elrevia.Vcl.Units
 			WinControl = Controls.FindVCLWindow(Pos);
 			if (WinControl != null)
 			{
-				Result = WinControl.ControlAtPos(Pos, false, false, false);
+				Result = WinControl.ControlAtPos(WinControl.ScreenToClient(Pos), false, false, false);
 				if (Result == null)
 					Result = WinControl;
 			}
@@ -312,10 +312,11 @@ namespace Elrevia.Vcl.Units
 			Parent = MenuItem.GetParentMenu();
 			if (Parent != null && Parent.IsRightToLeft())
 			{
-				if ((Flags & DT_LEFT) == 0)
-					Flags = (Flags & ~(DT_LEFT)) | (DT_RIGHT);
-				else if ((Flags & DT_RIGHT) == DT_RIGHT)
+				// DT_LEFT is zero, so right alignment is tested first.
+				if ((Flags & DT_RIGHT) == DT_RIGHT)
 					Flags = (Flags & ~(DT_RIGHT)) | (DT_LEFT);
+				else if ((Flags & DT_LEFT) == 0)
+					Flags = (Flags & ~(DT_LEFT)) | (DT_RIGHT);
 				Flags |= DT_RTLREADING;
 			}
 			Caption = ACaption;

@@ -241,7 +241,7 @@ namespace Elrevia.Vcl.Units
 
 		/// <summary>
 		/// The structure is marshaled in only when InitFromLParam is true; otherwise the receiver
-		/// sees uninitialised memory and must fill the whole structure.
+		/// gets zeroed memory, so the reference fields it leaves unwritten are null when released.
 		/// </summary>
 		[return: THandle]
 		public static IntPtr SendGetStructMessage([THandle] IntPtr Handle, uint Msg, [THandle] nint WParam, ref object LParam, [DefaultParameterValue(false)] bool InitFromLParam)
@@ -253,6 +253,8 @@ namespace Elrevia.Vcl.Units
 			try {
 				if (InitFromLParam)
 					Marshal.StructureToPtr(LParam, Ptr, false);
+				else
+					Marshal.Copy(new byte[S], 0, Ptr, (System.Int32)S);
 				Result = Windows.SendMessage(Handle, Msg, WParam, Ptr);
 				// LParam is replaced by a new boxed copy read from the buffer, so the caller gets
 				// a fresh object, not the one passed in.

@@ -238,9 +238,9 @@ namespace Elrevia.Vcl.Units
 						Elrevia.Vcl.Units.Windows.OffsetRect(ref rcIntersect, -HOrigin.X, -HOrigin.Y);
 						if ((Elrevia.Vcl.Units.Windows.IntersectRect(out rcIntersect, ref rcIntersect, ref ClipBox) == 0) || ((lprcIntersect != IntPtr.Zero) && (Elrevia.Vcl.Units.Windows.IntersectRect(out rcIntersect, ref rcIntersect, lprcIntersect) == 0)))
 						{
-							// An empty intersection counts as success only when the clip box call
-							// reported region type 1; otherwise false.
-							if (RegionType == 1)
+							// An empty intersection is success with no callback, unless the clip box
+							// call failed (region type 0).
+							if (RegionType != 0)
 							{
 								Result = true;
 							}

@@ -58,9 +58,10 @@ namespace Elrevia.Vcl.Units
 			{
 				while (true)
 				{
-					// Pumps messages only for the OLE window; QS_ALLINPUT with dwFlags as the wait
-					// flags. A result equal to cHandles means input arrived, not a handle signal.
-					Ret = Windows.MsgWaitForMultipleObjectsEx(cHandles, lpHandles, dwTimeOut, 191u, dwFlags);
+					// Pumps messages only for the OLE window; QS_ALLINPUT, sent messages included, with
+					// dwFlags as the wait flags. A result equal to cHandles means input arrived, not a
+					// handle signal.
+					Ret = Windows.MsgWaitForMultipleObjectsEx(cHandles, lpHandles, dwTimeOut, 255u, dwFlags);
 					if (Ret == 0u + cHandles)
 					{
                         tagMSG Msg;

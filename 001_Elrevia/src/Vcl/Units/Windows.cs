@@ -15,6 +15,7 @@ namespace Elrevia.Vcl.Units
 	{
 		private const string user32 = "user32.dll", gdi32 = "gdi32.dll", kernel32 = "kernel32.dll", advapi32 = "advapi32.dll";
 		internal const int GWL_WNDPROC = -4;
+		internal const int SM_CXICON = 11;
 		internal const int SM_CYICON = 12;
 		internal const int VK_TAB = 9;
 		internal const int VK_SHIFT = 16;
