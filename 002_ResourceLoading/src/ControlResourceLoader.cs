@@ -31,7 +31,7 @@ namespace ResourceLoading
 
                     // The stream is picked by CurrentCulture. The ComponentResourceManager below
                     // does its own lookup by CurrentUICulture.
-                    CultureInfo ci = System.Threading.Thread.CurrentThread.CurrentCulture;
+                    CultureInfo ci = Thread.CurrentThread.CurrentCulture;
                     // For example, "Ns.Form1.de-DE.resources". Only the exact culture name is
                     // tried, with no parent-culture step, before the neutral set.
                     string resname = t.FullName + "."+ci.Name+".resources";
@@ -62,7 +62,7 @@ namespace ResourceLoading
                     // Walks base types up to, but not including, Component, so fields declared by
                     // designer base forms are included. The first pass counts and the second
                     // fills, derived type first.
-                    if (inst is System.ComponentModel.Component) {
+                    if (inst is Component) {
 
                         int totalc = 0;
                         Type cur = t;
@@ -74,7 +74,7 @@ namespace ResourceLoading
                                                     BindingFlags.Public);
                             totalc += fb.Length;
                             cur = cur.BaseType;
-                            if (cur == typeof(System.ComponentModel.Component))
+                            if (cur == typeof(Component))
                                 break;
                         }
 
@@ -90,7 +90,7 @@ namespace ResourceLoading
                             for (int fbc=0;fbc<fb.Length;fbc++)
                                 fieldblock[totalc++] = fb[fbc];
                             cur = cur.BaseType;
-                            if (cur == typeof(System.ComponentModel.Component))
+                            if (cur == typeof(Component))
                                 break;
                         }
                     } else {
@@ -107,7 +107,7 @@ namespace ResourceLoading
                         FieldInfo fi = fieldblock[c];
                         if (fi.FieldType.IsClass) {
                             object v = fi.GetValue(inst);
-                            if (v != null && v is Control) {
+                            if (v is Control) {
                                 Control vc = (Control) v;
                                 // Only controls with children are suspended. The resume loop uses
                                 // the same test.
@@ -203,12 +203,12 @@ namespace ResourceLoading
                                             itemresname += clc.ToString();
 
                                         if (htable.ContainsKey( itemresname )) {
-                                            Object loadimage = rsrc.GetObject( itemresname );
+                                            object itemvalue = rsrc.GetObject( itemresname );
                                             // A list that rejects the value, such as a read-only
                                             // one, keeps its item. The other items are still
                                             // tried.
                                             try {
-                                                ((IList) collection)[clc] = loadimage;  
+                                                ((IList) collection)[clc] = itemvalue;
                                             } catch {}
                                         }
                                     }
@@ -231,7 +231,7 @@ namespace ResourceLoading
                         FieldInfo fi = fieldblock[c];
                         if (fi.FieldType.IsClass) {
                             object v = fi.GetValue(inst);
-                            if (v != null && v is Control)  {
+                            if (v is Control) {
 
                                 Control vc = (Control) v;
                                 if (vc.Controls.Count > 0) {
