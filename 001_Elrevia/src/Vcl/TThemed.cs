@@ -1,6 +1,6 @@
 namespace Elrevia.Vcl
 {
-	// The rest of the TThemed* series of Elrevia.Vcl.cs, with only the parts callers name.
+	// The rest of the TThemed* series of Types.L-Z.cs, with only the parts callers name.
 	public enum TThemedStartPanel : byte { }
 	public enum TThemedStatus : byte { }
 	public enum TThemedTab : byte { ttBody }
