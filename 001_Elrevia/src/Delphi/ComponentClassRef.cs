@@ -3,7 +3,7 @@ namespace Elrevia.Delphi
 	/// <summary>
 	/// Another name for TClass, in its one line of descent (see TClass).
 	/// </summary>
-	public class ComponentClassRef : h
+	public class ComponentClassRef : TClass
 	{
 	}
 }

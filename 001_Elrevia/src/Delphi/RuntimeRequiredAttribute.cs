@@ -25,7 +25,7 @@ namespace Elrevia.Delphi
 
     [System.Runtime.InteropServices.ComVisible(false)]
     [System.CLSCompliant(false)]
-    public class MetaRuntimeRequiredAttribute : Elrevia.Delphi.a
+    public class MetaRuntimeRequiredAttribute : Elrevia.Delphi.TClass
     {
       public static Elrevia.Delphi.RuntimeRequiredAttribute.MetaRuntimeRequiredAttribute Instance;
       public MetaRuntimeRequiredAttribute()

@@ -6,7 +6,7 @@ namespace Elrevia.Delphi
 	/// <summary>
 	/// What every object can do, for classes that do not inherit it: the class-reference queries,
 	/// Free and message dispatch. Class references are typed dynamic where they are handed out,
-	/// because callers hold them under any of the names of TClass (a, h, ComponentClassRef, ...).
+	/// because callers hold them under any of the names of TClass (ComponentClassRef, TClassType).
 	/// </summary>
 	[TUnitName("Elrevia.Delphi.System")]
 	public static class TObjectHelper

@@ -6,8 +6,7 @@ namespace Elrevia.Delphi.Units
 {
 	/// <summary>
 	/// The runtime's unit: string and number routines, resource strings, the exception being
-	/// handled and the program's main thread. The short names are the ones the callers use;
-	/// where one routine has a short and a full name, the short one calls the full one.
+	/// handled and the program's main thread.
 	/// </summary>
 	[TUnitName("Elrevia.Delphi.System")]
 	public sealed class System
@@ -20,24 +19,12 @@ namespace Elrevia.Delphi.Units
 
 		/// <summary>
 		/// The exception the current thread is handling, set by the handler while it runs and
-		/// cleared after; bco and HandleErrorAddr are the same value.
+		/// cleared after.
 		/// </summary>
 		public static object ExceptObject
 		{
 			get { return FExceptObject; }
 			set { FExceptObject = value; }
-		}
-
-		public static object bco
-		{
-			get { return ExceptObject; }
-			set { ExceptObject = value; }
-		}
-
-		public static object HandleErrorAddr
-		{
-			get { return ExceptObject; }
-			set { ExceptObject = value; }
 		}
 
 		/// <summary>
@@ -55,22 +42,12 @@ namespace Elrevia.Delphi.Units
 			return resources.GetString(AKey.Substring(colon + 1));
 		}
 
-		public static string bcr(global::System.Type AUnit, string AKey)
-		{
-			return LoadResourceString(AUnit, AKey);
-		}
-
 		/// <summary>
 		/// Ordinal comparison, with null the same as the empty string: negative, zero or positive.
 		/// </summary>
 		public static int StrCompare(string S1, string S2)
 		{
 			return string.CompareOrdinal(S1 ?? string.Empty, S2 ?? string.Empty);
-		}
-
-		public static int bdu(string S1, string S2)
-		{
-			return StrCompare(S1, S2);
 		}
 
 		/// <summary>
@@ -88,11 +65,6 @@ namespace Elrevia.Delphi.Units
 			return S.Substring(Index - 1, global::System.Math.Min(Count, S.Length - Index + 1));
 		}
 
-		public static string bdz(string S, int Index, int Count)
-		{
-			return Copy(S, Index, Count);
-		}
-
 		/// <summary>
 		/// The 1-based place of the first Substr in S, 0 when it is not there.
 		/// </summary>
@@ -103,7 +75,7 @@ namespace Elrevia.Delphi.Units
 			return S.IndexOf(Substr, global::System.StringComparison.Ordinal) + 1;
 		}
 
-		public static string beg(char C)
+		public static string CharToString(char C)
 		{
 			return C.ToString();
 		}
@@ -119,7 +91,7 @@ namespace Elrevia.Delphi.Units
 		/// <summary>
 		/// Drops the fraction, toward zero.
 		/// </summary>
-		public static long bcs(double X)
+		public static long Trunc(double X)
 		{
 			return (long)X;
 		}
@@ -128,19 +100,11 @@ namespace Elrevia.Delphi.Units
 		/// Moves a set between storage forms: the element with ordinal N sits at bit N - ASourceLow
 		/// of ASet and comes out at bit N - ADestLow, in ADestSize bytes.
 		/// </summary>
-		public static ulong bdi(ulong ASet, int ASourceSize, int ASourceLow, int ADestSize, int ADestLow)
+		public static ulong ConvertSet(ulong ASet, int ASourceSize, int ASourceLow, int ADestSize, int ADestLow)
 		{
 			int shift = ASourceLow - ADestLow;
 			ulong result = shift >= 0 ? ASet << shift : ASet >> -shift;
 			return ADestSize >= 8 ? result : result & ((1UL << (ADestSize * 8)) - 1);
-		}
-
-		/// <summary>
-		/// The class reference of AObject's class, as TObjectHelper.ClassType gives it.
-		/// </summary>
-		public static dynamic bdb(object AObject)
-		{
-			return TObjectHelper.ClassType(AObject);
 		}
 
 		public static dynamic TypeHandleToClass(global::System.RuntimeTypeHandle AHandle)
@@ -151,7 +115,7 @@ namespace Elrevia.Delphi.Units
 		/// <summary>
 		/// Registers a unit's finalization; at process exit they run last-registered first.
 		/// </summary>
-		public static void ben(_FinalizeHandler AHandler)
+		public static void RegisterFinalization(_FinalizeHandler AHandler)
 		{
 			lock (FFinalizers)
 			{

@@ -37,8 +37,8 @@ namespace Main
    Elrevia.Delphi.TObjectHelper.Free(this);
   }
 
-  [return: Elrevia.Delphi.TAliasType(typeof(Elrevia.Delphi.a))]
-  public Elrevia.Delphi.a ClassType()
+  [return: Elrevia.Delphi.TAliasType(typeof(Elrevia.Delphi.TClass))]
+  public Elrevia.Delphi.TClass ClassType()
   {
    return Elrevia.Delphi.TObjectHelper.ClassType(this);
   }
@@ -56,8 +56,8 @@ namespace Main
   }
 
   [Elrevia.Delphi.TMethod(Elrevia.Delphi.MethodAttributes.Class)]
-  [return: Elrevia.Delphi.TAliasType(typeof(Elrevia.Delphi.a))]
-  public static Elrevia.Delphi.a ClassParent(TItemSorter.MetaTItemSorter Self)
+  [return: Elrevia.Delphi.TAliasType(typeof(Elrevia.Delphi.TClass))]
+  public static Elrevia.Delphi.TClass ClassParent(TItemSorter.MetaTItemSorter Self)
   {
    return Elrevia.Delphi.TObjectHelper.ClassParent(Self);
   }
@@ -69,7 +69,7 @@ namespace Main
   }
 
   [Elrevia.Delphi.TMethod(Elrevia.Delphi.MethodAttributes.Class)]
-  public static bool InheritsFrom(TItemSorter.MetaTItemSorter Self, Elrevia.Delphi.a AClass)
+  public static bool InheritsFrom(TItemSorter.MetaTItemSorter Self, Elrevia.Delphi.TClass AClass)
   {
    return Elrevia.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
   }
@@ -102,7 +102,7 @@ namespace Main
   }
   [System.Runtime.InteropServices.ComVisible(false)]
   [System.CLSCompliant(false)]
-  public class MetaTItemSorter : Elrevia.Delphi.a
+  public class MetaTItemSorter : Elrevia.Delphi.TClass
   {
    public static TItemSorter.MetaTItemSorter Instance;
    public MetaTItemSorter()

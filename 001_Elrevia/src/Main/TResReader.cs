@@ -16,7 +16,7 @@ namespace Main {
 			
 			public ResReaderClass() : base() {
 				this.FInstanceTypeHandle = typeof(TResReader).TypeHandle;
-				this.FClassParent = Elrevia.Vcl.TReader.ReaderClass.apo;
+				this.FClassParent = Elrevia.Vcl.TReader.ReaderClass.Instance;
 			}
 			
 			static ResReaderClass() {

@@ -14,23 +14,23 @@ namespace Elrevia.Vcl
 		{
 		}
 
-		public static Exception CreateRes(ih Self, string Msg)
+		public static Exception CreateRes(ComponentErrorClass Self, string Msg)
 		{
-			return (Exception)Self.anz(Msg);
+			return (Exception)Self.CreateInstance(Msg);
 		}
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class ih : ComponentClassRef
+		public class ComponentErrorClass : ComponentClassRef
 		{
-			public static ih aph = new ih();
+			public static ComponentErrorClass Instance = new ComponentErrorClass();
 
-			public ih()
+			public ComponentErrorClass()
 			{
 				FInstanceTypeHandle = typeof(EComponentError).TypeHandle;
 			}
 
-			public virtual object anz(string Msg)
+			public virtual object CreateInstance(string Msg)
 			{
 				return new EComponentError(Msg);
 			}

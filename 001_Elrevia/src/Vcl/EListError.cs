@@ -14,23 +14,23 @@ namespace Elrevia.Vcl
 		{
 		}
 
-		public static Exception CreateResFmt(hw Self, string Msg, object[] Args)
+		public static Exception CreateResFmt(ListErrorClass Self, string Msg, object[] Args)
 		{
-			return (Exception)Self.anz(Elrevia.Vcl.Units.SysUtils.Format(Msg, Args));
+			return (Exception)Self.CreateInstance(Elrevia.Vcl.Units.SysUtils.Format(Msg, Args));
 		}
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class hw : ComponentClassRef
+		public class ListErrorClass : ComponentClassRef
 		{
-			public static hw aox = new hw();
+			public static ListErrorClass Instance = new ListErrorClass();
 
-			public hw()
+			public ListErrorClass()
 			{
 				FInstanceTypeHandle = typeof(EListError).TypeHandle;
 			}
 
-			public virtual object anz(string Msg)
+			public virtual object CreateInstance(string Msg)
 			{
 				return new EListError(Msg);
 			}

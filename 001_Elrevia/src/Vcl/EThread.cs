@@ -15,18 +15,18 @@ namespace Elrevia.Vcl
         {
         }
 
-        public static Exception CreateFmt(qs Self, string Msg, object[] Args)
+        public static Exception CreateFmt(ThreadErrorClass Self, string Msg, object[] Args)
         {
             return (Exception)Self.CreateInstance(Elrevia.Vcl.Units.SysUtils.Format(Msg, Args));
         }
 
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class qs : ComponentClassRef
+        public class ThreadErrorClass : ComponentClassRef
         {
-            public static qs axm = new qs();
+            public static ThreadErrorClass Instance = new ThreadErrorClass();
 
-            public qs()
+            public ThreadErrorClass()
             {
                 FInstanceTypeHandle = typeof(EThread).TypeHandle;
             }

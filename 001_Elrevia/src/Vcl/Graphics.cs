@@ -87,7 +87,7 @@ namespace Elrevia.Vcl
 				catch (Exception ex)
 				{
 					object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-					Elrevia.Delphi.Units.System.bco = obj;
+					Elrevia.Delphi.Units.System.ExceptObject = obj;
 					// Frees the partly written stream before rethrowing, so a failed save leaves
 					// FMemoryImage null and the next call starts again.
 					tMemoryStream.Free();
@@ -121,7 +121,7 @@ namespace Elrevia.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Elrevia.Delphi.Units.System.bco = obj;
+				Elrevia.Delphi.Units.System.ExceptObject = obj;
 				tIconImage.Free();
 				throw;
 			}
@@ -194,7 +194,7 @@ namespace Elrevia.Vcl
 			}
 			else
 			{
-				Graphics.InvalidOperation(Elrevia.Delphi.Units.System.bcr(typeof(Consts), "Elrevia.Vcl.Consts:SChangeIconSize"));
+				Graphics.InvalidOperation(Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts), "Elrevia.Vcl.Consts:SChangeIconSize"));
 			}
 		}
 
@@ -214,7 +214,7 @@ namespace Elrevia.Vcl
 			}
 			else
 			{
-				Graphics.InvalidOperation(Elrevia.Delphi.Units.System.bcr(typeof(Consts), "Elrevia.Vcl.Consts:SChangeIconSize"));
+				Graphics.InvalidOperation(Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts), "Elrevia.Vcl.Consts:SChangeIconSize"));
 			}
 		}
 
@@ -269,7 +269,7 @@ namespace Elrevia.Vcl
 		public override void LoadFromClipboardFormat(ushort AFormat, [THandle] IntPtr AData, [THandle] IntPtr APalette)
 		{
 			// Icons have no clipboard format; loading and saving here always raise an error.
-			Graphics.InvalidOperation(Elrevia.Delphi.Units.System.bcr(typeof(Consts), "Elrevia.Vcl.Consts:SIconToClipboard"));
+			Graphics.InvalidOperation(Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts), "Elrevia.Vcl.Consts:SIconToClipboard"));
 		}
 
 		public override void LoadFromStream(TStream Stream)
@@ -294,7 +294,7 @@ namespace Elrevia.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Elrevia.Delphi.Units.System.bco = obj;
+				Elrevia.Delphi.Units.System.ExceptObject = obj;
 				tMemoryStream.Free();
 				throw;
 			}
@@ -322,7 +322,7 @@ namespace Elrevia.Vcl
 
 		public override void SaveToClipboardFormat(ref ushort Format, [THandle] ref IntPtr Data, [THandle] ref IntPtr APalette)
 		{
-			Graphics.InvalidOperation(Elrevia.Delphi.Units.System.bcr(typeof(Consts), "Elrevia.Vcl.Consts:SIconToClipboard"));
+			Graphics.InvalidOperation(Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts), "Elrevia.Vcl.Consts:SIconToClipboard"));
 		}
 
 		public override void SaveToStream(TStream Stream)
@@ -343,7 +343,7 @@ namespace Elrevia.Vcl
 			}
 			else
 			{
-				Graphics.InvalidOperation(Elrevia.Delphi.Units.System.bcr(typeof(Consts), "Elrevia.Vcl.Consts:SChangeIconSize"));
+				Graphics.InvalidOperation(Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts), "Elrevia.Vcl.Consts:SChangeIconSize"));
 			}
 		}
 
@@ -478,7 +478,7 @@ namespace Elrevia.Vcl
 			public IconImageFactory()
 			{
 				FInstanceTypeHandle = typeof(TIconImage).TypeHandle;
-				FClassParent = TSharedImage.SharedImageFactory.ary;
+				FClassParent = TSharedImage.SharedImageFactory.Instance;
 			}
 
 			static IconImageFactory()
@@ -540,7 +540,7 @@ namespace Elrevia.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Elrevia.Delphi.Units.System.bco = obj;
+				Elrevia.Delphi.Units.System.ExceptObject = obj;
 				tBitmap.Free();
 				throw;
 			}
@@ -1068,7 +1068,7 @@ namespace Elrevia.Vcl
 			public BrushFactory()
 			{
 				FInstanceTypeHandle = typeof(TBrush).TypeHandle;
-				FClassParent = TGraphicsObject.GraphicsObjectFactory.arm;
+				FClassParent = TGraphicsObject.GraphicsObjectFactory.Instance;
 			}
 
 			static BrushFactory()

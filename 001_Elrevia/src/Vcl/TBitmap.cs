@@ -264,7 +264,7 @@ namespace Elrevia.Vcl
 			byte[] Header = new byte[14];
 			Stream.ReadBuffer(Header, 14);
 			if (Header[0] != 0x42 || Header[1] != 0x4D)
-				Graphics.InvalidOperation(Elrevia.Delphi.Units.System.bcr(typeof(Consts), "Elrevia.Vcl.Consts:SInvalidBitmap"));
+				Graphics.InvalidOperation(Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts), "Elrevia.Vcl.Consts:SInvalidBitmap"));
 			byte[] Info = new byte[BitConverter.ToInt32(Header, 10) - 14];
 			Stream.ReadBuffer(Info, Info.Length);
 			byte[] Bits = new byte[BitConverter.ToInt32(Header, 2) - 14 - Info.Length];
@@ -283,7 +283,7 @@ namespace Elrevia.Vcl
 		public override void LoadFromClipboardFormat(ushort AFormat, [THandle] IntPtr AData, [THandle] IntPtr APalette)
 		{
 			if (AFormat != 2 || AData == IntPtr.Zero)
-				Graphics.InvalidOperation(Elrevia.Delphi.Units.System.bcr(typeof(Consts), "Elrevia.Vcl.Consts:SUnknownClipboardFormat"));
+				Graphics.InvalidOperation(Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts), "Elrevia.Vcl.Consts:SUnknownClipboardFormat"));
 			// BITMAP starts with its type, width and height.
 			byte[] Info = new byte[24];
 			Windows.GetObject(AData, 24, Info);

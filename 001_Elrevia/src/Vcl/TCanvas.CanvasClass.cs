@@ -8,28 +8,28 @@ namespace Elrevia.Vcl {
         
         /// <summary>
         /// Class reference for TCanvas. It points the base at TCanvas's type handle and creates
-        /// instances through anz.
+        /// instances through CreateInstance.
         /// </summary>
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
-        public class km : Elrevia.Delphi.h {
+        public class CanvasClass : Elrevia.Delphi.TClass {
             
-            public static TCanvas.km ark;
+            public static TCanvas.CanvasClass Instance;
             
-            public km() : 
+            public CanvasClass() : 
                     base() {
                 this.FInstanceTypeHandle = typeof(TCanvas).TypeHandle;
             }
             
             /// <summary>
-            /// Sets up the shared instance ark and then makes sure TCanvas's static setup has run.
+            /// Sets up the shared Instance and then makes sure TCanvas's static setup has run.
             /// </summary>
-            static km() {
-                TCanvas.km.ark = new TCanvas.km();
+            static CanvasClass() {
+                TCanvas.CanvasClass.Instance = new TCanvas.CanvasClass();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TCanvas).TypeHandle);
             }
             
-            public virtual object anz() {
+            public virtual object CreateInstance() {
                 object result = new TCanvas();
                 return result;
             }

@@ -77,9 +77,9 @@ public partial class TCanvas : MarshalByRefObject, IDisposable, IPersistentObjec
     internal void CreatePen()
     {
         Elrevia.Vcl.Units.Windows.SelectObject(FHandle, Pen.GetHandle());
-        // Pen.Mode is an index into ay.PenModes, so every mode value must have an entry in that
+        // Pen.Mode is an index into PenModeMap.PenModes, so every mode value must have an entry in that
         // table.
-        Elrevia.Vcl.Units.Windows.SetROP2(FHandle, ay.PenModes[(int)Pen.Mode]);
+        Elrevia.Vcl.Units.Windows.SetROP2(FHandle, PenModeMap.PenModes[(int)Pen.Mode]);
     }
 
     internal void DeselectHandles()
@@ -278,7 +278,7 @@ public partial class TCanvas : MarshalByRefObject, IDisposable, IPersistentObjec
                 // EInvalidOperation.
                 if (FHandle == IntPtr.Zero)
                 {
-                    throw EInvalidOperation.CreateRes(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.bcr(typeof(Elrevia.Vcl.Units.Consts), "Elrevia.Vcl.Consts:SNoCanvasHandle"));
+                    throw EInvalidOperation.CreateRes(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Elrevia.Vcl.Units.Consts), "Elrevia.Vcl.Consts:SNoCanvasHandle"));
                 }
             }
             if ((tCanvasState & TCanvasState.csFontValid) != 0)
@@ -520,13 +520,13 @@ public partial class TCanvas : MarshalByRefObject, IDisposable, IPersistentObjec
     }
 
     /// <summary>
-    /// The Color value goes to GDI without ColorToRGB. FillStyle indexes ba.FillStyles.
+    /// The Color value goes to GDI without ColorToRGB. FillStyle indexes FillStyleMap.FillStyles.
     /// </summary>
     public void FloodFill(int X, int Y, TColor Color, TFillStyle FillStyle)
     {
         Changing();
         RequiredState(TCanvasState.csHandleValid | TCanvasState.csBrushValid);
-        Elrevia.Vcl.Units.Windows.ExtFloodFill(FHandle, X, Y, (uint)Color, ba.FillStyles[(int)FillStyle]);
+        Elrevia.Vcl.Units.Windows.ExtFloodFill(FHandle, X, Y, (uint)Color, FillStyleMap.FillStyles[(int)FillStyle]);
         Changed();
     }
 
@@ -682,7 +682,7 @@ public partial class TCanvas : MarshalByRefObject, IDisposable, IPersistentObjec
 
     /// <summary>
     /// Text sent to DrawTextEx. Each bit set in TextFormat, from tfBottom up to the one before 18,
-    /// is mapped through bb.cTextFormats and the results are combined. Unlike the other drawing
+    /// is mapped through TextFormatMap.cTextFormats and the results are combined. Unlike the other drawing
     /// calls, this one raises no change events.
     /// </summary>
     public void TextRect(ref TRect Rect, ref string Text, [DefaultParameterValue((TTextFormat)0)] TTextFormat TextFormat)
@@ -694,7 +694,7 @@ public partial class TCanvas : MarshalByRefObject, IDisposable, IPersistentObjec
             // Bits at position 32 and above cannot be tested in a uint, so they are skipped.
             if ((uint)tTextFormats < 32u && ((uint)TextFormat & (1u << (int)tTextFormats)) != 0)
             {
-                num |= bb.cTextFormats[(int)tTextFormats];
+                num |= TextFormatMap.cTextFormats[(int)tTextFormats];
             }
         }
         while (++tTextFormats != (TTextFormats)18);
@@ -967,58 +967,58 @@ public partial class TCanvas : MarshalByRefObject, IDisposable, IPersistentObjec
         TObjectHelper.Free(this);
     }
 
-    [return: TAliasType(typeof(h))]
-    public h ClassType()
+    [return: TAliasType(typeof(TClass))]
+    public TClass ClassType()
     {
-        h result = TObjectHelper.ClassType(this);
+        TClass result = TObjectHelper.ClassType(this);
         return result;
     }
 
     [TMethod(4u)]
-    public static string ClassName(km Self)
+    public static string ClassName(CanvasClass Self)
     {
         string result = TObjectHelper.ClassName(Self);
         return result;
     }
 
     [TMethod(4u)]
-    public static bool ClassNameIs(km Self, [In] string Name)
+    public static bool ClassNameIs(CanvasClass Self, [In] string Name)
     {
         bool result = TObjectHelper.ClassNameIs(Self, Name);
         return result;
     }
 
-    [return: TAliasType(typeof(h))]
+    [return: TAliasType(typeof(TClass))]
     [TMethod(4u)]
-    public static h ClassParent(km Self)
+    public static TClass ClassParent(CanvasClass Self)
     {
-        h result = TObjectHelper.ClassParent(Self);
+        TClass result = TObjectHelper.ClassParent(Self);
         return result;
     }
 
     [TMethod(4u)]
-    public static Type ClassInfo(km Self)
+    public static Type ClassInfo(CanvasClass Self)
     {
         Type result = TObjectHelper.ClassInfo(Self);
         return result;
     }
 
     [TMethod(4u)]
-    public static bool InheritsFrom(km Self, h AClass)
+    public static bool InheritsFrom(CanvasClass Self, TClass AClass)
     {
         bool result = TObjectHelper.InheritsFrom(Self, AClass);
         return result;
     }
 
     [TMethod(4u)]
-    public static MemberInfo MethodAddress(km Self, [In] string AName)
+    public static MemberInfo MethodAddress(CanvasClass Self, [In] string AName)
     {
         MemberInfo result = TObjectHelper.MethodAddress(Self, AName);
         return result;
     }
 
     [TMethod(4u)]
-    public static string MethodName(km Self, MemberInfo ACode)
+    public static string MethodName(CanvasClass Self, MemberInfo ACode)
     {
         string result = TObjectHelper.MethodName(Self, ACode);
         return result;

@@ -9,7 +9,7 @@ namespace Elrevia.Vcl
 	[TUnitName("Elrevia.Vcl.Classes")]
 	public class TCollection : MarshalByRefObject, IPersistentObject, IDisposable
 	{
-		internal TCollectionItem.je FItemClass;
+		internal TCollectionItem.CollectionItemClass FItemClass;
 		internal TList FItems = new TList();
 
 		static TCollection()
@@ -17,7 +17,7 @@ namespace Elrevia.Vcl
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.Units.Classes).TypeHandle);
 		}
 
-		public TCollection([TAliasType(typeof(TCollectionItem.je))] TCollectionItem.je ItemClass)
+		public TCollection([TAliasType(typeof(TCollectionItem.CollectionItemClass))] TCollectionItem.CollectionItemClass ItemClass)
 		{
 			FItemClass = ItemClass;
 		}
@@ -45,7 +45,7 @@ namespace Elrevia.Vcl
 
 		public TCollectionItem Add()
 		{
-			return (TCollectionItem)FItemClass.anz(this);
+			return (TCollectionItem)FItemClass.CreateInstance(this);
 		}
 
 		public void Delete(int Index)

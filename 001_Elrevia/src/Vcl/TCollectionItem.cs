@@ -124,25 +124,25 @@ namespace Elrevia.Vcl
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class je : ComponentClassRef
+		public class CollectionItemClass : ComponentClassRef
 		{
-			public static je aqc;
+			public static CollectionItemClass Instance;
 
-			public je()
+			public CollectionItemClass()
 			{
 				FInstanceTypeHandle = typeof(TCollectionItem).TypeHandle;
 			}
 
-			static je()
+			static CollectionItemClass()
 			{
-				aqc = new je();
+				Instance = new CollectionItemClass();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TCollectionItem).TypeHandle);
 			}
 
 			/// <summary>
 			/// The virtual constructor TCollection.Add calls, so each item class makes its own kind.
 			/// </summary>
-			public virtual object anz(TCollection Collection)
+			public virtual object CreateInstance(TCollection Collection)
 			{
 				return new TCollectionItem(Collection);
 			}

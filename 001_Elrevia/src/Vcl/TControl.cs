@@ -1765,7 +1765,7 @@ namespace Elrevia.Vcl
         [return: TCaption]
         public virtual string GetTextPiece(int Size)
         {
-            string result = Elrevia.Delphi.Units.System.bdz(FText, 1, Size);
+            string result = Elrevia.Delphi.Units.System.Copy(FText, 1, Size);
             return result;
         }
 
@@ -1779,7 +1779,7 @@ namespace Elrevia.Vcl
 
         public virtual void SetText([In] [TCaption] string Value)
         {
-            if (Elrevia.Delphi.Units.System.bdu(GetText(), Value) != 0)
+            if (Elrevia.Delphi.Units.System.StrCompare(GetText(), Value) != 0)
             {
                 FText = Value;
                 Perform(CM_TEXTCHANGED, IntPtr.Zero, IntPtr.Zero);
@@ -1797,11 +1797,11 @@ namespace Elrevia.Vcl
             if (Sender is TCustomAction)
             {
                 TCustomAction LControl = Sender as TCustomAction;
-                if (!CheckDefaults || Elrevia.Delphi.Units.System.bdu(Caption, "") == 0 || Elrevia.Delphi.Units.System.bdu(Caption, Name) == 0)
+                if (!CheckDefaults || Elrevia.Delphi.Units.System.StrCompare(Caption, "") == 0 || Elrevia.Delphi.Units.System.StrCompare(Caption, Name) == 0)
                     Caption = LControl.Caption;
                 if (!CheckDefaults || Enabled == true)
                     Enabled = LControl.Enabled;
-                if (!CheckDefaults || Elrevia.Delphi.Units.System.bdu(Hint, "") == 0)
+                if (!CheckDefaults || Elrevia.Delphi.Units.System.StrCompare(Hint, "") == 0)
                     Hint = LControl.Hint;
                 if (!CheckDefaults || Visible == true)
                     Visible = LControl.Visible;
@@ -1922,9 +1922,9 @@ namespace Elrevia.Vcl
                 ScaleConstraints(M, D);
                 ScaleMargins(M, D);
                 SetBounds(KnownLeft, KnownTop, KnownWidth, KnownHeight);
-                if (((byte)(TScalingFlags.sfLeft | TScalingFlags.sfWidth) & (byte)Elrevia.Delphi.Units.System.bdi((byte)LScalingFlags, 1, 0, 1, 0)) != 0)
+                if (((byte)(TScalingFlags.sfLeft | TScalingFlags.sfWidth) & (byte)Elrevia.Delphi.Units.System.ConvertSet((byte)LScalingFlags, 1, 0, 1, 0)) != 0)
                     FOriginalParentSize.X = Windows.MulDiv(FOriginalParentSize.X, M, D);
-                if (((byte)(TScalingFlags.sfTop | TScalingFlags.sfHeight) & (byte)Elrevia.Delphi.Units.System.bdi((byte)LScalingFlags, 1, 0, 1, 0)) != 0)
+                if (((byte)(TScalingFlags.sfTop | TScalingFlags.sfHeight) & (byte)Elrevia.Delphi.Units.System.ConvertSet((byte)LScalingFlags, 1, 0, 1, 0)) != 0)
                     FOriginalParentSize.Y = Windows.MulDiv(FOriginalParentSize.Y, M, D);
                 // A font inherited from the parent is not scaled here. It follows the parent's
                 // scaled font instead, so scaling it here would scale it twice.
@@ -2199,7 +2199,7 @@ namespace Elrevia.Vcl
         {
             TPoint result;
             if (Parent == null)
-                throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.bcr(typeof(Consts), "Elrevia.Vcl.Consts:SParentRequired"), new object[] { Name });
+                throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts), "Elrevia.Vcl.Consts:SParentRequired"), new object[] { Name });
             result = Parent.ClientOrigin;
             result.X = result.X + FLeft;
             result.Y = result.Y + FTop;
@@ -2225,7 +2225,7 @@ namespace Elrevia.Vcl
         {
             IntPtr result;
             if (Parent == null)
-                throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.bcr(typeof(Consts), "Elrevia.Vcl.Consts:SParentRequired"), new object[] { Name });
+                throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts), "Elrevia.Vcl.Consts:SParentRequired"), new object[] { Name });
             result = Parent.GetDeviceContext(ref WindowHandle);
             Windows.SetViewportOrgEx(result, Left, Top, IntPtr.Zero);
             Windows.IntersectClipRect(result, 0, 0, Width, Height);
@@ -2591,7 +2591,7 @@ namespace Elrevia.Vcl
             // Must be worked out before SetName, because it compares the old Name with Text.
             LDefaultSetText = (ControlStyle & TControlStyle.csSetCaption) != 0 &&
               (TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) == 0 &&
-              Elrevia.Delphi.Units.System.bdu(Name, Text) == 0 &&
+              Elrevia.Delphi.Units.System.StrCompare(Name, Text) == 0 &&
               (LOwner == null || !(LOwner is TControl) || (TComponentHelper.get_ComponentState(LOwner as TControl) & TComponentState.csLoading) == 0);
             TComponentHelper.SetName(this, Value);
             if (LDefaultSetText)
@@ -2619,7 +2619,7 @@ namespace Elrevia.Vcl
             {
                 // Using a control as its own parent is rejected.
                 if (AParent == this)
-                    throw EInvalidOperation.CreateRes(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.bcr(typeof(Consts), "Elrevia.Vcl.Consts:SControlParentSetToSelf"));
+                    throw EInvalidOperation.CreateRes(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts), "Elrevia.Vcl.Consts:SControlParentSetToSelf"));
                 if (FParent != null)
                     FParent.RemoveControl(this);
                 if (AParent != null)
@@ -2750,7 +2750,7 @@ namespace Elrevia.Vcl
         {
             IntPtr result;
             if (Parent == null)
-                throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.bcr(typeof(Consts), "Elrevia.Vcl.Consts:SParentRequired"), new object[] { Name });
+                throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts), "Elrevia.Vcl.Consts:SParentRequired"), new object[] { Name });
             result = Parent.GetDeviceContext(ref WindowHandle);
             Windows.SetViewportOrgEx(result, Left, Top, IntPtr.Zero);
             Windows.IntersectClipRect(result, 0, 0, Width, Height);
@@ -3805,7 +3805,7 @@ namespace Elrevia.Vcl
                 Controls.Mouse.PanningWindow = null;
             // A form may only be dragged as a dock operation.
             if (this is TCustomForm && (FDragKind != TDragKind.dkDock))
-                throw EInvalidOperation.CreateRes(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.bcr(typeof(Consts), "Elrevia.Vcl.Consts:SCannotDragForm"));
+                throw EInvalidOperation.CreateRes(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts), "Elrevia.Vcl.Consts:SCannotDragForm"));
             CalcDockSizes();
             // A leftover FlagControl from an earlier EndDrag is treated like "no drag" and reset
             // here.
@@ -3855,7 +3855,7 @@ namespace Elrevia.Vcl
             if (AParent == null)
                 AParent = Parent;
             if (AParent == null)
-                throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.bcr(typeof(Consts), "Elrevia.Vcl.Consts:SParentRequired"), new object[] { Name });
+                throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts), "Elrevia.Vcl.Consts:SParentRequired"), new object[] { Name });
             TPoint result = Point;
             result.X = result.X + Left;
             result.Y = result.Y + Top;
@@ -3873,7 +3873,7 @@ namespace Elrevia.Vcl
             }
             // Reaching the top without meeting AParent means AParent is not an ancestor.
             if (LControl == null)
-                throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.bcr(typeof(Consts), "Elrevia.Vcl.Consts:SParentGivenNotAParent"), new object[] { Name });
+                throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts), "Elrevia.Vcl.Consts:SParentGivenNotAParent"), new object[] { Name });
             return result;
         }
 
@@ -4184,7 +4184,7 @@ namespace Elrevia.Vcl
             if (AParent == null)
                 AParent = Parent;
             if (AParent == null)
-                throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.bcr(typeof(Consts), "Elrevia.Vcl.Consts:SParentRequired"), new object[] { Name });
+                throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts), "Elrevia.Vcl.Consts:SParentRequired"), new object[] { Name });
             TPoint result = Point;
             result.X = result.X - Left;
             result.Y = result.Y - Top;
@@ -4199,7 +4199,7 @@ namespace Elrevia.Vcl
                 LControl = LControl.Parent;
             }
             if (LControl == null)
-                throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.bcr(typeof(Consts), "Elrevia.Vcl.Consts:SParentGivenNotAParent"), new object[] { Name });
+                throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts), "Elrevia.Vcl.Consts:SParentGivenNotAParent"), new object[] { Name });
             return result;
         }
 
@@ -4328,7 +4328,7 @@ namespace Elrevia.Vcl
                         DLen = (long)LGetTextMsg.TextMax - 1;
                         CopyLen = Math.Min(SLen, DLen);
                         LGetTextMsg.Result = (IntPtr)CopyLen;
-                        LGetTextMsg.Text = Elrevia.Delphi.Units.System.bdz(FText, 1, (int)LGetTextMsg.Result);
+                        LGetTextMsg.Text = Elrevia.Delphi.Units.System.Copy(FText, 1, (int)LGetTextMsg.Result);
                         break;
                     }
                 // An unset text reports length 0.

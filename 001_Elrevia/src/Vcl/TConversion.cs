@@ -12,18 +12,18 @@ namespace Elrevia.Vcl
     {
         [CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
-        public class pf : Elrevia.Delphi.h
+        public class ConversionClass : Elrevia.Delphi.TClass
         {
-            public static TConversion.pf awc;
+            public static TConversion.ConversionClass Instance;
 
-            public pf()
+            public ConversionClass()
             {
                 FInstanceTypeHandle = typeof(TConversion).TypeHandle;
             }
 
-            static pf()
+            static ConversionClass()
             {
-                awc = new TConversion.pf();
+                Instance = new TConversion.ConversionClass();
             }
         }
     }

@@ -7,7 +7,7 @@ namespace Elrevia.Vcl
     /// </summary>
     public struct TConversionFormat
     {
-        public TConversion.pf ConversionClass;
+        public TConversion.ConversionClass ConversionClass;
         public string Extension;
     }
 }

@@ -79,15 +79,15 @@ namespace Elrevia.Vcl
 
         [System.CLSCompliant(false)]
         [ComVisible(false)]
-        public class nq : Elrevia.Delphi.ComponentClassRef
+        public class CustomActionClass : Elrevia.Delphi.ComponentClassRef
         {
-            public static TCustomAction.nq auo;
+            public static TCustomAction.CustomActionClass Instance;
 
-            public nq() { FInstanceTypeHandle = typeof(TCustomAction).TypeHandle; }
+            public CustomActionClass() { FInstanceTypeHandle = typeof(TCustomAction).TypeHandle; }
 
-            static nq()
+            static CustomActionClass()
             {
-                auo = new TCustomAction.nq();
+                Instance = new TCustomAction.CustomActionClass();
                 RuntimeHelpers.RunClassConstructor(typeof(TCustomAction).TypeHandle);
             }
 

@@ -68,19 +68,19 @@ namespace Elrevia.Vcl
 
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class nc : TWinControl.DockSiteClass
+        public class CustomControlClass : TWinControl.DockSiteClass
         {
-            public static TCustomControl.nc aua;
+            public static TCustomControl.CustomControlClass Instance;
 
-            public nc()
+            public CustomControlClass()
             {
                 FInstanceTypeHandle = typeof(TCustomControl).TypeHandle;
                 FClassParent = TWinControl.DockSiteClass.Instance;
             }
 
-            static nc()
+            static CustomControlClass()
             {
-                aua = new TCustomControl.nc();
+                Instance = new TCustomControl.CustomControlClass();
                 RuntimeHelpers.RunClassConstructor(typeof(TCustomControl).TypeHandle);
             }
 

@@ -167,14 +167,14 @@ namespace Elrevia.Vcl
 
     [CLSCompliant(false)]
     [ComVisible(false)]
-    public class ControlActionFactory : TCustomAction.nq
+    public class ControlActionFactory : TCustomAction.CustomActionClass
     {
       public static Elrevia.Vcl.TCustomControlAction.ControlActionFactory Instance;
 
       public ControlActionFactory()
       {
         this.FInstanceTypeHandle = typeof (TCustomControlAction).TypeHandle;
-        this.FClassParent = Elrevia.Vcl.TCustomAction.nq.auo;
+        this.FClassParent = Elrevia.Vcl.TCustomAction.CustomActionClass.Instance;
       }
 
       static ControlActionFactory()

@@ -127,14 +127,14 @@ namespace Elrevia.Vcl {
                                 if (i) {
                                     i = false;
                                     // Alpha goes up by a tenth of 255 per step: step 1 gives 25.5
-                                    // before bcs, step 10 gives 255. Ten steps of 20 ms take about
+                                    // before Trunc, step 10 gives 255. Ten steps of 20 ms take about
                                     // 200 ms.
                                     d = 1;
                                     do {
                                         TList l;
                                         int n;
                                         if (b.HandleAllocated()) {
-                                            Elrevia.Vcl.Units.Forms.SetLayeredWindowAttributes.Invoke(b.Handle, 65280u, ((byte)(Elrevia.Delphi.Units.System.bcs(((d / 10d) 
+                                            Elrevia.Vcl.Units.Forms.SetLayeredWindowAttributes.Invoke(b.Handle, 65280u, ((byte)(Elrevia.Delphi.Units.System.Trunc(((d / 10d) 
                                                             * 255d)))), 3u);
                                         }
                                         l = this.FHintWindowQueue.LockList();
@@ -204,7 +204,7 @@ namespace Elrevia.Vcl {
                                             TList u;
                                             int w;
                                             if (b.HandleAllocated()) {
-                                                Elrevia.Vcl.Units.Forms.SetLayeredWindowAttributes.Invoke(b.Handle, 65280u, ((byte)(Elrevia.Delphi.Units.System.bcs(((d / 10d) 
+                                                Elrevia.Vcl.Units.Forms.SetLayeredWindowAttributes.Invoke(b.Handle, 65280u, ((byte)(Elrevia.Delphi.Units.System.Trunc(((d / 10d) 
                                                                 * 255d)))), 3u);
                                             }
                                             u = this.FHintWindowQueue.LockList();

@@ -199,14 +199,14 @@ namespace Elrevia.Vcl
 
     [CLSCompliant(false)]
     [ComVisible(false)]
-    public class HintWindowFactory : TCustomControl.nc
+    public class HintWindowFactory : TCustomControl.CustomControlClass
     {
       public static Elrevia.Vcl.TCustomHintWindow.HintWindowFactory Instance;
 
       public HintWindowFactory()
       {
         this.FInstanceTypeHandle = typeof (TCustomHintWindow).TypeHandle;
-        this.FClassParent = Elrevia.Vcl.TCustomControl.nc.aua;
+        this.FClassParent = Elrevia.Vcl.TCustomControl.CustomControlClass.Instance;
       }
 
       static HintWindowFactory()

@@ -287,9 +287,9 @@ namespace Elrevia.Vcl
 
         protected internal virtual TListItem CreateListItem()
         {
-            TListItem.ty ItemClass = TListItem.ty.Instance;
+            TListItem.ListItemClass ItemClass = TListItem.ListItemClass.Instance;
             if (OnCreateItemClass != null) OnCreateItemClass(this, ref ItemClass);
-            return (TListItem)ItemClass.anz(FListItems);
+            return (TListItem)ItemClass.CreateInstance(FListItems);
         }
 
         protected internal virtual void ColClick(TListColumn Column)
@@ -406,19 +406,19 @@ namespace Elrevia.Vcl
 
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class tq : TWinControl.DockSiteClass
+        public class CustomListViewClass : TWinControl.DockSiteClass
         {
-            public static tq baj;
+            public static CustomListViewClass Instance;
 
-            public tq()
+            public CustomListViewClass()
             {
                 FInstanceTypeHandle = typeof(TCustomListView).TypeHandle;
                 FClassParent = TWinControl.DockSiteClass.Instance;
             }
 
-            static tq()
+            static CustomListViewClass()
             {
-                baj = new tq();
+                Instance = new CustomListViewClass();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TCustomListView).TypeHandle);
             }
 

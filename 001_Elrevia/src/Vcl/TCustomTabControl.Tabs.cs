@@ -12,7 +12,7 @@ namespace Elrevia.Vcl
         /// Style bits for CreateParams. AlignStyles is indexed by right-to-left reading, then by
         /// tab position; with right-to-left reading, left and right tabs trade sides.
         /// </summary>
-        internal static class fs
+        internal static class TabStyleMap
         {
             // TCS_BOTTOM and TCS_RIGHT are both 2; TCS_VERTICAL is 128.
             internal static readonly uint[,] AlignStyles = { { 0, 2, 128, 130 }, { 0, 2, 130, 128 } };
@@ -34,7 +34,7 @@ namespace Elrevia.Vcl
         /// The tab captions and their objects. The strings are kept here, and every change is
         /// also sent to the native tab control, which only shows them.
         /// </summary>
-        internal class fo : TStrings
+        internal class TTabStrings : TStrings
         {
             internal TCustomTabControl FTabControl;
             internal List<string> FStrings = new List<string>();

@@ -112,7 +112,7 @@ namespace Elrevia.Vcl
                 {
                     if (this.TabPosition == TTabPosition.tpLeft || this.TabPosition == TTabPosition.tpRight)
                     {
-                        ComCtrls.TabControlError(Elrevia.Delphi.Units.System.bcr(typeof(ComStrs), "Elrevia.Vcl.ComStrs:sTabMustBeMultiLine"));
+                        ComCtrls.TabControlError(Elrevia.Delphi.Units.System.LoadResourceString(typeof(ComStrs), "Elrevia.Vcl.ComStrs:sTabMustBeMultiLine"));
                     }
                 }
                 this.FMultiLine = Value;
@@ -209,7 +209,7 @@ namespace Elrevia.Vcl
             {
                 if (Value != TTabStyle.tsTabs && this.TabPosition != TTabPosition.tpTop)
                 {
-                    throw new EInvalidOperation(Elrevia.Delphi.Units.System.bcr(typeof(Elrevia.Vcl.Units.Consts), "Elrevia.Vcl.Consts:SInvalidTabStyle"));
+                    throw new EInvalidOperation(Elrevia.Delphi.Units.System.LoadResourceString(typeof(Elrevia.Vcl.Units.Consts), "Elrevia.Vcl.Consts:SInvalidTabStyle"));
                 }
                 this.ParentBackground = (Value == TTabStyle.tsTabs);
                 this.FStyle = Value;
@@ -226,8 +226,8 @@ namespace Elrevia.Vcl
             {
                 if (Value < 0)
                 {
-                    throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.bcr(typeof(Consts),
-                        "Elrevia.Vcl.Consts:SPropertyOutOfRange"), new object[] { TControl.ClassName(Elrevia.Delphi.Units.System.bdb(this) as MetaClass) });
+                    throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts),
+                        "Elrevia.Vcl.Consts:SPropertyOutOfRange"), new object[] { TControl.ClassName(TObjectHelper.ClassType(this) as MetaClass) });
                 }
                 this.FTabSize.Y = Value;
                 this.UpdateTabSize();
@@ -239,7 +239,7 @@ namespace Elrevia.Vcl
             {
                 if (Value != TTabPosition.tpTop && this.Style != TTabStyle.tsTabs)
                 {
-                    throw new EInvalidOperation(Elrevia.Delphi.Units.System.bcr(typeof(Elrevia.Vcl.Units.Consts), "Elrevia.Vcl.Consts:SInvalidTabPosition"));
+                    throw new EInvalidOperation(Elrevia.Delphi.Units.System.LoadResourceString(typeof(Elrevia.Vcl.Units.Consts), "Elrevia.Vcl.Consts:SInvalidTabPosition"));
                 }
                 this.FTabPosition = Value;
                 if (!this.MultiLine)
@@ -269,8 +269,8 @@ namespace Elrevia.Vcl
             {
                 if (Value < 0)
                 {
-                    throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.bcr(typeof(Consts),
-                        "Elrevia.Vcl.Consts:SPropertyOutOfRange"), new object[] { TControl.ClassName(Elrevia.Delphi.Units.System.bdb(this) as MetaClass) });
+                    throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts),
+                        "Elrevia.Vcl.Consts:SPropertyOutOfRange"), new object[] { TControl.ClassName(TObjectHelper.ClassType(this) as MetaClass) });
                 }
                 short num = this.FTabSize.X;
                 this.FTabSize.X = Value;
@@ -434,11 +434,11 @@ namespace Elrevia.Vcl
             {
                 object obj = (ex is System.Runtime.CompilerServices.RuntimeWrappedException) ? 
                     ((System.Runtime.CompilerServices.RuntimeWrappedException)ex).WrappedException : ex;
-                // The exception object is published in bco only while the fallback rectangle is
+                // The exception object is published in ExceptObject only while the fallback rectangle is
                 // assigned, and then cleared.
-                Elrevia.Delphi.Units.System.bco = obj;
+                Elrevia.Delphi.Units.System.ExceptObject = obj;
                 Message.Prc = this.FSavedAdjustRect;
-                Elrevia.Delphi.Units.System.bco = null;
+                Elrevia.Delphi.Units.System.ExceptObject = null;
             }
         }
         /// <summary>
@@ -515,8 +515,8 @@ namespace Elrevia.Vcl
             ComCtrls.InitCommonControl(8);
             base.CreateParams(ref Params);
             base.CreateSubClass(ref Params, "SysTabControl32");
-            Params.Style |= 33554432u | fs.AlignStyles[this.UseRightToLeftAlignment() ? 1 : 0, (int)this.FTabPosition] |
-                fs.TabStyles[(int)this.FStyle] | fs.RRStyles[this.FRaggedRight ? 1 : 0];
+            Params.Style |= 33554432u | TabStyleMap.AlignStyles[this.UseRightToLeftAlignment() ? 1 : 0, (int)this.FTabPosition] |
+                TabStyleMap.TabStyles[(int)this.FStyle] | TabStyleMap.RRStyles[this.FRaggedRight ? 1 : 0];
             if (!this.TabStop)
             {
                 Params.Style |= 32768u;
@@ -628,7 +628,7 @@ namespace Elrevia.Vcl
                 if (Messages.SendStructMessage(this.Handle, (uint)ComCtrls._TCM_SETITEM, (IntPtr)i, item) == IntPtr.Zero)
                 {
                     ComCtrls.TabControlError(Elrevia.Vcl.Units.SysUtils.Format(
-                        Elrevia.Delphi.Units.System.bcr(typeof(ComStrs), "Elrevia.Vcl.ComStrs:sTabFailSet"),
+                        Elrevia.Delphi.Units.System.LoadResourceString(typeof(ComStrs), "Elrevia.Vcl.ComStrs:sTabFailSet"),
                         new object[] { this.FTabs[i], i }));
                 }
             }
@@ -907,7 +907,7 @@ namespace Elrevia.Vcl
             }
         }
         /// <summary>
-        /// Captions are held in an fo linked back to this control. The image change link calls
+        /// Captions are held in a TTabStrings linked back to this control. The image change link calls
         /// ImageListChange.
         /// </summary>
         public TCustomTabControl(Component AOwner)
@@ -917,8 +917,8 @@ namespace Elrevia.Vcl
             this.Height = 193;
             this.TabStop = true;
             this.ControlStyle = TControlStyle.csAcceptsControls | TControlStyle.csDoubleClicks | TControlStyle.csPannable;
-            this.FTabs = new fo();
-            ((fo)this.FTabs).FTabControl = this;
+            this.FTabs = new TTabStrings();
+            ((TTabStrings)this.FTabs).FTabControl = this;
             this.FCanvas = new TControlCanvas();
             ((TControlCanvas)this.FCanvas).Control = this;
             this.FImageChangeLink = new TChangeLink();

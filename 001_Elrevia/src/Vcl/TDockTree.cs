@@ -288,7 +288,7 @@ namespace Elrevia.Vcl
         [CLSCompliant(false)]
         public class DockTreeKind : Elrevia.Delphi.ComponentClassRef
         {
-            public static TDockTree.DockTreeKind arg;
+            public static TDockTree.DockTreeKind Instance;
 
             public DockTreeKind()
             {
@@ -297,7 +297,7 @@ namespace Elrevia.Vcl
 
             static DockTreeKind()
             {
-                arg = new TDockTree.DockTreeKind();
+                Instance = new TDockTree.DockTreeKind();
                 RuntimeHelpers.RunClassConstructor(typeof(TDockTree).TypeHandle);
             }
 

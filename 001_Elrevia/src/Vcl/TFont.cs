@@ -263,7 +263,7 @@ namespace Elrevia.Vcl
             var Val = (string)Value;
             // This setter has no check against the current name; the only guard is the comparison
             // with the empty string.
-            if (Elrevia.Delphi.Units.System.bdu(Value, "") != 0)
+            if (Elrevia.Delphi.Units.System.StrCompare(Value, "") != 0)
             {
                 var FontData = (TFontData)GetFontData();
                 FontData.Name = Val;
@@ -589,7 +589,7 @@ namespace Elrevia.Vcl
             public TFontMeta() : base()
             {
                 FInstanceTypeHandle = typeof(TFont).TypeHandle;
-                FClassParent = TGraphicsObject.GraphicsObjectFactory.arm;
+                FClassParent = TGraphicsObject.GraphicsObjectFactory.Instance;
             }
             
             /// <summary>

@@ -89,9 +89,9 @@ namespace Elrevia.Vcl {
 
     [System.CLSCompliant(false)]
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class ph : Elrevia.Vcl.TControl.ControlClass {
-      public static Elrevia.Vcl.TGraphicControl.ph awe;
-      public ph()
+    public class GraphicControlClass : Elrevia.Vcl.TControl.ControlClass {
+      public static Elrevia.Vcl.TGraphicControl.GraphicControlClass Instance;
+      public GraphicControlClass()
       {
         FInstanceTypeHandle = typeof(Elrevia.Vcl.TGraphicControl).TypeHandle;
         FClassParent = Elrevia.Vcl.TControl.ControlClass.Instance;
@@ -100,8 +100,8 @@ namespace Elrevia.Vcl {
         object b = new Elrevia.Vcl.TGraphicControl(AOwner);
         return b;
       }
-      static ph() {
-        awe = new Elrevia.Vcl.TGraphicControl.ph();
+      static GraphicControlClass() {
+        Instance = new Elrevia.Vcl.TGraphicControl.GraphicControlClass();
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.TGraphicControl).TypeHandle);
       }
     }

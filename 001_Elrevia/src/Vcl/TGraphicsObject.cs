@@ -72,7 +72,7 @@ namespace Elrevia.Vcl
 		[ComVisible(false)]
 		public class GraphicsObjectFactory : ComponentClassRef
 		{
-			public static GraphicsObjectFactory arm;
+			public static GraphicsObjectFactory Instance;
 
 			public GraphicsObjectFactory()
 			{
@@ -81,7 +81,7 @@ namespace Elrevia.Vcl
 
 			static GraphicsObjectFactory()
 			{
-				arm = new GraphicsObjectFactory();
+				Instance = new GraphicsObjectFactory();
 				RuntimeHelpers.RunClassConstructor(typeof(TGraphicsObject).TypeHandle);
 			}
 		}

@@ -22,19 +22,19 @@ namespace Elrevia.Vcl
 
         [System.CLSCompliant(false)]
         [ComVisible(false)]
-        public class HintWindowKind : TCustomControl.nc
+        public class HintWindowKind : TCustomControl.CustomControlClass
         {
-            public static THintWindow.HintWindowKind bab;
+            public static THintWindow.HintWindowKind Instance;
 
             public HintWindowKind()
             {
                 FInstanceTypeHandle = typeof(THintWindow).TypeHandle;
-                FClassParent = TCustomControl.nc.aua;
+                FClassParent = TCustomControl.CustomControlClass.Instance;
             }
 
             static HintWindowKind()
             {
-                bab = new THintWindow.HintWindowKind();
+                Instance = new THintWindow.HintWindowKind();
                 RuntimeHelpers.RunClassConstructor(typeof(THintWindow).TypeHandle);
             }
 

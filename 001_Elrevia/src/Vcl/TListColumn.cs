@@ -52,14 +52,14 @@ namespace Elrevia.Vcl
 
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class MetaClass : TCollectionItem.je
+        public class MetaClass : TCollectionItem.CollectionItemClass
         {
             public static TListColumn.MetaClass Instance;
 
             public MetaClass()
             {
                 FInstanceTypeHandle = typeof(TListColumn).TypeHandle;
-                FClassParent = TCollectionItem.je.aqc;
+                FClassParent = TCollectionItem.CollectionItemClass.Instance;
             }
 
             static MetaClass()
@@ -68,7 +68,7 @@ namespace Elrevia.Vcl
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TListColumn).TypeHandle);
             }
 
-            public override object anz(TCollection Collection)
+            public override object CreateInstance(TCollection Collection)
             {
                 return new TListColumn(Collection);
             }

@@ -26,7 +26,7 @@ namespace Elrevia.Vcl
 		/// </summary>
 		internal void SetHeader(string Value)
 		{
-			if (Elrevia.Delphi.Units.System.bdu(FHeader, Value) != 0)
+			if (Elrevia.Delphi.Units.System.StrCompare(FHeader, Value) != 0)
 			{
 				FHeader = Value;
 				if ((TComponentHelper.get_ComponentState((Collection as TListGroups).Owner()) & TComponentState.csLoading) == 0)
@@ -37,7 +37,7 @@ namespace Elrevia.Vcl
 		}
 		internal void SetFooter(string Value)
 		{
-			if (Elrevia.Delphi.Units.System.bdu(FFooter, Value) != 0)
+			if (Elrevia.Delphi.Units.System.StrCompare(FFooter, Value) != 0)
 			{
 				FFooter = Value;
 				if ((TComponentHelper.get_ComponentState((Collection as TListGroups).Owner()) & TComponentState.csLoading) == 0)
@@ -182,7 +182,7 @@ namespace Elrevia.Vcl
 		}
 		internal void SetSubtitle(string Value)
 		{
-			if (Elrevia.Delphi.Units.System.bdu(FSubtitle, Value) != 0)
+			if (Elrevia.Delphi.Units.System.StrCompare(FSubtitle, Value) != 0)
 			{
 				FSubtitle = Value;
 				if ((TComponentHelper.get_ComponentState((Collection as TListGroups).Owner()) & TComponentState.csLoading) == 0)
@@ -193,7 +193,7 @@ namespace Elrevia.Vcl
 		}
 		internal void SetDescriptionTop(string Value)
 		{
-			if (Elrevia.Delphi.Units.System.bdu(FDescriptionTop, Value) != 0)
+			if (Elrevia.Delphi.Units.System.StrCompare(FDescriptionTop, Value) != 0)
 			{
 				FDescriptionTop = Value;
 				if ((TComponentHelper.get_ComponentState((Collection as TListGroups).Owner()) & TComponentState.csLoading) == 0)
@@ -204,7 +204,7 @@ namespace Elrevia.Vcl
 		}
 		internal void SetDescriptionBottom(string Value)
 		{
-			if (Elrevia.Delphi.Units.System.bdu(FDescriptionBottom, Value) != 0)
+			if (Elrevia.Delphi.Units.System.StrCompare(FDescriptionBottom, Value) != 0)
 			{
 				FDescriptionBottom = Value;
 				if ((TComponentHelper.get_ComponentState((Collection as TListGroups).Owner()) & TComponentState.csLoading) == 0)
@@ -237,7 +237,7 @@ namespace Elrevia.Vcl
 		}
 		internal void SetSubsetTitle(string Value)
 		{
-			if (Elrevia.Delphi.Units.System.bdu(FSubsetTitle, Value) != 0)
+			if (Elrevia.Delphi.Units.System.StrCompare(FSubsetTitle, Value) != 0)
 			{
 				FSubsetTitle = Value;
 				if ((TComponentHelper.get_ComponentState((Collection as TListGroups).Owner()) & TComponentState.csLoading) == 0)
@@ -252,7 +252,7 @@ namespace Elrevia.Vcl
 		protected internal override string GetDisplayName()
 		{
 			string result = Header;
-			if (Elrevia.Delphi.Units.System.bdu(result, "") == 0)
+			if (Elrevia.Delphi.Units.System.StrCompare(result, "") == 0)
 			{
 				result = base.GetDisplayName();
 			}
@@ -268,24 +268,24 @@ namespace Elrevia.Vcl
 		}
 		[System.CLSCompliant(false)]
 		[ComVisible(false)]
-		public class tw : TCollectionItem.je
+		public class ListGroupClass : TCollectionItem.CollectionItemClass
 		{
-			public static Elrevia.Vcl.TListGroup.tw bap;
-			public tw()
+			public static Elrevia.Vcl.TListGroup.ListGroupClass Instance;
+			public ListGroupClass()
 			{
 				FInstanceTypeHandle = typeof(Elrevia.Vcl.TListGroup).TypeHandle;
-				FClassParent = Elrevia.Vcl.TCollectionItem.je.aqc;
+				FClassParent = Elrevia.Vcl.TCollectionItem.CollectionItemClass.Instance;
 			}
-			static tw()
+			static ListGroupClass()
 			{
-				bap = new Elrevia.Vcl.TListGroup.tw();
+				Instance = new Elrevia.Vcl.TListGroup.ListGroupClass();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Elrevia.Vcl.TListGroup).TypeHandle);
 			}
 			/// <summary>
 			/// Creates a TListGroup bound to the given collection. The constructor expects that
 			/// collection to be a TListGroups.
 			/// </summary>
-			public override object anz(TCollection Collection)
+			public override object CreateInstance(TCollection Collection)
 			{
 				object result = new Elrevia.Vcl.TListGroup(Collection);
 				return result;

@@ -6,7 +6,7 @@ namespace Elrevia.Vcl
     [TUnitName("Elrevia.Vcl.ComCtrls")]
     public class TListGroups : TOwnedCollection
     {
-        public TListGroups(TCustomListView AOwner) : base(AOwner, TListGroup.tw.bap)
+        public TListGroups(TCustomListView AOwner) : base(AOwner, TListGroup.ListGroupClass.Instance)
         {
         }
 

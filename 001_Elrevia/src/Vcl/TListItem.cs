@@ -71,22 +71,22 @@ namespace Elrevia.Vcl
         /// </summary>
         [CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
-        public class ty : Elrevia.Delphi.h
+        public class ListItemClass : Elrevia.Delphi.TClass
         {
-            public static TListItem.ty Instance;
+            public static TListItem.ListItemClass Instance;
 
-            public ty()
+            public ListItemClass()
             {
                 FInstanceTypeHandle = typeof(TListItem).TypeHandle;
             }
 
-            static ty()
+            static ListItemClass()
             {
-                Instance = new TListItem.ty();
+                Instance = new TListItem.ListItemClass();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TListItem).TypeHandle);
             }
 
-            public virtual object anz(TListItems AOwner)
+            public virtual object CreateInstance(TListItems AOwner)
             {
                 return new TListItem(AOwner);
             }

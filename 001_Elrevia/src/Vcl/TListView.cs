@@ -1304,22 +1304,22 @@ namespace Elrevia.Vcl
         /// </summary>
         [System.Runtime.InteropServices.ComVisible(false)]
         [System.CLSCompliant(false)]
-        public class tp : TCustomListView.tq
+        public class ListViewClass : TCustomListView.CustomListViewClass
         {
             /// <summary>
             /// This is the single shared instance of the class reference, created in the static
             /// constructor.
             /// </summary>
-            public static tp bai;
+            public static ListViewClass Instance;
 
             /// <summary>
-            /// The order matters. bai is assigned before TListView's class constructor is forced to
-            /// run, so bai is already set when that constructor and the ComCtrls unit it starts are
+            /// The order matters. Instance is assigned before TListView's class constructor is forced to
+            /// run, so Instance is already set when that constructor and the ComCtrls unit it starts are
             /// running.
             /// </summary>
-            static tp()
+            static ListViewClass()
             {
-                bai = new tp();
+                Instance = new ListViewClass();
                 // Also makes sure TListView's own type initializer, and through it ComCtrls, has
                 // run whenever the class reference is first touched.
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TListView).TypeHandle);
@@ -1329,13 +1329,13 @@ namespace Elrevia.Vcl
             /// Records which concrete type this reference describes and links it to its parent
             /// class reference.
             /// </summary>
-            public tp()
+            public ListViewClass()
             {
-                // The type handle identifies TListView as the type that anz creates.
+                // The type handle identifies TListView as the type that CreateInstance creates.
                 FInstanceTypeHandle = typeof(TListView).TypeHandle;
                 // The parent link is taken from the base reference's static field. That field is
-                // read when this constructor runs, which happens when bai is created.
-                FClassParent = tq.baj;
+                // read when this constructor runs, which happens when Instance is created.
+                FClassParent = CustomListViewClass.Instance;
             }
 
             /// <summary>

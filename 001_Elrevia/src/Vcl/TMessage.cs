@@ -494,7 +494,7 @@ namespace Elrevia.Vcl
     /// </summary>
     protected internal void Invalid()
     {
-      throw new Exception(Elrevia.Delphi.Units.System.bcr(typeof(Elrevia.Vcl.Units.SysConst), "Elrevia.Vcl.SysConst:SInvalidTypeConversion"));
+      throw new Exception(Elrevia.Delphi.Units.System.LoadResourceString(typeof(Elrevia.Vcl.Units.SysConst), "Elrevia.Vcl.SysConst:SInvalidTypeConversion"));
     }
 
     protected internal TypeCode GetTypeCode()
@@ -620,8 +620,8 @@ namespace Elrevia.Vcl
       Delphi.TObjectHelper.Free(this);
     }
 
-    [return: TAliasType(typeof(Elrevia.Delphi.h))]
-    public Delphi.h ClassType()
+    [return: TAliasType(typeof(Elrevia.Delphi.TClass))]
+    public Delphi.TClass ClassType()
     {
       return Delphi.TObjectHelper.ClassType(this);
     }
@@ -643,8 +643,8 @@ namespace Elrevia.Vcl
     }
 
     [TMethod(4)]
-    [return: TAliasType(typeof(Elrevia.Delphi.h))]
-    public static Delphi.h ClassParent(MetaTMessageBase Self)
+    [return: TAliasType(typeof(Elrevia.Delphi.TClass))]
+    public static Delphi.TClass ClassParent(MetaTMessageBase Self)
     {
       return Delphi.TObjectHelper.ClassParent(Self);
     }
@@ -656,7 +656,7 @@ namespace Elrevia.Vcl
     }
 
     [TMethod(4)]
-    public static Boolean InheritsFrom(MetaTMessageBase Self, Delphi.h AClass)
+    public static Boolean InheritsFrom(MetaTMessageBase Self, Delphi.TClass AClass)
     {
       return Delphi.TObjectHelper.InheritsFrom(Self, AClass);
     }
@@ -690,7 +690,7 @@ namespace Elrevia.Vcl
 
     [ComVisible(false)]
     [CLSCompliant(false)]
-    public class MetaTMessageBase : Delphi.h
+    public class MetaTMessageBase : Delphi.TClass
     {
       public static Elrevia.Vcl.TMessageBase.MetaTMessageBase Instance;
 
@@ -1280,8 +1280,8 @@ namespace Elrevia.Vcl
       Delphi.TObjectHelper.Free(this);
     }
 
-    [return: TAliasType(typeof(Elrevia.Delphi.h))]
-    public Delphi.h ClassType()
+    [return: TAliasType(typeof(Elrevia.Delphi.TClass))]
+    public Delphi.TClass ClassType()
     {
       return Delphi.TObjectHelper.ClassType(this);
     }
@@ -1299,8 +1299,8 @@ namespace Elrevia.Vcl
     }
 
     [TMethod(4)]
-    [return: TAliasType(typeof(Elrevia.Delphi.h))]
-    public static Delphi.h ClassParent(MetaTMessageCracker Self)
+    [return: TAliasType(typeof(Elrevia.Delphi.TClass))]
+    public static Delphi.TClass ClassParent(MetaTMessageCracker Self)
     {
       return Delphi.TObjectHelper.ClassParent(Self);
     }
@@ -1312,7 +1312,7 @@ namespace Elrevia.Vcl
     }
 
     [TMethod(4)]
-    public static Boolean InheritsFrom(MetaTMessageCracker Self, Delphi.h AClass)
+    public static Boolean InheritsFrom(MetaTMessageCracker Self, Delphi.TClass AClass)
     {
       return Delphi.TObjectHelper.InheritsFrom(Self, AClass);
     }
@@ -1346,7 +1346,7 @@ namespace Elrevia.Vcl
 
     [ComVisible(false)]
     [CLSCompliant(false)]
-    public class MetaTMessageCracker : Delphi.h
+    public class MetaTMessageCracker : Delphi.TClass
     {
       public static Elrevia.Vcl.TMessageCracker.MetaTMessageCracker Instance;
 

@@ -12,7 +12,7 @@ namespace Elrevia.Vcl
 	{
 		internal MarshalByRefObject FOwner;
 
-		public TOwnedCollection(MarshalByRefObject AOwner, [TAliasType(typeof(TCollectionItem.je))] TCollectionItem.je ItemClass) : base(ItemClass)
+		public TOwnedCollection(MarshalByRefObject AOwner, [TAliasType(typeof(TCollectionItem.CollectionItemClass))] TCollectionItem.CollectionItemClass ItemClass) : base(ItemClass)
 		{
 			FOwner = AOwner;
 		}

@@ -159,7 +159,7 @@ namespace Elrevia.Vcl {
 					NewGraphic.ReadData(Stream);
 				} catch(Exception TempErr) {
 					object Error = TempErr is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)TempErr).WrappedException : TempErr;
-					Elrevia.Delphi.Units.System.bco = Error;
+					Elrevia.Delphi.Units.System.ExceptObject = Error;
 					NewGraphic.Free();
 					throw;
 				}
@@ -197,7 +197,7 @@ namespace Elrevia.Vcl {
 				this.Changed(this);
 			} catch(Exception TempErr2) {
 				object Error = TempErr2 is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)TempErr2).WrappedException : TempErr2;
-				Elrevia.Delphi.Units.System.bco = Error;
+				Elrevia.Delphi.Units.System.ExceptObject = Error;
 				NewGraphic.Free();
 				throw;
 			}
@@ -219,7 +219,7 @@ namespace Elrevia.Vcl {
 			string ClassName = null;
 			int Len = 0;
 			if (this.Graphic != null) {
-				ClassName = TGraphic.ClassName(Elrevia.Delphi.Units.System.bdb(this.Graphic) as TGraphic.GraphicClass);
+				ClassName = TGraphic.ClassName(TObjectHelper.ClassType(this.Graphic) as TGraphic.GraphicClass);
 			} else {
 				ClassName = "";
 			}
@@ -539,7 +539,7 @@ namespace Elrevia.Vcl {
 			Elrevia.Delphi.Units.System.bea(ref Ext, 1, 1);
 			GraphicClass = Elrevia.Vcl.Units.Graphics.FileFormats.FindExt(Ext);
 			if (GraphicClass == null) {
-				throw EInvalidGraphic.CreateFmt(EInvalidGraphic.ErrorKind.Generic, Elrevia.Delphi.Units.System.bcr(typeof(Elrevia.Vcl.Units.Consts), "Elrevia.Vcl.Consts:SUnknownExtension"), new object[] { Ext });
+				throw EInvalidGraphic.CreateFmt(EInvalidGraphic.ErrorKind.Generic, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Elrevia.Vcl.Units.Consts), "Elrevia.Vcl.Consts:SUnknownExtension"), new object[] { Ext });
 			}
 			NewGraphic = GraphicClass.NewInstance() as TGraphic;
 			// The new graphic is loaded fully before the current one is freed, so a failed load
@@ -549,7 +549,7 @@ namespace Elrevia.Vcl {
 				NewGraphic.LoadFromFile(Filename);
 			} catch(Exception TempErr2) {
 				object Error = TempErr2 is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)TempErr2).WrappedException : TempErr2;
-				Elrevia.Delphi.Units.System.bco = Error;
+				Elrevia.Delphi.Units.System.ExceptObject = Error;
 				NewGraphic.Free();
 				throw;
 			}
@@ -581,7 +581,7 @@ namespace Elrevia.Vcl {
 			TGraphic.GraphicClass GraphicClass = null;
 			GraphicClass = Elrevia.Vcl.Units.Graphics.ClipboardFormats.FindFormat(AFormat);
 			if (GraphicClass == null) {
-				Elrevia.Vcl.Units.Graphics.InvalidGraphic(Elrevia.Delphi.Units.System.bcr(typeof(Elrevia.Vcl.Units.Consts), "Elrevia.Vcl.Consts:SUnknownClipboardFormat"));
+				Elrevia.Vcl.Units.Graphics.InvalidGraphic(Elrevia.Delphi.Units.System.LoadResourceString(typeof(Elrevia.Vcl.Units.Consts), "Elrevia.Vcl.Consts:SUnknownClipboardFormat"));
 			}
 			NewGraphic = GraphicClass.NewInstance() as TGraphic;
 			try {
@@ -589,7 +589,7 @@ namespace Elrevia.Vcl {
 				NewGraphic.LoadFromClipboardFormat(AFormat, AData, APalette);
 			} catch(Exception TempErr5) {
 				object Error = TempErr5 is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)TempErr5).WrappedException : TempErr5;
-				Elrevia.Delphi.Units.System.bco = Error;
+				Elrevia.Delphi.Units.System.ExceptObject = Error;
 				NewGraphic.Free();
 				throw;
 			}

@@ -532,7 +532,7 @@ namespace Elrevia.Vcl
 		[CLSCompliant(false)]
 		public class ReaderClass : ComponentClassRef
 		{
-			public static ReaderClass apo;
+			public static ReaderClass Instance;
 
 			public ReaderClass()
 			{
@@ -541,7 +541,7 @@ namespace Elrevia.Vcl
 
 			static ReaderClass()
 			{
-				apo = new ReaderClass();
+				Instance = new ReaderClass();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TReader).TypeHandle);
 			}
 		}

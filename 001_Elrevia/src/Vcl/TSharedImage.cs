@@ -45,7 +45,7 @@ namespace Elrevia.Vcl
 		[ComVisible(false)]
 		public class SharedImageFactory : ComponentClassRef
 		{
-			public static SharedImageFactory ary;
+			public static SharedImageFactory Instance;
 
 			public SharedImageFactory()
 			{
@@ -54,7 +54,7 @@ namespace Elrevia.Vcl
 
 			static SharedImageFactory()
 			{
-				ary = new SharedImageFactory();
+				Instance = new SharedImageFactory();
 				RuntimeHelpers.RunClassConstructor(typeof(TSharedImage).TypeHandle);
 			}
 		}

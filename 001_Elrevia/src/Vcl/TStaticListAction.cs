@@ -341,7 +341,7 @@ namespace Elrevia.Vcl
 			/// <summary>
 			/// Creates a TStaticListAction with the given owner.
 			/// </summary>
-			public override Object anz(Component AOwner)
+			public override Object CreateInstance(Component AOwner)
 			{
 				Object Result = new TStaticListAction(AOwner);
 				return Result ;
@@ -504,7 +504,7 @@ namespace Elrevia.Vcl
 
          
 		
-		public  TStaticListItems(System.MarshalByRefObject AOwner, [TAliasType(typeof(TCollectionItem.je))] TCollectionItem.je ItemClass) : base(AOwner, ItemClass) { }
+		public  TStaticListItems(System.MarshalByRefObject AOwner, [TAliasType(typeof(TCollectionItem.CollectionItemClass))] TCollectionItem.CollectionItemClass ItemClass) : base(AOwner, ItemClass) { }
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
@@ -532,7 +532,7 @@ namespace Elrevia.Vcl
 			/// <summary>
 			/// Creates a TStaticListItems with the given owner and item class.
 			/// </summary>
-			public override Object anz(System.MarshalByRefObject AOwner, [TAliasType(typeof(TCollectionItem.je))]TCollectionItem.je ItemClass)
+			public override Object CreateInstance(System.MarshalByRefObject AOwner, [TAliasType(typeof(TCollectionItem.CollectionItemClass))]TCollectionItem.CollectionItemClass ItemClass)
 			{
 				Object Result = new TStaticListItems(AOwner, ItemClass);
 				return Result ;
@@ -671,7 +671,7 @@ namespace Elrevia.Vcl
 		/// Defaults are case-insensitive and unsorted, matching the DefaultValue attributes on
 		/// CaseSensitive and SortType.
 		/// </summary>
-		public  TListControlItems(System.MarshalByRefObject AOwner, [TAliasType(typeof(TCollectionItem.je))] TCollectionItem.je ItemClass) : base(AOwner, ItemClass) 
+		public  TListControlItems(System.MarshalByRefObject AOwner, [TAliasType(typeof(TCollectionItem.CollectionItemClass))] TCollectionItem.CollectionItemClass ItemClass) : base(AOwner, ItemClass) 
 		{
 			FCaseSensitive = false;
 			FSortType = TListItemsSortType.stNone;
@@ -800,7 +800,7 @@ namespace Elrevia.Vcl
 			/// <summary>
 			/// Creates a TListControlItems with the given owner and item class.
 			/// </summary>
-			public override Object anz(System.MarshalByRefObject AOwner, [TAliasType(typeof(TCollectionItem.je))]TCollectionItem.je ItemClass)
+			public override Object CreateInstance(System.MarshalByRefObject AOwner, [TAliasType(typeof(TCollectionItem.CollectionItemClass))]TCollectionItem.CollectionItemClass ItemClass)
 			{
 				Object Result = new TListControlItems(AOwner, ItemClass);
 				return Result ;
@@ -958,7 +958,7 @@ namespace Elrevia.Vcl
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class TListControlItem_INTF : TCollectionItem.je
+		public class TListControlItem_INTF : TCollectionItem.CollectionItemClass
 		{
 			public static TListControlItem_INTF Instance;
 
@@ -966,7 +966,7 @@ namespace Elrevia.Vcl
 			{
 				FInstanceTypeHandle = typeof(TListControlItem).TypeHandle;
 				
-				FClassParent = TCollectionItem.je.aqc;
+				FClassParent = TCollectionItem.CollectionItemClass.Instance;
 			} //Create
 			
 			static TListControlItem_INTF()
@@ -978,7 +978,7 @@ namespace Elrevia.Vcl
 			/// <summary>
 			/// Creates a TListControlItem inside the given collection.
 			/// </summary>
-			public override Object anz(TCollection Collection)
+			public override Object CreateInstance(TCollection Collection)
 			{
 				Object Result = new TListControlItem(Collection);
 				return Result ;

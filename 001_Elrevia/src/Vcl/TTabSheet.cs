@@ -37,9 +37,9 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
           // Non-exception objects thrown from other languages arrive wrapped, so they are
           // unwrapped before being handed on.
           object E = _ is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)(_)).WrappedException : _;
-          Elrevia.Delphi.Units.System.bco = E;
+          Elrevia.Delphi.Units.System.ExceptObject = E;
           Elrevia.Vcl.Units.Forms.Application.HandleException(this);
-          Elrevia.Delphi.Units.System.bco = null;
+          Elrevia.Delphi.Units.System.ExceptObject = null;
         }
       }
     }
@@ -49,9 +49,9 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
           DoHide();
         } catch (System.Exception _) {
           object E = _ is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)(_)).WrappedException : _;
-          Elrevia.Delphi.Units.System.bco = E;
+          Elrevia.Delphi.Units.System.ExceptObject = E;
           Elrevia.Vcl.Units.Forms.Application.HandleException(this);
-          Elrevia.Delphi.Units.System.bco = null;
+          Elrevia.Delphi.Units.System.ExceptObject = null;
         }
       }
     }
@@ -698,7 +698,7 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
       else {
         // Setting the highlight outside of streaming needs an owning page control, otherwise this
         // raises an error and the flag is left unchanged.
-        throw new EInvalidOperation(Elrevia.Delphi.Units.System.bcr(typeof(Elrevia.Vcl.Units.Consts), "Elrevia.Vcl.Consts:SPageControlNotSet"));
+        throw new EInvalidOperation(Elrevia.Delphi.Units.System.LoadResourceString(typeof(Elrevia.Vcl.Units.Consts), "Elrevia.Vcl.Consts:SPageControlNotSet"));
       }
     }
     FHighlighted = Value;
@@ -737,7 +737,7 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
       // Only the upper bound is checked here. Any index above Count - 1 raises a list error that
       // reports both the requested and the largest allowed index.
       if ((Value > MaxPageIndex)) {
-        throw EListError.CreateResFmt(EListError.hw.aox, Elrevia.Delphi.Units.System.bcr(typeof(Elrevia.Vcl.Units.ComStrs), "Elrevia.Vcl.ComStrs:sPageIndexError"), new System.Object[] {Value, MaxPageIndex});
+        throw EListError.CreateResFmt(EListError.ListErrorClass.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Elrevia.Vcl.Units.ComStrs), "Elrevia.Vcl.ComStrs:sPageIndexError"), new System.Object[] {Value, MaxPageIndex});
       }
       // The tab index has to be read before the page list is reordered, because GetTabIndex counts
       // showing pages by their position in FPages. After the Move, this.TabIndex gives the new tab
@@ -794,17 +794,17 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
   }
   [System.CLSCompliant(false)]
   [System.Runtime.InteropServices.ComVisible(false)]
-  public class to : Elrevia.Vcl.TWinControl.DockSiteClass {
-    public static Elrevia.Vcl.TTabSheet.to bah;
-    static to() {
-      bah = new Elrevia.Vcl.TTabSheet.to();
+  public class TabSheetClass : Elrevia.Vcl.TWinControl.DockSiteClass {
+    public static Elrevia.Vcl.TTabSheet.TabSheetClass Instance;
+    static TabSheetClass() {
+      Instance = new Elrevia.Vcl.TTabSheet.TabSheetClass();
       System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TTabSheet).TypeHandle);
     }
     /// <summary>
     /// The class-reference object records TTabSheet as its instance type and TWinControl's class
-    /// reference as its parent. anz creates a new page for the given owner.
+    /// reference as its parent. CreateInstance creates a new page for the given owner.
     /// </summary>
-    public to() : base() {
+    public TabSheetClass() : base() {
       FInstanceTypeHandle = typeof(TTabSheet).TypeHandle;
       FClassParent = Elrevia.Vcl.TWinControl.DockSiteClass.Instance;
     }

@@ -98,22 +98,22 @@ namespace Elrevia.Vcl
 
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class nn : ComponentClassRef
+		public class ThemeServicesClass : ComponentClassRef
 		{
-			public static nn aul;
+			public static ThemeServicesClass Instance;
 
-			public nn()
+			public ThemeServicesClass()
 			{
 				FInstanceTypeHandle = typeof(TThemeServices).TypeHandle;
 			}
 
-			static nn()
+			static ThemeServicesClass()
 			{
-				aul = new nn();
+				Instance = new ThemeServicesClass();
 				RuntimeHelpers.RunClassConstructor(typeof(TThemeServices).TypeHandle);
 			}
 
-			public virtual object anz()
+			public virtual object CreateInstance()
 			{
 				return new TThemeServices();
 			}

@@ -24,7 +24,7 @@ namespace Elrevia.Vcl
     /// An entry of Classes.SyncList. Signal is null for a queued request, which nobody waits on;
     /// otherwise CheckSynchronize sets it once SyncRec.FMethod has run.
     /// </summary>
-    internal struct dm
+    internal struct SyncListEntry
     {
         public System.Threading.ManualResetEvent Signal;
         public bool Queued;

@@ -50,7 +50,7 @@ namespace Elrevia.Vcl {
                 else {
                     b = O.ToString();
                 }
-                throw EThread.CreateFmt(EThread.qs.axm, Elrevia.Delphi.Units.System.bcr(typeof(Elrevia.Vcl.Units.RTLConsts), "Elrevia.Vcl.RTLConsts:SThreadError"), new object[] {
+                throw EThread.CreateFmt(EThread.ThreadErrorClass.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Elrevia.Vcl.Units.RTLConsts), "Elrevia.Vcl.RTLConsts:SThreadError"), new object[] {
                             b});
             }
         }
@@ -83,14 +83,14 @@ namespace Elrevia.Vcl {
                 while ((b != TThreadPriority.tpTimeCritical));
             }
             catch (System.Exception g) {
-                Elrevia.Delphi.Units.System.bco = g;
+                Elrevia.Delphi.Units.System.ExceptObject = g;
                 System.Exception h;
                 h = g;
                 // tpLowest is only a fallback: ThreadError throws whenever it is given an
                 // exception.
                 f = TThreadPriority.tpLowest;
                 this.ThreadError(h);
-                Elrevia.Delphi.Units.System.bco = null;
+                Elrevia.Delphi.Units.System.ExceptObject = null;
             }
             return f;
         }
@@ -100,11 +100,11 @@ namespace Elrevia.Vcl {
                 this.FHandle.Priority = Elrevia.Vcl.Units.Classes.Priorities[((int)(Value))];
             }
             catch (System.Exception b) {
-                Elrevia.Delphi.Units.System.bco = b;
+                Elrevia.Delphi.Units.System.ExceptObject = b;
                 System.Exception c;
                 c = b;
                 this.ThreadError(c);
-                Elrevia.Delphi.Units.System.bco = null;
+                Elrevia.Delphi.Units.System.ExceptObject = null;
             }
         }
         
@@ -121,7 +121,7 @@ namespace Elrevia.Vcl {
         
         [TMethod(TMethodImplementationFlags.ecCdecl)]
         internal static void Synchronize(TThread.ThreadMetaClass Self, TSynchronizeRecord ASyncRec, [DefaultParameterValue(false)] bool QueueEvent) {
-            dm g = default(dm);
+            SyncListEntry g = default(SyncListEntry);
             if (System.Object.Equals(System.Threading.Thread.CurrentThread, Elrevia.Delphi.Units.System.MainThread())) {
                 ASyncRec.FMethod.Invoke();
             }
@@ -211,7 +211,7 @@ namespace Elrevia.Vcl {
             b.FThread = this;
             b.FSynchronizeException = null;
             b.FMethod = AMethod;
-            TThread.Synchronize(Elrevia.Delphi.Units.System.bdb(this) as TThread.ThreadMetaClass, b, true);
+            TThread.Synchronize(TObjectHelper.ClassType(this) as TThread.ThreadMetaClass, b, true);
         }
         
         protected internal void Synchronize(TThreadMethod Method) {
@@ -220,7 +220,7 @@ namespace Elrevia.Vcl {
             this.FSynchronize.FMethod = Method;
             // FSynchronize is one record per thread and is reused by each Synchronize call. This
             // works because each call blocks until the main thread has run it.
-            TThread.Synchronize(Elrevia.Delphi.Units.System.bdb(this) as TThread.ThreadMetaClass, this.FSynchronize, false);
+            TThread.Synchronize(TObjectHelper.ClassType(this) as TThread.ThreadMetaClass, this.FSynchronize, false);
         }
         
         protected internal int ReturnValue {
@@ -268,7 +268,7 @@ namespace Elrevia.Vcl {
                 }
                 // Only queued calls with no signal for this thread are removed; blocking
                 // Synchronize calls stay in SyncList.
-                TThread.RemoveQueuedEvents(Elrevia.Delphi.Units.System.bdb(this) as TThread.ThreadMetaClass, this, null);
+                TThread.RemoveQueuedEvents(TObjectHelper.ClassType(this) as TThread.ThreadMetaClass, this, null);
                 this.FHandle = null;
                 TObjectHelper.Free(this.FFatalException);
                 this.Disposed_ = true;
@@ -314,14 +314,14 @@ namespace Elrevia.Vcl {
                 this.FHandle.Suspend();
             }
             catch (System.Exception d) {
-                Elrevia.Delphi.Units.System.bco = d;
+                Elrevia.Delphi.Units.System.ExceptObject = d;
                 System.Exception e;
                 e = d;
                 // On failure the earlier Suspended value comes back. The count was already
                 // increased and is not decreased.
                 this.FSuspended = b;
                 this.ThreadError(e);
-                Elrevia.Delphi.Units.System.bco = null;
+                Elrevia.Delphi.Units.System.ExceptObject = null;
             }
         }
         
@@ -348,7 +348,7 @@ namespace Elrevia.Vcl {
                         b = this.FHandle.Join(500);
                         if (b) {
                             ReturnValue = ((uint)(this.FReturnValue));
-                            Elrevia.Delphi.Units.System.bco = null;
+                            Elrevia.Delphi.Units.System.ExceptObject = null;
                             break;
                         }
                         if (Elrevia.Vcl.Units.Classes.SyncEvent.WaitOne(500, true)) {
@@ -364,11 +364,11 @@ namespace Elrevia.Vcl {
                 }
             }
             catch (System.Exception d) {
-                Elrevia.Delphi.Units.System.bco = d;
+                Elrevia.Delphi.Units.System.ExceptObject = d;
                 System.Exception e;
                 e = d;
                 this.ThreadError(e);
-                Elrevia.Delphi.Units.System.bco = null;
+                Elrevia.Delphi.Units.System.ExceptObject = null;
             }
             return b;
         }
@@ -396,8 +396,8 @@ namespace Elrevia.Vcl {
                     b = (Elrevia.Vcl.Units.Classes.SyncList.Count - 1);
                     if ((b >= 0)) {
                         do {
-                            dm d;
-                            d = (dm)(Elrevia.Vcl.Units.Classes.SyncList[b]);
+                            SyncListEntry d;
+                            d = (SyncListEntry)(Elrevia.Vcl.Units.Classes.SyncList[b]);
                             // Only queued entries, those with no Signal, may be removed. Deleting
                             // a blocking entry would leave its caller waiting forever. Walking
                             // from the end keeps indices valid after Delete.
@@ -507,8 +507,8 @@ namespace Elrevia.Vcl {
             TObjectHelper.Free(this);
         }
         
-        [return: TAliasType(typeof(Elrevia.Delphi.h))]
-        public Elrevia.Delphi.h ClassType() {
+        [return: TAliasType(typeof(Elrevia.Delphi.TClass))]
+        public Elrevia.Delphi.TClass ClassType() {
             return TObjectHelper.@ClassType(this);
         }
         
@@ -523,8 +523,8 @@ namespace Elrevia.Vcl {
         }
         
         [TMethod(TMethodImplementationFlags.ecCdecl)]
-        [return: TAliasType(typeof(Elrevia.Delphi.h))]
-        public static Elrevia.Delphi.h ClassParent(TThread.ThreadMetaClass Self) {
+        [return: TAliasType(typeof(Elrevia.Delphi.TClass))]
+        public static Elrevia.Delphi.TClass ClassParent(TThread.ThreadMetaClass Self) {
             return TObjectHelper.ClassParent(Self);
         }
         
@@ -534,7 +534,7 @@ namespace Elrevia.Vcl {
         }
         
         [TMethod(TMethodImplementationFlags.ecCdecl)]
-        public static bool InheritsFrom(TThread.ThreadMetaClass Self, Elrevia.Delphi.h AClass) {
+        public static bool InheritsFrom(TThread.ThreadMetaClass Self, Elrevia.Delphi.TClass AClass) {
             return TObjectHelper.InheritsFrom(Self, AClass);
         }
         
@@ -562,7 +562,7 @@ namespace Elrevia.Vcl {
 
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class ThreadMetaClass : Elrevia.Delphi.h {
+        public class ThreadMetaClass : Elrevia.Delphi.TClass {
 
             public static Elrevia.Vcl.TThread.ThreadMetaClass Instance;
 

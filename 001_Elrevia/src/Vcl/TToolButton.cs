@@ -585,7 +585,7 @@ namespace Elrevia.Vcl
                 FDown = Value;
                 if (FToolBar != null)
                 {
-                    FToolBar.Perform((uint)dp.DownMessage[(Style == TToolButtonStyle.tbsCheck)?1:0], 
+                    FToolBar.Perform((uint)ButtonDownMap.DownMessage[(Style == TToolButtonStyle.tbsCheck)?1:0], 
                                 (IntPtr)Index, (IntPtr)((Value)?1:0));
                     FToolBar.UpdateButtonStates();
                 }
@@ -950,7 +950,7 @@ namespace Elrevia.Vcl
         [return: Elrevia.Delphi.TAliasType(typeof(TControlActionLink.ActionLinkKind))]
         protected internal override TControlActionLink.ActionLinkKind GetActionLinkClass()
         {
-            TControlActionLink.ActionLinkKind result = TToolButtonActionLink.ru.ayn;
+            TControlActionLink.ActionLinkKind result = TToolButtonActionLink.ToolButtonActionLinkClass.Instance;
             return result;
         }
         
@@ -1208,14 +1208,14 @@ namespace Elrevia.Vcl
         
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class TToolButton_Class : TGraphicControl.ph
+        public class TToolButton_Class : TGraphicControl.GraphicControlClass
         {
             public static TToolButton_Class Instance;
             
             public TToolButton_Class()
             {
                 FInstanceTypeHandle = typeof(TToolButton).TypeHandle;
-                FClassParent = TGraphicControl.ph.awe;
+                FClassParent = TGraphicControl.GraphicControlClass.Instance;
             }
 
             static TToolButton_Class()

@@ -41,19 +41,19 @@ namespace Elrevia.Vcl
 
         [CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
-        public class ru : TControlActionLink.ActionLinkKind
+        public class ToolButtonActionLinkClass : TControlActionLink.ActionLinkKind
         {
-            public static TToolButtonActionLink.ru ayn;
+            public static TToolButtonActionLink.ToolButtonActionLinkClass Instance;
 
-            public ru()
+            public ToolButtonActionLinkClass()
             {
                 FInstanceTypeHandle = typeof(TToolButtonActionLink).TypeHandle;
                 FClassParent = TControlActionLink.ActionLinkKind.Instance;
             }
 
-            static ru()
+            static ToolButtonActionLinkClass()
             {
-                ayn = new TToolButtonActionLink.ru();
+                Instance = new TToolButtonActionLink.ToolButtonActionLinkClass();
             }
 
             public override object CreateInstance(object AClient)

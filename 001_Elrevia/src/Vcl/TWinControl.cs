@@ -311,7 +311,7 @@ namespace Elrevia.Vcl
             {
                 // A child control may live in a foreign window, but it needs one.
                 if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDestroying) == 0)
-                    throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.bcr(typeof(Consts), "Elrevia.Vcl.Consts:SParentRequired"), new object[] { Name });
+                    throw EInvalidOperation.CreateFmt(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts), "Elrevia.Vcl.Consts:SParentRequired"), new object[] { Name });
             }
             FDefWndProc = LParams.WindowClass.lpfnWndProc != IntPtr.Zero ? Controls.IntPtrToWndProc(LParams.WindowClass.lpfnWndProc) : Controls.WindowProcDelegate;
             TWndClassInfo LRegistered;
@@ -512,7 +512,7 @@ namespace Elrevia.Vcl
         /// </summary>
         public override void SetText([In] [TCaption] string Value)
         {
-            if (Elrevia.Delphi.Units.System.bdu(GetText(), Value) != 0)
+            if (Elrevia.Delphi.Units.System.StrCompare(GetText(), Value) != 0)
             {
                 FText = Value;
                 if (HandleAllocated())

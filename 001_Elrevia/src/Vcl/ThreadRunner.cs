@@ -30,11 +30,11 @@ namespace Elrevia.Vcl {
                     catch (System.Exception c) {
                         // Exceptions from Execute are kept in FatalException instead of escaping
                         // the thread; Dispose frees the kept exception.
-                        Elrevia.Delphi.Units.System.bco = c;
+                        Elrevia.Delphi.Units.System.ExceptObject = c;
                         System.Exception d;
                         d = c;
                         this.FThread.FFatalException = d;
-                        Elrevia.Delphi.Units.System.bco = null;
+                        Elrevia.Delphi.Units.System.ExceptObject = null;
                     }
                 }
             }
@@ -60,8 +60,8 @@ namespace Elrevia.Vcl {
             TObjectHelper.Free(this);
         }
         
-        [return: Elrevia.Delphi.TAliasType(typeof(Elrevia.Delphi.h))]
-        public Elrevia.Delphi.h ClassType() {
+        [return: Elrevia.Delphi.TAliasType(typeof(Elrevia.Delphi.TClass))]
+        public Elrevia.Delphi.TClass ClassType() {
             return TObjectHelper.@ClassType(this);
         }
         
@@ -76,8 +76,8 @@ namespace Elrevia.Vcl {
         }
         
         [TMethod(TMethodImplementationFlags.ecCdecl)]
-        [return: Elrevia.Delphi.TAliasType(typeof(Elrevia.Delphi.h))]
-        public static Elrevia.Delphi.h ClassParent(ThreadRunner.RunnerMetaClass Self) {
+        [return: Elrevia.Delphi.TAliasType(typeof(Elrevia.Delphi.TClass))]
+        public static Elrevia.Delphi.TClass ClassParent(ThreadRunner.RunnerMetaClass Self) {
             return TObjectHelper.ClassParent(Self);
         }
         
@@ -87,7 +87,7 @@ namespace Elrevia.Vcl {
         }
         
         [TMethod(TMethodImplementationFlags.ecCdecl)]
-        public static bool InheritsFrom(ThreadRunner.RunnerMetaClass Self, Elrevia.Delphi.h AClass) {
+        public static bool InheritsFrom(ThreadRunner.RunnerMetaClass Self, Elrevia.Delphi.TClass AClass) {
             return TObjectHelper.InheritsFrom(Self, AClass);
         }
         
@@ -115,7 +115,7 @@ namespace Elrevia.Vcl {
 
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class RunnerMetaClass : Elrevia.Delphi.h {
+        public class RunnerMetaClass : Elrevia.Delphi.TClass {
 
             public static Elrevia.Vcl.ThreadRunner.RunnerMetaClass Instance;
 

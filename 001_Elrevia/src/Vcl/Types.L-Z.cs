@@ -29,7 +29,7 @@ namespace Elrevia {
 		/// <summary>
 		/// ItemClass is by ref so the handler can replace the class used to create list items.
 		/// </summary>
-		public delegate void TLVCreateItemClassEvent(TCustomListView Sender, [Elrevia.Delphi.TAliasType(typeof(TListItem.ty))]ref TListItem.ty ItemClass);
+		public delegate void TLVCreateItemClassEvent(TCustomListView Sender, [Elrevia.Delphi.TAliasType(typeof(TListItem.ListItemClass))]ref TListItem.ListItemClass ItemClass);
 		public delegate void TLVCustomDrawEvent(TCustomListView Sender, TRect ARect, ref bool DefaultDraw);
 		public delegate void TLVCustomDrawItemEvent(TCustomListView Sender, TListItem Item, TCustomDrawState State, ref bool DefaultDraw);
 		public delegate void TLVCustomDrawSubItemEvent(TCustomListView Sender, TListItem Item, int SubItem, TCustomDrawState State, ref bool DefaultDraw);
@@ -301,7 +301,7 @@ namespace Elrevia {
 		/// </summary>
 		[Serializable]
 		[Flags]
-		[Elrevia.Delphi.TSetElementType(typeof(wh))]
+		[Elrevia.Delphi.TSetElementType(typeof(OwnerDrawState))]
 		public enum TOwnerDrawState : ushort {
 			odSelected = 1,
 			odGrayed = 2,
@@ -460,7 +460,7 @@ namespace Elrevia {
 		/// </summary>
 		[Serializable]
 		[Flags]
-		[Elrevia.Delphi.TSetElementType(typeof(vt))]
+		[Elrevia.Delphi.TSetElementType(typeof(FormStoredProperty))]
 		public enum TScalingFlags : byte {
 			sfLeft = 1,
 			sfTop = 2,
@@ -524,7 +524,7 @@ namespace Elrevia {
 		/// </summary>
 		[Serializable]
 		[Flags]
-		[Elrevia.Delphi.TSetElementType(typeof(wb))]
+		[Elrevia.Delphi.TSetElementType(typeof(ShiftState))]
 		public enum TShiftState : byte {
 			ssShift = 1,
 			ssAlt = 2,
@@ -601,7 +601,7 @@ namespace Elrevia {
 		public delegate int TStringListSortCompare(TStringList List, int Index1, int Index2);
 		[Serializable]
 		[Flags]
-		[Elrevia.Delphi.TSetElementType(typeof(vx))]
+		[Elrevia.Delphi.TSetElementType(typeof(StringDelimitKind))]
 		public enum TStringsDefined : byte {
 			sdDelimiter = 1,
 			sdQuoteChar = 2,
@@ -623,7 +623,7 @@ namespace Elrevia {
 		/// </summary>
 		[Serializable]
 		[Flags]
-		[Elrevia.Delphi.TSetElementType(typeof(wg))]
+		[Elrevia.Delphi.TSetElementType(typeof(ToolBarStyle))]
 		public enum TTBCustomDrawFlags : byte {
 			tbNoEdges = 1,
 			tbHiliteHotTrack = 2,
@@ -638,7 +638,7 @@ namespace Elrevia {
 		}
 		[Serializable]
 		[Flags]
-		[Elrevia.Delphi.TSetElementType(typeof(we))]
+		[Elrevia.Delphi.TSetElementType(typeof(GradientDrawOption))]
 		public enum TTBGradientDrawingOptions : byte {
 			gdoHotTrack = 1,
 			gdoGradient = 2

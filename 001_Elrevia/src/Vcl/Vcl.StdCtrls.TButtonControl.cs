@@ -9,14 +9,14 @@ namespace Elrevia.Vcl
   public class TButtonControl : TWinControl
   {
     [ComVisible(false), CLSCompliant(false)]
-    public class MetaClass : TWinControl.lq
+    public class MetaClass : TWinControl.DockSiteClass
     {
       public static TButtonControl.MetaClass Instance;
       
       public MetaClass() : base()
       {
         FInstanceTypeHandle = typeof(TButtonControl).TypeHandle;
-        FClassParent = TWinControl.lq.aso;
+        FClassParent = TWinControl.DockSiteClass.Instance;
       }
       
       static MetaClass()
@@ -25,7 +25,7 @@ namespace Elrevia.Vcl
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TButtonControl).TypeHandle);
       }
       
-      public override  object anz(Component AOwner)
+      public override  object CreateInstance(Component AOwner)
       {
         object Result;
         Result = new TButtonControl(AOwner);
@@ -119,10 +119,10 @@ namespace Elrevia.Vcl
       }
     }
     
-    [return: Elrevia.Delphi.TAliasType(typeof(TControlActionLink.nm))]
-    protected internal override  TControlActionLink.nm GetActionLinkClass()
+    [return: Elrevia.Delphi.TAliasType(typeof(TControlActionLink.ActionLinkKind))]
+    protected internal override  TControlActionLink.ActionLinkKind GetActionLinkClass()
     {
-      TControlActionLink.nm Result;
+      TControlActionLink.ActionLinkKind Result;
       Result = TButtonActionLink.vj.bcc;
       return Result;
     }

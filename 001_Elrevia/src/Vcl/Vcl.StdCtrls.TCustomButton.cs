@@ -33,7 +33,7 @@ namespace Elrevia.Vcl
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TCustomButton).TypeHandle);
       }
       
-      public override  object anz(Component AOwner)
+      public override  object CreateInstance(Component AOwner)
       {
         object Result;
         Result = new TCustomButton(AOwner);
@@ -229,7 +229,7 @@ namespace Elrevia.Vcl
     {
       // A hint equal to the current one is ignored; the native note is set only for a live
       // command-link window, and CreateWnd applies it otherwise.
-      if (Elrevia.Delphi.Units.System.bdu(Value, FCommandLinkHint) != 0)
+      if (Elrevia.Delphi.Units.System.StrCompare(Value, FCommandLinkHint) != 0)
       {
         FCommandLinkHint = Value;
         if (HandleAllocated() && FStyle == TCustomButton.TButtonStyle.bsCommandLink)
@@ -505,9 +505,9 @@ namespace Elrevia.Vcl
               {
                 // The minimum height comes from gr.DefCmdLinkHeights, entry 1 when the hint is
                 // empty and entry 0 when it is not; the width is raised to at least 175.
-                if (Height < gr.DefCmdLinkHeights[(Elrevia.Delphi.Units.System.bdu(FCommandLinkHint, "") == 0 ? 1 : 0)])
+                if (Height < gr.DefCmdLinkHeights[(Elrevia.Delphi.Units.System.StrCompare(FCommandLinkHint, "") == 0 ? 1 : 0)])
                 {
-                  Height = gr.DefCmdLinkHeights[(Elrevia.Delphi.Units.System.bdu(FCommandLinkHint, "") == 0 ? 1 : 0)];
+                  Height = gr.DefCmdLinkHeights[(Elrevia.Delphi.Units.System.StrCompare(FCommandLinkHint, "") == 0 ? 1 : 0)];
                 }
                 
                 if (Width < 175)
@@ -622,10 +622,10 @@ namespace Elrevia.Vcl
       }
     }
     
-    [return: Elrevia.Delphi.TAliasType(typeof(TControlActionLink.nm))]
-    protected internal override  TControlActionLink.nm GetActionLinkClass()
+    [return: Elrevia.Delphi.TAliasType(typeof(TControlActionLink.ActionLinkKind))]
+    protected internal override  TControlActionLink.ActionLinkKind GetActionLinkClass()
     {
-      TControlActionLink.nm Result;
+      TControlActionLink.ActionLinkKind Result;
       Result = TPushButtonActionLink.vn.bcg;
       return Result;
     }

@@ -49,7 +49,7 @@ namespace Elrevia.Vcl.Units
 			bool Result = LocalSyncList != null && LocalSyncList.Count > 0;
 			for (int I = 0; Result && I < LocalSyncList.Count; I++)
 			{
-				dm Entry = (dm)LocalSyncList[I];
+				SyncListEntry Entry = (SyncListEntry)LocalSyncList[I];
 				try
 				{
 					Entry.SyncRec.FMethod();

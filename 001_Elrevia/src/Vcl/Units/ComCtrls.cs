@@ -167,11 +167,11 @@ namespace Elrevia.Vcl.Units
 		{
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof(ComCtrls).TypeHandle));
 			TConversionFormat RTFFormat;
-			RTFFormat.ConversionClass = TConversion.pf.awc;
+			RTFFormat.ConversionClass = TConversion.ConversionClass.Instance;
 			RTFFormat.Extension = "rtf";
 			RTFConversionFormat = RTFFormat;
 			TConversionFormat TextFormat;
-			TextFormat.ConversionClass = TConversion.pf.awc;
+			TextFormat.ConversionClass = TConversion.ConversionClass.Instance;
 			TextFormat.Extension = "txt";
 			TextConversionFormat = TextFormat;
 			// Wide-character message codes used by default; InitializeMessages replaces them with
@@ -226,7 +226,7 @@ namespace Elrevia.Vcl.Units
 
 			// Registers Finalization to run at shutdown; registration happens before
 			// ComCtrlsInitialization runs.
-			Elrevia.Delphi.Units.System.ben(new Elrevia.Delphi._FinalizeHandler(ComCtrls.Finalization));
+			Elrevia.Delphi.Units.System.RegisterFinalization(new Elrevia.Delphi._FinalizeHandler(ComCtrls.Finalization));
 			 ComCtrlsInitialization();
 		}
 		
@@ -255,7 +255,7 @@ namespace Elrevia.Vcl.Units
 		{
 			if ((!ComCtrls.InitCommonControl(CC)))
 			{
-				throw EComponentError.CreateRes(EComponentError.ih.aph, Elrevia.Delphi.Units.System.bcr(typeof(ComStrs), "Elrevia.Vcl.ComStrs:sInvalidComCtl32"));
+				throw EComponentError.CreateRes(EComponentError.ComponentErrorClass.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(ComStrs), "Elrevia.Vcl.ComStrs:sInvalidComCtl32"));
 			}
 		}
 		

@@ -157,9 +157,9 @@ namespace Elrevia.Vcl.Units
 				var E = (e is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((e as System.Runtime.CompilerServices.RuntimeWrappedException).WrappedException) : (e);
 				// HandleErrorAddr is set only for the duration of this handler and cleared again.
 				// The caller sees failure only as a zero result, never as an exception.
-				global::Elrevia.Delphi.Units.System.HandleErrorAddr = E;
+				global::Elrevia.Delphi.Units.System.ExceptObject = E;
 				Result = (LongBool)0;
-				global::Elrevia.Delphi.Units.System.HandleErrorAddr = null;
+				global::Elrevia.Delphi.Units.System.ExceptObject = null;
 			}
 			return Result;
 		}

@@ -101,7 +101,7 @@ namespace Elrevia.Vcl.Units
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Controls).TypeHandle);
 			AnimateWindowProc = null;
 			SupportsAnimateWindow = false;
-			DefaultDockTreeClass = TDockTree.DockTreeKind.arg;
+			DefaultDockTreeClass = TDockTree.DockTreeKind.Instance;
 			InitProcDelegate = new TFNWndProc(InitWndProc);
 			WindowProcDelegate = new TFNWndProc(Windows.DefWindowProc);
 			AnchorAlign = new TAnchors[]{TAnchors.akLeft | TAnchors.akTop, TAnchors.akLeft | TAnchors.akTop | TAnchors.akRight, TAnchors.akLeft | TAnchors.akRight | TAnchors.akBottom, TAnchors.akLeft | TAnchors.akTop | TAnchors.akBottom, TAnchors.akTop | TAnchors.akRight | TAnchors.akBottom, TAnchors.akLeft | TAnchors.akTop | TAnchors.akRight | TAnchors.akBottom, TAnchors.akLeft | TAnchors.akTop};
@@ -263,7 +263,7 @@ namespace Elrevia.Vcl.Units
 			}
 			else
 			{
-				Result = Elrevia.Delphi.Units.System.bdz(Hint, 1, I - 1);
+				Result = Elrevia.Delphi.Units.System.Copy(Hint, 1, I - 1);
 			}
 			return Result;
 		}
@@ -278,7 +278,7 @@ namespace Elrevia.Vcl.Units
 			}
 			else
 			{
-				Result = Elrevia.Delphi.Units.System.bdz(Hint, I + 1, int.MaxValue);
+				Result = Elrevia.Delphi.Units.System.Copy(Hint, I + 1, int.MaxValue);
 			}
 			return Result;
 		}
@@ -790,7 +790,7 @@ namespace Elrevia.Vcl.Units
 					Control.DoStartDrag(ref DragObject);
 					if (DragControl == null)
 					{
-						Elrevia.Delphi.Units.System.bco = null;
+						Elrevia.Delphi.Units.System.ExceptObject = null;
 						return;
 					}
 					// When the start handler supplies no object, a default one is created and
@@ -806,7 +806,7 @@ namespace Elrevia.Vcl.Units
 					Control.DoStartDock(ref DragObject);
 					if (DragControl == null)
 					{
-						Elrevia.Delphi.Units.System.bco = null;
+						Elrevia.Delphi.Units.System.ExceptObject = null;
 						return;
 					}
 					if (DragObject == null)
@@ -843,7 +843,7 @@ namespace Elrevia.Vcl.Units
 			catch (Exception E)
 			{
 				object ExceptObject = E is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException) E).WrappedException : E;
-				Elrevia.Delphi.Units.System.bco = ExceptObject;
+				Elrevia.Delphi.Units.System.ExceptObject = ExceptObject;
 				// A failed start leaves no drag in progress and rethrows the exception.
 				DragControl = null;
 				throw;
@@ -1134,7 +1134,7 @@ namespace Elrevia.Vcl.Units
 						try
 						{
 							Canvas.FreeHandle();
-							Elrevia.Delphi.Units.System.bco = null;
+							Elrevia.Delphi.Units.System.ExceptObject = null;
 							return;
 						}
 						finally

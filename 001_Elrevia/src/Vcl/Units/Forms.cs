@@ -23,7 +23,7 @@ namespace Elrevia.Vcl.Units
     public static TApplication Application;
     public static TScreen Screen;
     [TAliasType(typeof (THintWindow.HintWindowKind))]
-    public static THintWindow.HintWindowKind HintWindowClass = THintWindow.HintWindowKind.bab;
+    public static THintWindow.HintWindowKind HintWindowClass = THintWindow.HintWindowKind.Instance;
     public static TSetLayeredWindowAttributes SetLayeredWindowAttributes = (TSetLayeredWindowAttributes) null;
     public static bool SupportsLayeredWindowAttributes = false;
     public static bool DisableManagedWaitMessageCalls = false;
@@ -208,7 +208,7 @@ namespace Elrevia.Vcl.Units
           // On failure, the windows disabled so far are re-enabled before the exception is
           // rethrown, so none stay disabled.
           object raised = ex is RuntimeWrappedException ? ((RuntimeWrappedException) ex).WrappedException : (object) ex;
-          Elrevia.Delphi.Units.System.bco = raised;
+          Elrevia.Delphi.Units.System.ExceptObject = raised;
           Forms.EnableTaskWindows((object) Forms.TaskWindowList);
           throw;
         }
@@ -370,7 +370,7 @@ namespace Elrevia.Vcl.Units
     {
       // True when the character for VK equals the hotkey of Str, compared case-insensitively in
       // the user locale.
-      return SysUtils.CompareText(Elrevia.Delphi.Units.System.beg((char) VK), Menus.GetHotkey(Str), TLocaleOptions.loUserLocale) == 0;
+      return SysUtils.CompareText(Elrevia.Delphi.Units.System.CharToString((char) VK), Menus.GetHotkey(Str), TLocaleOptions.loUserLocale) == 0;
     }
 
     internal static TCustomForm GetRealParentForm(TControl Control, [Optional] [DefaultParameterValue(true)] bool TopForm)
@@ -404,7 +404,7 @@ namespace Elrevia.Vcl.Units
       if (parentForm == null)
       {
         EInvalidOperation.OperationErrorKind code = EInvalidOperation.OperationErrorKind.Instance;
-        string sParentRequired = Elrevia.Delphi.Units.System.bcr(typeof (Consts), "Elrevia.Vcl.Consts:SParentRequired");
+        string sParentRequired = Elrevia.Delphi.Units.System.LoadResourceString(typeof (Consts), "Elrevia.Vcl.Consts:SParentRequired");
         object[] objArray = new object[1];
         objArray[0] = (object) Control.Name;
         throw EInvalidOperation.CreateFmt(code, sParentRequired, objArray);
@@ -449,7 +449,7 @@ namespace Elrevia.Vcl.Units
       while (Control != null)
       {
         // Returns the first non-empty hint going up the parent chain, or an empty string.
-        if (Elrevia.Delphi.Units.System.bdu(Control.Hint, "") != 0)
+        if (Elrevia.Delphi.Units.System.StrCompare(Control.Hint, "") != 0)
         {
           str = Control.Hint;
           return str;
@@ -475,7 +475,7 @@ namespace Elrevia.Vcl.Units
       if (Forms.Application == null)
         return;
       // Exceptions are caught and routed to Application.HandleException, so none propagate out of
-      // the timer callback. bco is cleared afterwards.
+      // the timer callback. ExceptObject is cleared afterwards.
       try
       {
         Forms.Application.HintTimerExpired();
@@ -483,9 +483,9 @@ namespace Elrevia.Vcl.Units
       catch (System.Exception ex)
       {
         object raised = ex is RuntimeWrappedException ? ((RuntimeWrappedException) ex).WrappedException : (object) ex;
-        Elrevia.Delphi.Units.System.bco = raised;
+        Elrevia.Delphi.Units.System.ExceptObject = raised;
         Forms.Application.HandleException((object) Forms.Application);
-        Elrevia.Delphi.Units.System.bco = (object) null;
+        Elrevia.Delphi.Units.System.ExceptObject = (object) null;
       }
     }
 
@@ -604,9 +604,9 @@ namespace Elrevia.Vcl.Units
       catch (System.Exception ex)
       {
         object raised = ex is RuntimeWrappedException ? ((RuntimeWrappedException) ex).WrappedException : (object) ex;
-        Elrevia.Delphi.Units.System.bco = raised;
+        Elrevia.Delphi.Units.System.ExceptObject = raised;
         Forms.Application.HandleException((object) Forms.Application);
-        Elrevia.Delphi.Units.System.bco = (object) null;
+        Elrevia.Delphi.Units.System.ExceptObject = (object) null;
       }
     }
 

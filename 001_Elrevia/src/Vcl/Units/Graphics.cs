@@ -119,7 +119,7 @@ namespace Elrevia.Vcl.Units
 
 		public static void InvalidIcon()
 		{
-			InvalidOperation(Elrevia.Delphi.Units.System.bcr(typeof(Consts), "Elrevia.Vcl.Consts:SInvalidIcon"));
+			InvalidOperation(Elrevia.Delphi.Units.System.LoadResourceString(typeof(Consts), "Elrevia.Vcl.Consts:SInvalidIcon"));
 		}
 
 		/// <summary>

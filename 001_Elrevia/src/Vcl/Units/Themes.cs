@@ -11,14 +11,14 @@ namespace Elrevia.Vcl.Units {
 		{
 			// The services class is assigned before UnitInitialization runs, so ThemeServices()
 			// can build its object from then on.
-			ThemeServicesClass = TThemeServices.nn.aul;
+			ThemeServicesClass = TThemeServices.ThemeServicesClass.Instance;
 			UnitInitialization();
 		}
 		
 		internal static readonly string Copyright = "Theme manager © 2001-2006 Sam Example";
 		
-		[TAliasType(typeof(TThemeServices.nn))]
-		public static TThemeServices.nn ThemeServicesClass;
+		[TAliasType(typeof(TThemeServices.ThemeServicesClass))]
+		public static TThemeServices.ThemeServicesClass ThemeServicesClass;
 		
 		internal static string ThemeDataNames(TThemedElement Element)
 		{
@@ -90,7 +90,7 @@ namespace Elrevia.Vcl.Units {
 			{
 				// The services object is built on first use from ThemeServicesClass, which the
 				// static constructor sets. Later calls return the same instance.
-				InternalServices = ThemeServicesClass.anz() as TThemeServices;
+				InternalServices = ThemeServicesClass.CreateInstance() as TThemeServices;
 			}
 			return InternalServices;
 		}

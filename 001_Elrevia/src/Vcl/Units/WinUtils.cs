@@ -94,7 +94,7 @@ namespace Elrevia.Vcl.Units
 				}
 			}
 			catch (Exception e) {
-				Elrevia.Delphi.Units.System.bco = e is RuntimeWrappedException ? ((RuntimeWrappedException)e).WrappedException : e;
+				Elrevia.Delphi.Units.System.ExceptObject = e is RuntimeWrappedException ? ((RuntimeWrappedException)e).WrappedException : e;
 				// Only a block allocated here is freed on failure; a caller's buffer is left to
 				// the caller.
 				if (Buffer == System.IntPtr.Zero)
@@ -110,7 +110,7 @@ namespace Elrevia.Vcl.Units
 	
 			// The delegate is what native code calls, so something must keep it referenced while a
 			// window uses it or the collector may reclaim it.
-			cu Instance = new cu(Method);
+			WndMethodWrapper Instance = new WndMethodWrapper(Method);
 			Result = new TFNWndProc(Instance.WndProc);
 			return Result;
 		}

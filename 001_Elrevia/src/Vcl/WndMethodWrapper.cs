@@ -6,11 +6,11 @@ namespace Elrevia.Vcl
   /// Stands between a native window procedure and a window method: each call becomes a TMessage,
   /// and the Result the method leaves in it goes back to the caller.
   /// </summary>
-  internal class cu
+  internal class WndMethodWrapper
   {
     private readonly TWndMethod FMethod;
 
-    public cu(TWndMethod Method)
+    public WndMethodWrapper(TWndMethod Method)
     {
       FMethod = Method;
     }
