@@ -1208,19 +1208,19 @@ namespace Elrevia.Vcl
         
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class TToolButton_Class : TGraphicControl.GraphicControlClass
+        public class ToolButtonClass : TGraphicControl.GraphicControlClass
         {
-            public static TToolButton_Class Instance;
+            public static ToolButtonClass Instance;
             
-            public TToolButton_Class()
+            public ToolButtonClass()
             {
                 FInstanceTypeHandle = typeof(TToolButton).TypeHandle;
                 FClassParent = TGraphicControl.GraphicControlClass.Instance;
             }
 
-            static TToolButton_Class()
+            static ToolButtonClass()
             {
-                Instance = new TToolButton.TToolButton_Class();
+                Instance = new TToolButton.ToolButtonClass();
                 RuntimeHelpers.RunClassConstructor(typeof(TToolButton).TypeHandle);
             }
 
