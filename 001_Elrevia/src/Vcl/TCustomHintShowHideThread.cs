@@ -50,9 +50,9 @@ namespace Elrevia.Vcl {
         
         public override void Dispose() {
             if (!this.Disposed_) {
-                TList b;
-                int d;
-                int f;
+                TList Queue;
+                int I;
+                int Limit;
                 // FActive is cleared before the wait event is set, so a worker blocked at the end
                 // of a pass wakes, sees the flag and leaves its loop before base.Dispose waits for
                 // it.
@@ -60,17 +60,17 @@ namespace Elrevia.Vcl {
                 this.ResumeWork();
                 base.Dispose();
                 // The worker has finished by now, so each window still queued is freed here.
-                b = this.FHintWindowQueue.LockList();
+                Queue = this.FHintWindowQueue.LockList();
                 try {
-                    d = 0;
-                    f = (b.Count - 1);
-                    if ((d <= f)) {
-                        f = (f + 1);
+                    I = 0;
+                    Limit = (Queue.Count - 1);
+                    if (I <= Limit) {
+                        Limit = (Limit + 1);
                         do {
-                            TObjectHelper.Free(b[d]);
-                            d = (d + 1);
+                            TObjectHelper.Free(Queue[I]);
+                            I = (I + 1);
                         }
-                        while ((d != f));
+                        while (I != Limit);
                     }
                 }
                 finally {
@@ -95,141 +95,137 @@ namespace Elrevia.Vcl {
         /// </summary>
         protected internal override void Execute() {
             while (this.FActive) {
-                TCustomHintWindow b;
-                int d;
-                bool f;
-                TCustomHint g;
+                TCustomHintWindow Window;
+                int Step;
+                bool Switched;
+                TCustomHint HintObject;
                 // Only the first appearance of a window fades in; after a switch the loop repaints
                 // and starts at the hold stage.
-                bool i = true;
-                b = TCustomHintShowHideThread.GetCurHintWindow(this);
-                g = this.FHintObject;
-                if ((b != null)) {
+                bool FadeIn = true;
+                Window = TCustomHintShowHideThread.GetCurHintWindow(this);
+                HintObject = this.FHintObject;
+                if (Window != null) {
                     try {
-                        uint j;
-                        if (b.HandleAllocated()) {
+                        if (Window.HandleAllocated()) {
                             // Alpha starts at zero so the window is invisible until the fade-in
                             // starts.
-                            Elrevia.Vcl.Units.Forms.SetLayeredWindowAttributes.Invoke(b.Handle, 65280u, 0, 3u);
+                            Elrevia.Vcl.Units.Forms.SetLayeredWindowAttributes.Invoke(Window.Handle, 65280u, 0, 3u);
                         }
-                        j = b.HintParent.Delay;
-                        System.Threading.Thread.Sleep(((int)(j)));
-                        if (b.HintParent.ShowingHint) {
+                        System.Threading.Thread.Sleep((int)Window.HintParent.Delay);
+                        if (Window.HintParent.ShowingHint) {
                             while (true) {
-                                f = false;
-                                if (b.HandleAllocated()) {
+                                Switched = false;
+                                if (Window.HandleAllocated()) {
                                     // Painting touches the window, so it runs on the main thread
                                     // via Synchronize; ShowWindow is called straight from the
                                     // worker.
-                                    this.Synchronize(new TThreadMethod(b.Paint));
-                                    Elrevia.Vcl.Units.Windows.ShowWindow(b.Handle, 4);
+                                    this.Synchronize(new TThreadMethod(Window.Paint));
+                                    Elrevia.Vcl.Units.Windows.ShowWindow(Window.Handle, 4);
                                 }
-                                if (i) {
-                                    i = false;
+                                if (FadeIn) {
+                                    FadeIn = false;
                                     // Alpha goes up by a tenth of 255 per step: step 1 gives 25.5
                                     // before Trunc, step 10 gives 255. Ten steps of 20 ms take about
                                     // 200 ms.
-                                    d = 1;
+                                    Step = 1;
                                     do {
-                                        TList l;
-                                        int n;
-                                        if (b.HandleAllocated()) {
-                                            Elrevia.Vcl.Units.Forms.SetLayeredWindowAttributes.Invoke(b.Handle, 65280u, ((byte)(Elrevia.Delphi.Units.System.Trunc(((d / 10d) 
-                                                            * 255d)))), 3u);
+                                        TList Queue;
+                                        int Count;
+                                        if (Window.HandleAllocated()) {
+                                            Elrevia.Vcl.Units.Forms.SetLayeredWindowAttributes.Invoke(Window.Handle, 65280u, (byte)Elrevia.Delphi.Units.System.Trunc(Step / 10d * 255d), 3u);
                                         }
-                                        l = this.FHintWindowQueue.LockList();
+                                        Queue = this.FHintWindowQueue.LockList();
                                         try {
-                                            n = l.Count;
+                                            Count = Queue.Count;
                                         }
                                         finally {
                                             this.FHintWindowQueue.UnlockList();
                                         }
                                         // A count above one means a newer window is waiting behind
                                         // this one. GetCurHintWindow frees the older ones and
-                                        // returns the newest, so b must not be used as the old
+                                        // returns the newest, so Window must not be used as the old
                                         // window after this.
-                                        if ((n > 1)) {
-                                            b = TCustomHintShowHideThread.GetCurHintWindow(this);
-                                            f = true;
-                                            g.ShowAnotherHint();
+                                        if (Count > 1) {
+                                            Window = TCustomHintShowHideThread.GetCurHintWindow(this);
+                                            Switched = true;
+                                            HintObject.ShowAnotherHint();
                                             break;
                                         }
                                         System.Threading.Thread.Sleep(20);
-                                        d = (d + 1);
+                                        Step = (Step + 1);
                                     }
-                                    while ((d != 11));
+                                    while (Step != 11);
                                 }
-                                if (!f) {
+                                if (!Switched) {
                                     // Timing starts only once the window is fully opaque, so
                                     // HideAfter does not include the delay or fade-in.
                                     this.FDisplayTime = Elrevia.Vcl.Units.Windows.GetTickCount();
-                                    if (b.HandleAllocated()) {
-                                        Elrevia.Vcl.Units.Forms.SetLayeredWindowAttributes.Invoke(b.Handle, 65280u, 255, 3u);
+                                    if (Window.HandleAllocated()) {
+                                        Elrevia.Vcl.Units.Forms.SetLayeredWindowAttributes.Invoke(Window.Handle, 65280u, 255, 3u);
                                     }
-                                    while (b.HintParent.ShowingHint) {
-                                        int q;
-                                        TList r;
-                                        int t;
+                                    while (Window.HintParent.ShowingHint) {
+                                        int HideAfter;
+                                        TList Queue;
+                                        int Count;
                                         System.Threading.Thread.Sleep(20);
-                                        r = this.FHintWindowQueue.LockList();
+                                        Queue = this.FHintWindowQueue.LockList();
                                         try {
-                                            t = r.Count;
+                                            Count = Queue.Count;
                                         }
                                         finally {
                                             this.FHintWindowQueue.UnlockList();
                                         }
-                                        if ((t > 1)) {
-                                            b = TCustomHintShowHideThread.GetCurHintWindow(this);
-                                            f = true;
-                                            g.ShowAnotherHint();
+                                        if (Count > 1) {
+                                            Window = TCustomHintShowHideThread.GetCurHintWindow(this);
+                                            Switched = true;
+                                            HintObject.ShowAnotherHint();
                                             break;
                                         }
-                                        q = b.HintParent.HideAfter;
+                                        HideAfter = Window.HintParent.HideAfter;
                                         // A HideAfter of -1 keeps the hint visible until
                                         // ShowingHint turns false. GetTickCount arithmetic is
                                         // unsigned, so the difference remains correct across a
                                         // tick counter wrap.
-                                        if (((-1 != q) 
-                                                    && (((uint)(q)) < (Elrevia.Vcl.Units.Windows.GetTickCount() - this.FDisplayTime)))) {
+                                        if (-1 != HideAfter
+                                                    && (uint)HideAfter < Elrevia.Vcl.Units.Windows.GetTickCount() - this.FDisplayTime) {
                                             // The loop exits on the next check once HideHint
                                             // clears ShowingHint.
-                                            b.HintParent.HideHint();
+                                            Window.HintParent.HideHint();
                                         }
                                     }
-                                    if (!f) {
-                                        // Fade-out counts d from 10 to 0, eleven steps, ending at
+                                    if (!Switched) {
+                                        // Fade-out counts Step from 10 to 0, eleven steps, ending at
                                         // alpha zero.
-                                        d = 10;
+                                        Step = 10;
                                         do {
-                                            TList u;
-                                            int w;
-                                            if (b.HandleAllocated()) {
-                                                Elrevia.Vcl.Units.Forms.SetLayeredWindowAttributes.Invoke(b.Handle, 65280u, ((byte)(Elrevia.Delphi.Units.System.Trunc(((d / 10d) 
-                                                                * 255d)))), 3u);
+                                            TList Queue;
+                                            int Count;
+                                            if (Window.HandleAllocated()) {
+                                                Elrevia.Vcl.Units.Forms.SetLayeredWindowAttributes.Invoke(Window.Handle, 65280u, (byte)Elrevia.Delphi.Units.System.Trunc(Step / 10d * 255d), 3u);
                                             }
-                                            u = this.FHintWindowQueue.LockList();
+                                            Queue = this.FHintWindowQueue.LockList();
                                             try {
-                                                w = u.Count;
+                                                Count = Queue.Count;
                                             }
                                             finally {
                                                 this.FHintWindowQueue.UnlockList();
                                             }
-                                            if ((w > 1)) {
-                                                b = TCustomHintShowHideThread.GetCurHintWindow(this);
-                                                f = true;
-                                                g.ShowAnotherHint();
+                                            if (Count > 1) {
+                                                Window = TCustomHintShowHideThread.GetCurHintWindow(this);
+                                                Switched = true;
+                                                HintObject.ShowAnotherHint();
                                                 break;
                                             }
                                             System.Threading.Thread.Sleep(20);
-                                            d = (d - 1);
+                                            Step = (Step - 1);
                                         }
-                                        while ((d != -1));
-                                        if (!f) {
-                                            TList y;
-                                            int aa;
-                                            y = this.FHintWindowQueue.LockList();
+                                        while (Step != -1);
+                                        if (!Switched) {
+                                            TList Queue;
+                                            int Count;
+                                            Queue = this.FHintWindowQueue.LockList();
                                             try {
-                                                aa = y.Count;
+                                                Count = Queue.Count;
                                             }
                                             finally {
                                                 this.FHintWindowQueue.UnlockList();
@@ -237,7 +233,7 @@ namespace Elrevia.Vcl {
                                             // With only this window queued, leave the loop so the
                                             // finally block can free it. Otherwise loop back and
                                             // show the next one.
-                                            if ((aa == 1)) {
+                                            if (Count == 1) {
                                                 break;
                                             }
                                         }
@@ -247,14 +243,14 @@ namespace Elrevia.Vcl {
                         }
                     }
                     finally {
-                        TList ab;
+                        TList Queue;
                         // The current window is always freed on the main thread and its queue
                         // entry removed, even on an exception or after a switch. Entry 0 is this
                         // window, because GetCurHintWindow left only the newest in the list.
-                        this.Synchronize(new TThreadMethod(b.Free));
-                        ab = this.FHintWindowQueue.LockList();
+                        this.Synchronize(new TThreadMethod(Window.Free));
+                        Queue = this.FHintWindowQueue.LockList();
                         try {
-                            ab.Delete(0);
+                            Queue.Delete(0);
                         }
                         finally {
                             this.FHintWindowQueue.UnlockList();
@@ -263,7 +259,7 @@ namespace Elrevia.Vcl {
                 }
                 // The thread sleeps only while the hint owner has more work and the application is
                 // not ending; otherwise it goes straight back to the loop test.
-                if ((!g.FWorkComplete && !Elrevia.Vcl.Units.Forms.Application.Terminated)) {
+                if (!HintObject.FWorkComplete && !Elrevia.Vcl.Units.Forms.Application.Terminated) {
                     // 4294967295 is the largest uint, passed here to mean wait with no time limit.
                     // The event is reset only after the wait, so a ResumeWork or Dispose that came
                     // since the loop test is not lost; the loop test runs again in any case.
@@ -293,55 +289,55 @@ namespace Elrevia.Vcl {
         /// three windows A, B, C, it frees A and B and returns C.
         /// </summary>
         private static TCustomHintWindow GetCurHintWindow([In()] TCustomHintShowHideThread Self) {
-            int b;
-            int d;
-            int f;
-            TList g;
-            TCustomHintWindow i = null;
-            g = new TList();
+            int I;
+            int QueueLimit;
+            int OldLimit;
+            TList OldWindows;
+            TCustomHintWindow Newest = null;
+            OldWindows = new TList();
             try {
-                int h;
-                TList j;
-                j = Self.FHintWindowQueue.LockList();
+                int Count;
+                TList Queue;
+                Queue = Self.FHintWindowQueue.LockList();
                 try {
-                    h = j.Count;
-                    b = 0;
-                    d = (h - 1);
-                    if ((b <= d)) {
-                        d = (d + 1);
+                    Count = Queue.Count;
+                    I = 0;
+                    QueueLimit = (Count - 1);
+                    if (I <= QueueLimit) {
+                        QueueLimit = (QueueLimit + 1);
                         do {
                             // The loop always removes index 0, so the last entry still in the list
                             // on the final pass is the newest one.
-                            if ((b == (h - 1))) {
-                                i = j[0] as TCustomHintWindow;
+                            if (I == Count - 1) {
+                                Newest = Queue[0] as TCustomHintWindow;
                             }
                             else {
-                                g.Add(j[0]);
-                                j.Delete(0);
+                                OldWindows.Add(Queue[0]);
+                                Queue.Delete(0);
                             }
-                            b = (b + 1);
+                            I = (I + 1);
                         }
-                        while ((b != d));
+                        while (I != QueueLimit);
                     }
                 }
                 finally {
                     Self.FHintWindowQueue.UnlockList();
                 }
-                b = 0;
-                f = (g.Count - 1);
-                if ((b <= f)) {
-                    f = (f + 1);
+                I = 0;
+                OldLimit = (OldWindows.Count - 1);
+                if (I <= OldLimit) {
+                    OldLimit = (OldLimit + 1);
                     do {
-                        Self.Synchronize(new TThreadMethod((g[b] as TCustomHintWindow).Free));
-                        b = (b + 1);
+                        Self.Synchronize(new TThreadMethod((OldWindows[I] as TCustomHintWindow).Free));
+                        I = (I + 1);
                     }
-                    while ((b != f));
+                    while (I != OldLimit);
                 }
             }
             finally {
-                g.Free();
+                OldWindows.Free();
             }
-            return i;
+            return Newest;
         }
 
         [CLSCompliant(false)]
@@ -362,13 +358,11 @@ namespace Elrevia.Vcl {
             }
             
             public virtual object Create(TCustomHintWindow Hint, TCustomHint HintObject) {
-                object b = new TCustomHintShowHideThread(Hint, HintObject);
-                return b;
+                return new TCustomHintShowHideThread(Hint, HintObject);
             }
             
             public virtual object Create(bool CreateSuspended) {
-                object b = new TCustomHintShowHideThread(CreateSuspended);
-                return b;
+                return new TCustomHintShowHideThread(CreateSuspended);
             }
         }
     }

@@ -52,8 +52,7 @@ namespace Elrevia.Vcl {
       
       get
       {
-        TCanvas b = FCanvas;
-        return b;
+        return FCanvas;
       }
       
     }
@@ -61,7 +60,7 @@ namespace Elrevia.Vcl {
     public TGraphicControl(System.ComponentModel.Component AOwner) : base(AOwner)
     {
       FCanvas = new TControlCanvas();
-      ((object)FCanvas as TControlCanvas).Control = this;
+      (FCanvas as TControlCanvas).Control = this;
     }
 
     public override void Dispose()
@@ -71,7 +70,7 @@ namespace Elrevia.Vcl {
       {
         // If this control still holds mouse capture, capture is released first so no mouse
         // messages are routed to a disposed control.
-        if (object.Equals((object)Elrevia.Vcl.Units.Controls.CaptureControl, (object)this))
+        if (object.Equals(Elrevia.Vcl.Units.Controls.CaptureControl, this))
         {
           Elrevia.Vcl.Units.Controls.SetCaptureControl(null);
         }
@@ -97,8 +96,7 @@ namespace Elrevia.Vcl {
         FClassParent = Elrevia.Vcl.TControl.ControlClass.Instance;
       }
       public override object CreateControl(System.ComponentModel.Component AOwner) {
-        object b = new Elrevia.Vcl.TGraphicControl(AOwner);
-        return b;
+        return new Elrevia.Vcl.TGraphicControl(AOwner);
       }
       static GraphicControlClass() {
         Instance = new Elrevia.Vcl.TGraphicControl.GraphicControlClass();

@@ -42,74 +42,69 @@ namespace Elrevia.Vcl {
         protected internal abstract void Execute();
         
         internal void ThreadError(object O) {
-            if ((O != null)) {
-                string b;
-                if ((O is System.Exception)) {
-                    b = (O as System.Exception).Message;
+            if (O != null) {
+                string Msg;
+                if (O is System.Exception) {
+                    Msg = (O as System.Exception).Message;
                 }
                 else {
-                    b = O.ToString();
+                    Msg = O.ToString();
                 }
                 throw EThread.CreateFmt(EThread.ThreadErrorClass.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Elrevia.Vcl.Units.RTLConsts), "Elrevia.Vcl.RTLConsts:SThreadError"), new object[] {
-                            b});
+                            Msg});
             }
         }
         
         internal void CallOnTerminate() {
-            if ((this.FOnTerminate != null)) {
+            if (this.FOnTerminate != null) {
                 this.FOnTerminate(this);
             }
         }
         
         internal TThreadPriority GetPriority() {
-            TThreadPriority b;
-            System.Threading.ThreadPriority d;
-            TThreadPriority f;
+            TThreadPriority P;
+            System.Threading.ThreadPriority HandlePriority;
+            TThreadPriority Result;
             try {
-                d = this.FHandle.Priority;
-                f = TThreadPriority.tpNormal;
-                b = TThreadPriority.tpLowest;
+                HandlePriority = this.FHandle.Priority;
+                Result = TThreadPriority.tpNormal;
+                P = TThreadPriority.tpLowest;
                 do {
                     // Maps the runtime priority back to the matching entry of the Priorities
                     // table, scanning from tpLowest to tpHighest. If no entry matches, the result
                     // stays tpNormal.
-                    if ((Elrevia.Vcl.Units.Classes.Priorities[((int)(b))] == d)) {
-                        f = b;
+                    if (Elrevia.Vcl.Units.Classes.Priorities[(int)P] == HandlePriority) {
+                        Result = P;
                         break;
                     }
-                    b = (((TThreadPriority)((((byte)(b)) 
-                                    + 1))));
+                    P = (TThreadPriority)((byte)P + 1);
                 }
-                while ((b != TThreadPriority.tpTimeCritical));
+                while (P != TThreadPriority.tpTimeCritical);
             }
-            catch (System.Exception g) {
-                Elrevia.Delphi.Units.System.ExceptObject = g;
-                System.Exception h;
-                h = g;
+            catch (System.Exception E) {
+                Elrevia.Delphi.Units.System.ExceptObject = E;
                 // tpLowest is only a fallback: ThreadError throws whenever it is given an
                 // exception.
-                f = TThreadPriority.tpLowest;
-                this.ThreadError(h);
+                Result = TThreadPriority.tpLowest;
+                this.ThreadError(E);
                 Elrevia.Delphi.Units.System.ExceptObject = null;
             }
-            return f;
+            return Result;
         }
         
         internal void SetPriority(TThreadPriority Value) {
             try {
-                this.FHandle.Priority = Elrevia.Vcl.Units.Classes.Priorities[((int)(Value))];
+                this.FHandle.Priority = Elrevia.Vcl.Units.Classes.Priorities[(int)Value];
             }
-            catch (System.Exception b) {
-                Elrevia.Delphi.Units.System.ExceptObject = b;
-                System.Exception c;
-                c = b;
-                this.ThreadError(c);
+            catch (System.Exception E) {
+                Elrevia.Delphi.Units.System.ExceptObject = E;
+                this.ThreadError(E);
                 Elrevia.Delphi.Units.System.ExceptObject = null;
             }
         }
         
         internal void SetSuspended(bool Value) {
-            if ((Value != this.FSuspended)) {
+            if (Value != this.FSuspended) {
                 if (Value) {
                     this.Suspend();
                 }
@@ -121,35 +116,35 @@ namespace Elrevia.Vcl {
         
         [TMethod(TMethodImplementationFlags.ecCdecl)]
         internal static void Synchronize(TThread.ThreadMetaClass Self, TSynchronizeRecord ASyncRec, [DefaultParameterValue(false)] bool QueueEvent) {
-            SyncListEntry g = default(SyncListEntry);
+            SyncListEntry Entry = default(SyncListEntry);
             if (System.Object.Equals(System.Threading.Thread.CurrentThread, Elrevia.Delphi.Units.System.MainThread())) {
                 ASyncRec.FMethod.Invoke();
             }
             else {
                 if (!QueueEvent) {
-                    g.Signal = new System.Threading.ManualResetEvent(false);
+                    Entry.Signal = new System.Threading.ManualResetEvent(false);
                 }
                 else {
-                    g.Signal = null;
+                    Entry.Signal = null;
                 }
                 try {
                     System.Threading.Monitor.Enter(Elrevia.Vcl.Units.Classes.ThreadLock);
                     try {
-                        g.Queued = QueueEvent;
-                        if ((Elrevia.Vcl.Units.Classes.SyncList == null)) {
+                        Entry.Queued = QueueEvent;
+                        if (Elrevia.Vcl.Units.Classes.SyncList == null) {
                             Elrevia.Vcl.Units.Classes.SyncList = new TList();
                         }
-                        g.SyncRec = ASyncRec;
+                        Entry.SyncRec = ASyncRec;
                         System.Threading.Monitor.Enter(Elrevia.Vcl.Units.Classes.SyncList);
                         try {
-                            Elrevia.Vcl.Units.Classes.SyncList.Add(g);
+                            Elrevia.Vcl.Units.Classes.SyncList.Add(Entry);
                         }
                         finally {
                             System.Threading.Monitor.Exit(Elrevia.Vcl.Units.Classes.SyncList);
                         }
                         Elrevia.Vcl.Units.Classes.SignalSyncEvent();
-                        if ((Elrevia.Vcl.Units.Classes.WakeMainThread != null)) {
-                            Elrevia.Vcl.Units.Classes.WakeMainThread(g.SyncRec.FThread);
+                        if (Elrevia.Vcl.Units.Classes.WakeMainThread != null) {
+                            Elrevia.Vcl.Units.Classes.WakeMainThread(Entry.SyncRec.FThread);
                         }
                         if (!QueueEvent) {
                             // ThreadLock is released during the wait so the main thread can take
@@ -157,7 +152,7 @@ namespace Elrevia.Vcl {
                             // releases it, keeping Enter and Exit paired.
                             System.Threading.Monitor.Exit(Elrevia.Vcl.Units.Classes.ThreadLock);
                             try {
-                                g.Signal.WaitOne();
+                                Entry.Signal.WaitOne();
                             }
                             finally {
                                 System.Threading.Monitor.Enter(Elrevia.Vcl.Units.Classes.ThreadLock);
@@ -170,23 +165,22 @@ namespace Elrevia.Vcl {
                 }
                 finally {
                     if (!QueueEvent) {
-                        g.Signal.Close();
+                        Entry.Signal.Close();
                     }
                 }
-                if ((!QueueEvent 
-                            && (ASyncRec.FThread.FSynchronize.FSynchronizeException != null))) {
+                if (!QueueEvent 
+                            && ASyncRec.FThread.FSynchronize.FSynchronizeException != null) {
                     // An exception raised while the main thread ran the method is thrown again on
                     // the calling thread. The records travel by value, so CheckSynchronize keeps
                     // it in the thread's own record.
-                    throw ((System.Exception)(ASyncRec.FThread.FSynchronize.FSynchronizeException));
+                    throw (System.Exception)ASyncRec.FThread.FSynchronize.FSynchronizeException;
                 }
             }
         }
         
         protected internal virtual void Initialize() {
-            ThreadRunner b;
-            b = new ThreadRunner(this);
-            this.FHandle = new Thread(new ThreadStart(b.ThreadProc));
+            ThreadRunner Runner = new ThreadRunner(this);
+            this.FHandle = new Thread(new ThreadStart(Runner.ThreadProc));
             // A suspended-at-creation thread is only built here. Its count of 1 lets one Resume
             // call start it. Any other starts here, before a subclass's constructor body runs, so a
             // subclass whose Execute reads fields it sets is created suspended and resumes itself.
@@ -201,17 +195,17 @@ namespace Elrevia.Vcl {
         }
         
         protected internal virtual void DoTerminate() {
-            if ((this.FOnTerminate != null)) {
+            if (this.FOnTerminate != null) {
                 this.Synchronize(new TThreadMethod(this.CallOnTerminate));
             }
         }
         
         protected internal void Queue(TThreadMethod AMethod) {
-            TSynchronizeRecord b;
-            b.FThread = this;
-            b.FSynchronizeException = null;
-            b.FMethod = AMethod;
-            TThread.Synchronize(TObjectHelper.ClassType(this) as TThread.ThreadMetaClass, b, true);
+            TSynchronizeRecord SyncRec;
+            SyncRec.FThread = this;
+            SyncRec.FSynchronizeException = null;
+            SyncRec.FMethod = AMethod;
+            TThread.Synchronize(TObjectHelper.ClassType(this) as TThread.ThreadMetaClass, SyncRec, true);
         }
         
         protected internal void Synchronize(TThreadMethod Method) {
@@ -225,9 +219,7 @@ namespace Elrevia.Vcl {
         
         protected internal int ReturnValue {
             get {
-                int b;
-                b = this.FReturnValue;
-                return b;
+                return this.FReturnValue;
             }
             set {
                 this.FReturnValue = value;
@@ -236,9 +228,7 @@ namespace Elrevia.Vcl {
         
         protected internal bool Terminated {
             get {
-                bool b;
-                b = this.FTerminated;
-                return b;
+                return this.FTerminated;
             }
         }
         
@@ -252,8 +242,8 @@ namespace Elrevia.Vcl {
         
         public virtual void Dispose() {
             if (!this.Disposed_) {
-                if (((this.FHandle != null) 
-                            && (this.FStarted && !this.FFinished))) {
+                if (this.FHandle != null 
+                            && this.FStarted && !this.FFinished) {
                     this.Terminate();
                     // A thread that is not alive yet, or suspended, is resumed so it can run, see
                     // Terminated and end; otherwise WaitFor would block forever. Each Suspend
@@ -278,11 +268,11 @@ namespace Elrevia.Vcl {
         public void Resume() {
             // Extra Resume calls while the count is zero do nothing, and Suspend calls must be
             // balanced by the same number of Resume calls.
-            if ((this.FSuspendCount > 0)) {
+            if (this.FSuspendCount > 0) {
                 System.Threading.Monitor.Enter(this);
                 try {
-                    this.FSuspendCount = (this.FSuspendCount - 1);
-                    if ((this.FSuspendCount == 0)) {
+                    this.FSuspendCount = this.FSuspendCount - 1;
+                    if (this.FSuspendCount == 0) {
                         if (!this.FStarted) {
                             this.FHandle.Start();
                             this.FStarted = true;
@@ -300,27 +290,24 @@ namespace Elrevia.Vcl {
         }
         
         public void Suspend() {
-            bool b;
-            b = this.FSuspended;
+            bool OldSuspended = this.FSuspended;
             try {
                 System.Threading.Monitor.Enter(this);
                 try {
                     this.FSuspended = true;
-                    this.FSuspendCount = (this.FSuspendCount + 1);
+                    this.FSuspendCount = this.FSuspendCount + 1;
                 }
                 finally {
                     System.Threading.Monitor.Exit(this);
                 }
                 this.FHandle.Suspend();
             }
-            catch (System.Exception d) {
-                Elrevia.Delphi.Units.System.ExceptObject = d;
-                System.Exception e;
-                e = d;
+            catch (System.Exception E) {
+                Elrevia.Delphi.Units.System.ExceptObject = E;
                 // On failure the earlier Suspended value comes back. The count was already
                 // increased and is not decreased.
-                this.FSuspended = b;
-                this.ThreadError(e);
+                this.FSuspended = OldSuspended;
+                this.ThreadError(E);
                 Elrevia.Delphi.Units.System.ExceptObject = null;
             }
         }
@@ -330,24 +317,23 @@ namespace Elrevia.Vcl {
         }
         
         public uint WaitFor() {
-            uint b = 0;
-            this.WaitFor(-1, ref b);
-            return b;
+            uint Result = 0;
+            this.WaitFor(-1, ref Result);
+            return Result;
         }
         
         public bool WaitFor(int TimeOut, ref uint ReturnValue) {
-            bool b;
-            b = false;
+            bool Result = false;
             try {
                 // An unbounded wait on the main thread joins in 500 ms slices and processes
                 // pending Synchronize calls between them. A plain Join would deadlock against a
                 // worker blocked in Synchronize.
-                if (((TimeOut == -1) 
-                            && System.Object.Equals(System.Threading.Thread.CurrentThread, Elrevia.Delphi.Units.System.MainThread()))) {
+                if (TimeOut == -1 
+                            && System.Object.Equals(System.Threading.Thread.CurrentThread, Elrevia.Delphi.Units.System.MainThread())) {
                     while (true) {
-                        b = this.FHandle.Join(500);
-                        if (b) {
-                            ReturnValue = ((uint)(this.FReturnValue));
+                        Result = this.FHandle.Join(500);
+                        if (Result) {
+                            ReturnValue = (uint)this.FReturnValue;
                             Elrevia.Delphi.Units.System.ExceptObject = null;
                             break;
                         }
@@ -357,33 +343,31 @@ namespace Elrevia.Vcl {
                     }
                 }
                 else {
-                    b = this.FHandle.Join(TimeOut);
-                    if (b) {
-                        ReturnValue = ((uint)(this.FReturnValue));
+                    Result = this.FHandle.Join(TimeOut);
+                    if (Result) {
+                        ReturnValue = (uint)this.FReturnValue;
                     }
                 }
             }
-            catch (System.Exception d) {
-                Elrevia.Delphi.Units.System.ExceptObject = d;
-                System.Exception e;
-                e = d;
-                this.ThreadError(e);
+            catch (System.Exception E) {
+                Elrevia.Delphi.Units.System.ExceptObject = E;
+                this.ThreadError(E);
                 Elrevia.Delphi.Units.System.ExceptObject = null;
             }
-            return b;
+            return Result;
         }
         
         [TMethod(TMethodImplementationFlags.ecCdecl)]
         public static void Queue(TThread.ThreadMetaClass Self, TThread AThread, TThreadMethod AMethod) {
-            if ((AThread != null)) {
+            if (AThread != null) {
                 AThread.Queue(AMethod);
             }
             else {
-                TSynchronizeRecord b;
-                b.FThread = null;
-                b.FSynchronizeException = null;
-                b.FMethod = AMethod;
-                TThread.Synchronize(Self, b, true);
+                TSynchronizeRecord SyncRec;
+                SyncRec.FThread = null;
+                SyncRec.FSynchronizeException = null;
+                SyncRec.FMethod = AMethod;
+                TThread.Synchronize(Self, SyncRec, true);
             }
         }
         
@@ -391,26 +375,24 @@ namespace Elrevia.Vcl {
         public static void RemoveQueuedEvents(TThread.ThreadMetaClass Self, TThread AThread, TThreadMethod AMethod) {
             System.Threading.Monitor.Enter(Elrevia.Vcl.Units.Classes.ThreadLock);
             try {
-                if ((Elrevia.Vcl.Units.Classes.SyncList != null)) {
-                    int b;
-                    b = (Elrevia.Vcl.Units.Classes.SyncList.Count - 1);
-                    if ((b >= 0)) {
+                if (Elrevia.Vcl.Units.Classes.SyncList != null) {
+                    int I = Elrevia.Vcl.Units.Classes.SyncList.Count - 1;
+                    if (I >= 0) {
                         do {
-                            SyncListEntry d;
-                            d = (SyncListEntry)(Elrevia.Vcl.Units.Classes.SyncList[b]);
+                            SyncListEntry Entry = (SyncListEntry)Elrevia.Vcl.Units.Classes.SyncList[I];
                             // Only queued entries, those with no Signal, may be removed. Deleting
                             // a blocking entry would leave its caller waiting forever. Walking
                             // from the end keeps indices valid after Delete.
-                            if ((d.Signal == null) 
-                                        && (((AThread != null) 
-                                        && System.Object.Equals(d.SyncRec.FThread, AThread)) 
-                                        || ((AMethod != null) 
-                                        && ((object)AMethod).Equals(d.SyncRec.FMethod)))) {
-                                Elrevia.Vcl.Units.Classes.SyncList.Delete(b);
+                            if (Entry.Signal == null 
+                                        && ((AThread != null 
+                                        && System.Object.Equals(Entry.SyncRec.FThread, AThread)) 
+                                        || (AMethod != null 
+                                        && AMethod.Equals(Entry.SyncRec.FMethod)))) {
+                                Elrevia.Vcl.Units.Classes.SyncList.Delete(I);
                             }
-                            b = (b - 1);
+                            I = I - 1;
                         }
-                        while ((b != -1));
+                        while (I != -1);
                     }
                 }
             }
@@ -427,18 +409,14 @@ namespace Elrevia.Vcl {
         [Browsable(false)]
         public object FatalException {
             get {
-                object b;
-                b = this.FFatalException;
-                return b;
+                return this.FFatalException;
             }
         }
         
         [Browsable(false)]
         public bool FreeOnTerminate {
             get {
-                bool b;
-                b = this.FFreeOnTerminate;
-                return b;
+                return this.FFreeOnTerminate;
             }
             set {
                 this.FFreeOnTerminate = value;
@@ -448,18 +426,14 @@ namespace Elrevia.Vcl {
         [Browsable(false)]
         public Thread Handle {
             get {
-                Thread b;
-                b = this.FHandle;
-                return b;
+                return this.FHandle;
             }
         }
         
         [Browsable(false)]
         public TThreadPriority Priority {
             get {
-                TThreadPriority b;
-                b = this.GetPriority();
-                return b;
+                return this.GetPriority();
             }
             set {
                 this.SetPriority(value);
@@ -469,9 +443,7 @@ namespace Elrevia.Vcl {
         [Browsable(false)]
         public bool Suspended {
             get {
-                bool b;
-                b = this.FSuspended;
-                return b;
+                return this.FSuspended;
             }
             set {
                 this.SetSuspended(value);
@@ -480,9 +452,7 @@ namespace Elrevia.Vcl {
         
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TNotifyEvent get_OnTerminate() {
-            TNotifyEvent b;
-            b = this.FOnTerminate;
-            return b;
+            return this.FOnTerminate;
         }
         
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -499,7 +469,7 @@ namespace Elrevia.Vcl {
             remove {
                 // Only one handler is kept. Adding replaces it, and removing clears it whichever
                 // handler is passed.
-                this.set_OnTerminate(((TNotifyEvent)(null)));
+                this.set_OnTerminate(null);
             }
         }
         
@@ -577,8 +547,7 @@ namespace Elrevia.Vcl {
             }
             
             public virtual object Create(bool CreateSuspended) {
-                object b = null;
-                return b;
+                return null;
             }
         }
     }

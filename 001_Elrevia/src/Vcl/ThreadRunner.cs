@@ -18,7 +18,7 @@ namespace Elrevia.Vcl {
         }
         
         public void ThreadProc() {
-            bool b;
+            bool FreeThread;
             try {
                 // A thread terminated before it first runs skips Execute, but still runs
                 // DoTerminate and is marked finished.
@@ -27,13 +27,11 @@ namespace Elrevia.Vcl {
                         this.Initialize();
                         this.FThread.Execute();
                     }
-                    catch (System.Exception c) {
+                    catch (System.Exception E) {
                         // Exceptions from Execute are kept in FatalException instead of escaping
                         // the thread; Dispose frees the kept exception.
-                        Elrevia.Delphi.Units.System.ExceptObject = c;
-                        System.Exception d;
-                        d = c;
-                        this.FThread.FFatalException = d;
+                        Elrevia.Delphi.Units.System.ExceptObject = E;
+                        this.FThread.FFatalException = E;
                         Elrevia.Delphi.Units.System.ExceptObject = null;
                     }
                 }
@@ -41,13 +39,13 @@ namespace Elrevia.Vcl {
             finally {
                 // FreeOnTerminate is read before DoTerminate runs, so an OnTerminate handler that
                 // changes the flag has no effect on this thread.
-                b = this.FThread.FFreeOnTerminate;
+                FreeThread = this.FThread.FFreeOnTerminate;
                 this.FThread.DoTerminate();
                 // Finished is set before the sync event is signalled, so a main thread woken in
                 // WaitFor sees a finished thread. Dispose tests this flag to skip waiting.
                 this.FThread.FFinished = true;
                 Elrevia.Vcl.Units.Classes.SignalSyncEvent();
-                if (b) {
+                if (FreeThread) {
                     this.FThread.Free();
                 }
             }
@@ -130,8 +128,7 @@ namespace Elrevia.Vcl {
             }
             
             public virtual object Create(TThread AThread) {
-                object b = new ThreadRunner(AThread);
-                return b;
+                return new ThreadRunner(AThread);
             }
         }
     }
