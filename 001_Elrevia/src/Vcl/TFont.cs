@@ -26,8 +26,7 @@ namespace Elrevia.Vcl
         {
             // A copy is returned because the resource may be shared by many fonts and must not be
             // edited through one of them.
-            TFontData Result = (TFontData)((TFontData)FResource).Clone();
-            return Result;
+            return ((TFontData)FResource).Clone();
         }
         
         internal void SetFontData([In] TFontData FontData)
@@ -61,7 +60,6 @@ namespace Elrevia.Vcl
         [return: THandle()]
         protected internal IntPtr GetHandle()
         {
-            IntPtr Result = default(IntPtr);
             var FontData = (TFontData)FResource;
             if (FontData.Handle == IntPtr.Zero)
             {
@@ -90,12 +88,11 @@ namespace Elrevia.Vcl
                         LogFont.lfUnderline = ((FontData.Style & TFontStyles.fsUnderline) != 0) ? ((byte)1) : ((byte)0);
                         LogFont.lfStrikeOut = ((FontData.Style & TFontStyles.fsStrikeOut) != 0) ? ((byte)1) : ((byte)0);
                         LogFont.lfCharSet = (byte)FontData.Charset;
-                        System.String S = (string)FontData.Name;
+                        System.String S = FontData.Name;
                         // The face name "Default" is matched without regard to case and replaced
                         // with the name from the global default font data, so the native font
                         // never asks for a face literally called "Default".
-                        System.Boolean StrPas2 = (Units.SysUtils.CompareText(S, "Default") == 0);
-                        if (StrPas2)
+                        if (Units.SysUtils.CompareText(S, "Default") == 0)
                         {
                             LogFont.lfFaceName = Units.Graphics.DefFontData.Name;
                         }
@@ -106,7 +103,7 @@ namespace Elrevia.Vcl
                         // On the platform reported as 1, when the default font charset is
                         // Shift-JIS and this font still uses the default font data, the handle is
                         // forced to Shift-JIS whatever Charset says.
-                        if (((Units.SysUtils.Win32Platform == 1) && ((byte)Units.Graphics.GetDefFontCharSet() == SHIFTJIS_CHARSET)) && (Units.Graphics.IsDefaultFont((TFontData)(object)FResource)))
+                        if (((Units.SysUtils.Win32Platform == 1) && ((byte)Units.Graphics.GetDefFontCharSet() == SHIFTJIS_CHARSET)) && (Units.Graphics.IsDefaultFont((TFontData)FResource)))
                         {
                             LogFont.lfCharSet = SHIFTJIS_CHARSET;
                         }
@@ -145,61 +142,46 @@ namespace Elrevia.Vcl
                     Units.Graphics.FontManager.Unlock();
                 }
             }
-            Result = FontData.Handle;
-            return Result;
+            return FontData.Handle;
         }
         
         protected internal Int32 GetHeight()
         {
-            Int32 Result = default(Int32);
-            Result = ((TFontData)FResource).Height;
-            return Result;
+            return ((TFontData)FResource).Height;
         }
         
         [return: TFontName()]
         protected internal System.String GetName()
         {
-            System.String Result = default(System.String);
-            Result = ((TFontData)FResource).Name;
-            return Result;
+            return ((TFontData)FResource).Name;
         }
         
         protected internal Int32 GetOrientation()
         {
-            Int32 Result = default(Int32);
-            Result = ((TFontData)FResource).Orientation;
-            return Result;
+            return ((TFontData)FResource).Orientation;
         }
         
         protected internal TFontPitch GetPitch()
         {
-            TFontPitch Result = default(TFontPitch);
-            Result = ((TFontData)FResource).Pitch;
-            return Result;
+            return ((TFontData)FResource).Pitch;
         }
         
         protected internal Int32 GetSize()
         {
-            Int32 Result = default(Int32);
             // Size is derived from Height in points and the sign is flipped, so a negative Height
             // (character height) gives a positive size. For example, Height -16 at 96 pixels per
             // inch gives 16*72/96 = 12 points.
-            Result = -(Units.Windows.MulDiv(Height, 72, FPixelsPerInch));
-            return Result;
+            return -(Units.Windows.MulDiv(Height, 72, FPixelsPerInch));
         }
         
         protected internal TFontStyles GetStyle()
         {
-            TFontStyles Result = default(TFontStyles);
-            Result = ((TFontData)FResource).Style;
-            return Result;
+            return ((TFontData)FResource).Style;
         }
         
         protected internal TFontCharset GetCharset()
         {
-            TFontCharset Result = default(TFontCharset);
-            Result = ((TFontData)FResource).Charset;
-            return Result;
+            return ((TFontData)FResource).Charset;
         }
         
         protected internal void SetColor([In] TColor Value)
@@ -231,8 +213,8 @@ namespace Elrevia.Vcl
                 // Each setter works on a clone so that the shared resource, which other fonts may
                 // hold, is never changed in place. The font manager then finds or registers
                 // matching data.
-                TFontData FontData = (TFontData)GetFontData();
-                FontData.Height = (int)Value;
+                TFontData FontData = GetFontData();
+                FontData.Height = Value;
                 SetFontData(FontData);
                 // If the manager kept an existing equal resource instead of the clone, nobody
                 // references the clone, so it is freed here; if the manager took the clone, its
@@ -248,8 +230,8 @@ namespace Elrevia.Vcl
         {
             if (Value != Orientation)
             {
-                TFontData FontData = (TFontData)GetFontData();
-                FontData.Orientation = (int)Value;
+                TFontData FontData = GetFontData();
+                FontData.Orientation = Value;
                 SetFontData(FontData);
                 if ((FontData.RefCount) == 0)
                 {
@@ -260,12 +242,12 @@ namespace Elrevia.Vcl
         
         protected internal void SetName([In] [TFontName()] System.String Value)
         {
-            var Val = (string)Value;
+            var Val = Value;
             // This setter has no check against the current name; the only guard is the comparison
             // with the empty string.
             if (Elrevia.Delphi.Units.System.StrCompare(Value, "") != 0)
             {
-                var FontData = (TFontData)GetFontData();
+                var FontData = GetFontData();
                 FontData.Name = Val;
                 SetFontData(FontData);
                 if ((FontData.RefCount) == 0)
@@ -279,7 +261,7 @@ namespace Elrevia.Vcl
         {
             if (Value != Pitch)
             {
-                TFontData FontData = (TFontData)GetFontData();
+                TFontData FontData = GetFontData();
                 FontData.Pitch = Value;
                 SetFontData(FontData);
                 if ((FontData.RefCount) == 0)
@@ -301,7 +283,7 @@ namespace Elrevia.Vcl
         {
             if (Value != Style)
             {
-                TFontData FontData = (TFontData)GetFontData();
+                TFontData FontData = GetFontData();
                 FontData.Style = Value;
                 SetFontData(FontData);
                 if ((FontData.RefCount) == 0)
@@ -315,7 +297,7 @@ namespace Elrevia.Vcl
         {
             if (Value != Charset)
             {
-                TFontData FontData = (TFontData)GetFontData();
+                TFontData FontData = GetFontData();
                 FontData.Charset = Value;
                 SetFontData(FontData);
                 if ((FontData.RefCount) == 0)
@@ -363,7 +345,7 @@ namespace Elrevia.Vcl
                         // The source's resource is passed directly rather than cloned, so the two
                         // fonts end up sharing the same resource.
                         SetFontData((TFontData)Font.FResource);
-                        Color = (TColor)Font.Color;
+                        Color = Font.Color;
                         // When the resolutions differ, the point size is applied again at this
                         // font's resolution, so the text keeps its visible size rather than its
                         // pixel height.
@@ -393,9 +375,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                IChangeNotifier Result = (IChangeNotifier)null;
-                Result = FNotify;
-                return Result;
+                return FNotify;
             }
             set
             {
@@ -410,9 +390,7 @@ namespace Elrevia.Vcl
             [return: THandle()]
             get
             {
-                IntPtr Result = default(IntPtr);
-                Result = GetHandle();
-                return Result;
+                return GetHandle();
             }
             [param: In]
             [param: THandle()]
@@ -427,15 +405,13 @@ namespace Elrevia.Vcl
         {
             get
             {
-                Int32 Result = default(Int32);
-                Result = FPixelsPerInch;
-                return Result;
+                return FPixelsPerInch;
             }
             set
             {
                 // Setting the resolution does not change Height or raise Changed; it affects only
                 // later Size conversions.
-                FPixelsPerInch = (int)value;
+                FPixelsPerInch = value;
             }
         }
         
@@ -444,9 +420,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                TFontCharset Result = default(TFontCharset);
-                Result = GetCharset();
-                return Result;
+                return GetCharset();
             }
             [param: In]
             set
@@ -460,9 +434,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                TColor Result = default(TColor);
-                Result = FColor;
-                return Result;
+                return FColor;
             }
             [param: In]
             set
@@ -476,9 +448,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                Int32 Result = default(Int32);
-                Result = GetHeight();
-                return Result;
+                return GetHeight();
             }
             [param: In]
             set
@@ -494,9 +464,7 @@ namespace Elrevia.Vcl
             [return: TFontName()]
             get
             {
-                System.String Result = default(System.String);
-                Result = GetName();
-                return Result;
+                return GetName();
             }
             [param: In]
             [param: TFontName()]
@@ -512,9 +480,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                Int32 Result = default(Int32);
-                Result = GetOrientation();
-                return Result;
+                return GetOrientation();
             }
             [param: In]
             set
@@ -529,9 +495,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                TFontPitch Result = default(TFontPitch);
-                Result = GetPitch();
-                return Result;
+                return GetPitch();
             }
             [param: In]
             set
@@ -545,9 +509,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                System.Int32 Result = 0;
-                Result = GetSize();
-                return Result;
+                return GetSize();
             }
             [param: In]
             set
@@ -561,8 +523,7 @@ namespace Elrevia.Vcl
         /// </summary>
         public System.Boolean stored_Size()
         {
-            System.Boolean Result = false;
-            return Result;
+            return false;
         }
         
         [Browsable(true)]
@@ -570,9 +531,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                TFontStyles Result = default(TFontStyles);
-                Result = GetStyle();
-                return Result;
+                return GetStyle();
             }
             [param: In]
             set
@@ -604,9 +563,7 @@ namespace Elrevia.Vcl
             
             public virtual System.Object CreateInstance()
             {
-                System.Object Result = default(System.Object);
-                Result = new TFont();
-                return Result;
+                return new TFont();
             }
         }
 

@@ -262,14 +262,12 @@ namespace Elrevia.Vcl.Units
 		[FileIOPermission(SecurityAction.LinkDemand, Unrestricted=true)]
 		public static int GetComCtlVersion()
 		{
-			int Result;
 			// Zero means not yet read; the file version is looked up once and then cached.
 			if (ComCtlVersion == 0)
 			{
 				ComCtlVersion = ((int)SysUtils.GetFileVersion("comctl32.dll"));
 			}
-			Result = ComCtlVersion;
-			return Result;
+			return ComCtlVersion;
 		}
 		
 		/// <summary>
@@ -565,7 +563,6 @@ namespace Elrevia.Vcl.Units
 		[return : THandle]
 		internal static IntPtr ToolMenuKeyMsgHook([In] int Code, [THandle, In] IntPtr WParam, [THandle, In] IntPtr lParam)
 		{
-			IntPtr Result;
 			tagMSG Msg;
 			Msg = ((tagMSG)(Marshal.PtrToStructure(THandleHelper.op_Implicit(lParam), typeof(tagMSG))));
 			if (Code == 0)
@@ -597,8 +594,7 @@ namespace Elrevia.Vcl.Units
 					}
 				}
 			}
-			Result = Windows.CallNextHookEx(ToolMenuKeyHook, Code, WParam, lParam);
-			return Result;
+			return Windows.CallNextHookEx(ToolMenuKeyHook, Code, WParam, lParam);
 		}
 		
 		internal static void InitToolMenuKeyHooks()

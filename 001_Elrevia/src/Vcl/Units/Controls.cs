@@ -198,9 +198,8 @@ namespace Elrevia.Vcl.Units
 			{
 				ControlHash = new Hashtable();
 			}
-			ControlHash[(object) HWindow] = CreationControl;
-			IntPtr Result = CreationControl.FHandle.FObjInstance.Invoke(HWindow, Msg, WParam, LParam);
-			return Result;
+			ControlHash[HWindow] = CreationControl;
+			return CreationControl.FHandle.FObjInstance.Invoke(HWindow, Msg, WParam, LParam);
 		}
 
 		public static TWinControl FindControl([THandle] IntPtr Handle)
@@ -209,7 +208,7 @@ namespace Elrevia.Vcl.Units
 			// Returns null before any window has been registered.
 			if (ControlHash != null)
 			{
-				Result = ControlHash[(object) Handle] as TWinControl;
+				Result = ControlHash[Handle] as TWinControl;
 			}
 			else
 			{
@@ -220,8 +219,7 @@ namespace Elrevia.Vcl.Units
 
 		public static bool IsVCLControl([THandle] IntPtr Handle)
 		{
-			bool Result = FindControl(Handle) != null;
-			return Result;
+			return FindControl(Handle) != null;
 		}
 
 		[SecurityPermissionAttribute(SecurityAction.LinkDemand, UnmanagedCode = true)]
@@ -242,14 +240,12 @@ namespace Elrevia.Vcl.Units
 
 		public static bool CursorToIdent(int Cursor, ref string Ident)
 		{
-			bool Result = Classes.IntToIdent(Cursor, ref Ident, Cursors);
-			return Result;
+			return Classes.IntToIdent(Cursor, ref Ident, Cursors);
 		}
 
 		public static bool IdentToCursor([In] string Ident, ref int Cursor)
 		{
-			bool Result = Classes.IdentToInt(Ident, ref Cursor, Cursors);
-			return Result;
+			return Classes.IdentToInt(Ident, ref Cursor, Cursors);
 		}
 
 		public static string GetShortHint([In] string Hint)
@@ -1184,8 +1180,7 @@ namespace Elrevia.Vcl.Units
 		internal static TFNWndProc IntPtrToWndProc(IntPtr WndProc)
 		{
 			WndProcWrapper delegateHolder = new WndProcWrapper(WndProc);
-			TFNWndProc Result = new TFNWndProc(delegateHolder.WndProc);
-			return Result;
+			return new TFNWndProc(delegateHolder.WndProc);
 		}
 
 		internal static tagWNDCLASS WndClassFromWndClassInfo(TWndClassInfo WndClassInfo)
@@ -1261,8 +1256,7 @@ namespace Elrevia.Vcl.Units
 			{
 				I = 1;
 			}
-			bool Result = I != 0;
-			return Result;
+			return I != 0;
 		}
 
 		internal static void InitIMM32()

@@ -24,7 +24,7 @@ namespace Elrevia.Vcl.Units
     public static TScreen Screen;
     [TAliasType(typeof (THintWindow.HintWindowKind))]
     public static THintWindow.HintWindowKind HintWindowClass = THintWindow.HintWindowKind.Instance;
-    public static TSetLayeredWindowAttributes SetLayeredWindowAttributes = (TSetLayeredWindowAttributes) null;
+    public static TSetLayeredWindowAttributes SetLayeredWindowAttributes = null;
     public static bool SupportsLayeredWindowAttributes = false;
     public static bool DisableManagedWaitMessageCalls = false;
     internal static bool FocusMessages = true;
@@ -74,8 +74,7 @@ namespace Elrevia.Vcl.Units
     [return: TFocusState]
     public static int SaveFocusState()
     {
-      int focusCount = Forms.FocusCount;
-      return focusCount;
+      return Forms.FocusCount;
     }
 
     public static void RestoreFocusState([TFocusState] int FocusState)
@@ -151,17 +150,17 @@ namespace Elrevia.Vcl.Units
       }
       if (Forms.Application.Handle != IntPtr.Zero && Forms.Application.FHandleCreated && Controls.NewStyleControls)
         Windows.SendMessage(Forms.Application.Handle, 128U, new IntPtr(1), new IntPtr(0));
-      object o = (object) Forms.Application.FIcon;
+      object icon = Forms.Application.FIcon;
       // FreeAndNil takes an object by ref, so each field goes through an object local and is
       // assigned back, which leaves it null.
-      SysUtils.FreeAndNil(ref o);
-      Forms.Application.FIcon = o as TIcon;
-      object o1 = (object) Forms.Screen;
-      SysUtils.FreeAndNil(ref o1);
-      Forms.Screen = o1 as TScreen;
-      object o2 = (object) Controls.Mouse;
-      SysUtils.FreeAndNil(ref o2);
-      Controls.Mouse = o2 as TMouse;
+      SysUtils.FreeAndNil(ref icon);
+      Forms.Application.FIcon = icon as TIcon;
+      object screen = Forms.Screen;
+      SysUtils.FreeAndNil(ref screen);
+      Forms.Screen = screen as TScreen;
+      object mouse = Controls.Mouse;
+      SysUtils.FreeAndNil(ref mouse);
+      Controls.Mouse = mouse as TMouse;
       Forms.Application.UnhookMainWindow(new TWindowHook(Forms.Application.CheckIniChange));
     }
 
@@ -193,7 +192,7 @@ namespace Elrevia.Vcl.Units
       IntPtr savedActiveWindow = Forms.TaskActiveWindow;
       WindowListNode savedWindowList = Forms.TaskWindowList;
       Forms.TaskActiveWindow = ActiveWindow;
-      Forms.TaskWindowList = (WindowListNode) null;
+      Forms.TaskWindowList = null;
       TFNWndEnumProc tfnWndEnumProc = new TFNWndEnumProc(Forms.DoDisableWindow);
       try
       {
@@ -201,7 +200,7 @@ namespace Elrevia.Vcl.Units
         try
         {
           Windows.EnumThreadWindows(Windows.GetCurrentThreadId(), tfnWndEnumProc, IntPtr.Zero);
-          windowList = (object) Forms.TaskWindowList;
+          windowList = Forms.TaskWindowList;
         }
         catch (System.Exception ex)
         {
@@ -209,7 +208,7 @@ namespace Elrevia.Vcl.Units
           // rethrown, so none stay disabled.
           object raised = ex is RuntimeWrappedException ? ((RuntimeWrappedException) ex).WrappedException : (object) ex;
           Elrevia.Delphi.Units.System.ExceptObject = raised;
-          Forms.EnableTaskWindows((object) Forms.TaskWindowList);
+          Forms.EnableTaskWindows(Forms.TaskWindowList);
           throw;
         }
       }
@@ -311,7 +310,7 @@ namespace Elrevia.Vcl.Units
         if (SysUtils.CompareText(Name, TComponentHelper.get_Name(component)) == 0)
           return component;
       }
-      return (System.ComponentModel.Component) null;
+      return null;
     }
 
     public static TShiftState KeysToShiftState(ushort Keys)
@@ -383,7 +382,7 @@ namespace Elrevia.Vcl.Units
       if (Control is TCustomForm)
         tcustomForm = Control as TCustomForm;
       else
-        tcustomForm = (TCustomForm) null;
+        tcustomForm = null;
       return tcustomForm;
     }
 
@@ -393,8 +392,7 @@ namespace Elrevia.Vcl.Units
       // At design time the search always stops at the nearest form.
       if ((TComponentHelper.get_ComponentState(Control) & TComponentState.csDesigning) != 0)
         TopForm = false;
-      TCustomForm realParentForm = Forms.GetRealParentForm(Control, TopForm);
-      return realParentForm;
+      return Forms.GetRealParentForm(Control, TopForm);
     }
 
     public static TCustomForm ValidParentForm(TControl Control, [Optional] [DefaultParameterValue(true)] bool TopForm)
@@ -406,7 +404,7 @@ namespace Elrevia.Vcl.Units
         EInvalidOperation.OperationErrorKind code = EInvalidOperation.OperationErrorKind.Instance;
         string sParentRequired = Elrevia.Delphi.Units.System.LoadResourceString(typeof (Consts), "Elrevia.Vcl.Consts:SParentRequired");
         object[] objArray = new object[1];
-        objArray[0] = (object) Control.Name;
+        objArray[0] = Control.Name;
         throw EInvalidOperation.CreateFmt(code, sParentRequired, objArray);
       }
       return parentForm;
@@ -438,7 +436,7 @@ namespace Elrevia.Vcl.Units
       // itself.
       while (Control.Parent != null && !(Control is TCustomForm))
         Control = Control.Parent;
-      if (Control == null || object.Equals((object) Control, (object) Form))
+      if (Control == null || object.Equals(Control, Form))
         return;
       Windows.SendMessage(Control.Handle, Msg, IntPtr.Zero, IntPtr.Zero);
     }
@@ -466,7 +464,7 @@ namespace Elrevia.Vcl.Units
       while (Control != null && !Control.ShowHint)
         Control = Control.Parent;
       if (Control != null && (TComponentHelper.get_ComponentState(Control) & TComponentState.csDesigning) != 0)
-        Control = (TControl) null;
+        Control = null;
       return Control;
     }
 
@@ -484,8 +482,8 @@ namespace Elrevia.Vcl.Units
       {
         object raised = ex is RuntimeWrappedException ? ((RuntimeWrappedException) ex).WrappedException : (object) ex;
         Elrevia.Delphi.Units.System.ExceptObject = raised;
-        Forms.Application.HandleException((object) Forms.Application);
-        Elrevia.Delphi.Units.System.ExceptObject = (object) null;
+        Forms.Application.HandleException(Forms.Application);
+        Elrevia.Delphi.Units.System.ExceptObject = null;
       }
     }
 
@@ -564,8 +562,7 @@ namespace Elrevia.Vcl.Units
       tagANIMATIONINFO AnimationInfo = new tagANIMATIONINFO();
       // cbSize has to be filled in before the structure is passed to SystemParametersInfo.
       AnimationInfo.cbSize = (uint) Marshal.SizeOf(typeof (tagANIMATIONINFO));
-      bool flag = (int) Windows.SystemParametersInfo(72U, AnimationInfo.cbSize, ref AnimationInfo, 0U) != 0;
-      return flag && AnimationInfo.iMinAnimate != 0;
+      return (int) Windows.SystemParametersInfo(72U, AnimationInfo.cbSize, ref AnimationInfo, 0U) != 0 && AnimationInfo.iMinAnimate != 0;
     }
 
     internal static void SetAnimation(bool Value)
@@ -605,8 +602,8 @@ namespace Elrevia.Vcl.Units
       {
         object raised = ex is RuntimeWrappedException ? ((RuntimeWrappedException) ex).WrappedException : (object) ex;
         Elrevia.Delphi.Units.System.ExceptObject = raised;
-        Forms.Application.HandleException((object) Forms.Application);
-        Elrevia.Delphi.Units.System.ExceptObject = (object) null;
+        Forms.Application.HandleException(Forms.Application);
+        Elrevia.Delphi.Units.System.ExceptObject = null;
       }
     }
 
@@ -615,9 +612,9 @@ namespace Elrevia.Vcl.Units
       IntPtr Module = Windows.GetModuleHandle("user32.dll");
       if (Module != IntPtr.Zero)
       {
-        object o = (object) Forms.SetLayeredWindowAttributes;
-        WinUtils.BindProcAddress(ref o, typeof (TSetLayeredWindowAttributes), Module, "SetLayeredWindowAttributes");
-        Forms.SetLayeredWindowAttributes = o as TSetLayeredWindowAttributes;
+        object proc = Forms.SetLayeredWindowAttributes;
+        WinUtils.BindProcAddress(ref proc, typeof (TSetLayeredWindowAttributes), Module, "SetLayeredWindowAttributes");
+        Forms.SetLayeredWindowAttributes = proc as TSetLayeredWindowAttributes;
       }
       // The function is bound by name at run time and stays null when it is not found; callers
       // test SupportsLayeredWindowAttributes before using it.

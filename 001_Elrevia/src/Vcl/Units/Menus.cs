@@ -402,7 +402,7 @@ namespace Elrevia.Vcl.Units
 				NewStyle = true;
 			else
 				NewStyle = false;
-			IsMenuBar = ((object)MenuItem.GetParentComponent()) is TMainMenu;
+			IsMenuBar = MenuItem.GetParentComponent() is TMainMenu;
 			// On NewStyle systems a selected item in a main menu bar is not given highlight
 			// colours here.
 			if (((State & TOwnerDrawState.odSelected) != 0) && (!(IsMenuBar) || !(NewStyle)))
@@ -483,12 +483,9 @@ namespace Elrevia.Vcl.Units
 		/// </summary>
 		public static bool SameCaption([In] string Text1, [In] string Text2)
 		{
-			bool Result, _Result_1;
 			String T1 = StripHotkey(Text1);
 			String T2 = StripHotkey(Text2);
-			_Result_1 = (SysUtils.WideCompareText(T1, T2)) == 0;
-			Result = _Result_1;
-			return Result;
+			return SysUtils.WideCompareText(T1, T2) == 0;
 		}
 		public static void Initialize()
 		{
