@@ -1746,7 +1746,7 @@ namespace Elrevia.Vcl
         }
 
         #endregion
-        #region Phase 2: property getters/setters
+        #region property getters/setters
         [Browsable(false)]
         public TWinControl Parent
         {
@@ -1786,7 +1786,7 @@ namespace Elrevia.Vcl
             }
         }
         #endregion
-        #region Phase 3: methods
+        #region methods
         /// <summary>
         /// Copies the action's properties to the control. With CheckDefaults, as from Loaded, only
         /// values still at their defaults are replaced: empty caption or caption equal to Name,
