@@ -255,16 +255,12 @@ namespace Elrevia.Vcl
 	}
 		internal int GetCustomFormCount()
 		{
-		int Result;
-		Result = this.FCustomForms.Count;
-		return Result;
+		return this.FCustomForms.Count;
 	}
 		internal TCustomForm GetCustomForms(
 			[System.Runtime.InteropServices.In] int Index)
 		{
-		TCustomForm Result;
-		Result = FCustomForms[Index] as TCustomForm;
-		return Result;
+		return FCustomForms[Index] as TCustomForm;
 	}
 		/// <summary>
 		/// Index -1 and a null list give IntPtr.Zero. Any other index missing from the list falls
@@ -293,15 +289,11 @@ namespace Elrevia.Vcl
 		internal TDataModule GetDataModule(
 			[System.Runtime.InteropServices.In] int Index)
 		{
-		TDataModule Result;
-		Result = FDataModules[Index] as TDataModule;
-		return Result;
+		return FDataModules[Index] as TDataModule;
 	}
 		internal int GetDataModuleCount()
 		{
-		int Result;
-		Result = this.FDataModules.Count;
-		return Result;
+		return this.FDataModules.Count;
 	}
 		/// <summary>
 		/// Calling GetImes fills FDefaultIme on first use. The value stays "EDIT" when no IME
@@ -316,27 +308,19 @@ namespace Elrevia.Vcl
 	}
 		internal int GetDesktopTop()
 		{
-		int Result;
-		Result = (Elrevia.Vcl.Units.MultiMon.GetSystemMetrics( 77));
-		return Result;
+		return Elrevia.Vcl.Units.MultiMon.GetSystemMetrics( 77);
 	}
 		internal int GetDesktopLeft()
 		{
-		int Result;
-		Result = (Elrevia.Vcl.Units.MultiMon.GetSystemMetrics( 76));
-		return Result;
+		return Elrevia.Vcl.Units.MultiMon.GetSystemMetrics( 76);
 	}
 		internal int GetDesktopHeight()
 		{
-		int Result;
-		Result = (Elrevia.Vcl.Units.MultiMon.GetSystemMetrics( 79));
-		return Result;
+		return Elrevia.Vcl.Units.MultiMon.GetSystemMetrics( 79);
 	}
 		internal int GetDesktopWidth()
 		{
-		int Result;
-		Result = (Elrevia.Vcl.Units.MultiMon.GetSystemMetrics( 78));
-		return Result;
+		return Elrevia.Vcl.Units.MultiMon.GetSystemMetrics( 78);
 	}
 		internal Elrevia.Vcl.TRect GetDesktopRect()
 		{
@@ -372,15 +356,11 @@ namespace Elrevia.Vcl
 	}
 		internal int GetWorkAreaLeft()
 		{
-		int Result;
-		Result = this.WorkAreaRect.Left;
-		return Result;
+		return this.WorkAreaRect.Left;
 	}
 		internal int GetWorkAreaTop()
 		{
-		int Result;
-		Result = this.WorkAreaRect.Top;
-		return Result;
+		return this.WorkAreaRect.Top;
 	}
 		internal int GetWorkAreaWidth()
 		{
@@ -447,16 +427,12 @@ namespace Elrevia.Vcl
 	}
 		internal int GetHeight()
 		{
-		int Result;
-		Result = (Elrevia.Vcl.Units.MultiMon.GetSystemMetrics( 1));
-		return Result;
+		return Elrevia.Vcl.Units.MultiMon.GetSystemMetrics( 1);
 	}
 		internal TMonitor GetMonitor(
 			[System.Runtime.InteropServices.In] int Index)
 		{
-		TMonitor Result;
-		Result = FMonitors[Index] as TMonitor;
-		return Result;
+		return FMonitors[Index] as TMonitor;
 	}
 		/// <summary>
 		/// While the list is empty, the count reported by the system is returned instead.
@@ -512,15 +488,11 @@ namespace Elrevia.Vcl
 		internal TForm GetForm(
 			[System.Runtime.InteropServices.In] int Index)
 		{
-		TForm Result;
-		Result = FForms[Index] as TForm;
-		return Result;
+		return FForms[Index] as TForm;
 	}
 		internal int GetFormCount()
 		{
-		int Result;
-		Result = this.FForms.Count;
-		return Result;
+		return this.FForms.Count;
 	}
 		/// <summary>
 		/// Reloads the icon, hint, menu and message fonts from system settings. ShowHint is off for
@@ -580,9 +552,7 @@ namespace Elrevia.Vcl
 	}
 		internal int GetWidth()
 		{
-		int Result;
-		Result = (Elrevia.Vcl.Units.MultiMon.GetSystemMetrics( 0));
-		return Result;
+		return Elrevia.Vcl.Units.MultiMon.GetSystemMetrics( 0);
 	}
 		/// <summary>
 		/// Pushes a new record at the head without checking for duplicates. SetCursors deletes
@@ -860,17 +830,13 @@ namespace Elrevia.Vcl
 			[System.Runtime.InteropServices.In] TRect Rect, 
 			[System.Runtime.InteropServices.DefaultParameterValue(TMonitorDefaultTo.mdNearest)] TMonitorDefaultTo MonitorDefault)
 		{
-		TMonitor Result;
-		Result = (FindMonitor( ((Elrevia.Vcl.Units.MultiMon.MonitorFromRect( Rect, ((Elrevia.Vcl.Units.Forms.MonitorDefaultFlags[(int)MonitorDefault])))))));
-		return Result;
+		return FindMonitor( ((Elrevia.Vcl.Units.MultiMon.MonitorFromRect( Rect, ((Elrevia.Vcl.Units.Forms.MonitorDefaultFlags[(int)MonitorDefault]))))));
 	}
 		public TMonitor MonitorFromWindow(
 			[System.Runtime.InteropServices.In, THandle] IntPtr Handle, 
 			[System.Runtime.InteropServices.DefaultParameterValue(TMonitorDefaultTo.mdNearest)] TMonitorDefaultTo MonitorDefault)
 		{
-		TMonitor Result;
-		Result = (FindMonitor( ((Elrevia.Vcl.Units.MultiMon.MonitorFromWindow( Handle, ((Elrevia.Vcl.Units.Forms.MonitorDefaultFlags[(int)MonitorDefault])))))));
-		return Result;
+		return FindMonitor( ((Elrevia.Vcl.Units.MultiMon.MonitorFromWindow( Handle, ((Elrevia.Vcl.Units.Forms.MonitorDefaultFlags[(int)MonitorDefault]))))));
 	}
 		public void Realign()
 		{
@@ -963,9 +929,7 @@ namespace Elrevia.Vcl
 		[System.Runtime.CompilerServices.SpecialName]
 		public IntPtr get_Cursors(int Index)
 		{
-				IntPtr Result;
-				Result = GetCursors(Index);
-				return Result;
+				return GetCursors(Index);
 		}
 		
 		[System.Runtime.CompilerServices.SpecialName]
@@ -977,9 +941,7 @@ namespace Elrevia.Vcl
 		[System.Runtime.CompilerServices.SpecialName]
 		public TDataModule get_DataModules(int Index)
 		{
-				TDataModule Result;
-				Result = GetDataModule(Index);
-				return Result;
+				return GetDataModule(Index);
 		}
 		
 		[global::System.ComponentModel.Browsable(false)]
@@ -1026,9 +988,7 @@ namespace Elrevia.Vcl
 		[System.Runtime.CompilerServices.SpecialName]
 		public TMonitor get_Monitors(int Index)
 		{
-				TMonitor Result;
-				Result = GetMonitor(Index);
-				return Result;
+				return GetMonitor(Index);
 		}
 		
 		[global::System.ComponentModel.Browsable(false)]
@@ -1198,9 +1158,7 @@ namespace Elrevia.Vcl
 		[System.Runtime.CompilerServices.SpecialName]
 		public TForm get_Forms(int Index)
 		{
-				TForm Result;
-				Result = GetForm(Index);
-				return Result;
+				return GetForm(Index);
 		}
 		
 		[global::System.ComponentModel.Browsable(false)]
@@ -1350,9 +1308,7 @@ namespace Elrevia.Vcl
 		[System.Runtime.CompilerServices.SpecialName]
 		public string get_Name()
 		{
-			string result;
-			result = GetName();
-			return result;
+			return GetName();
 		}
 		
 		protected internal virtual void SetName([System.Runtime.InteropServices.In] [TComponentName] string NewName)
@@ -1933,9 +1889,7 @@ namespace Elrevia.Vcl
 		}
 			public virtual Object CreateInstance( Component AOwner)
 			{
-			Object toImpl;
-				toImpl = new TScreen(AOwner);
-				return toImpl;
+			return new TScreen(AOwner);
 			}
 			protected internal virtual void UpdateRegistry(Boolean Register, [System.Runtime.InteropServices.In] String ClassID, [System.Runtime.InteropServices.In] String ProgID)
 			{

@@ -29,45 +29,31 @@ namespace Elrevia.Vcl.Units
     // Routines
     public static bool EqualRect([In] TRect R1, [In] TRect R2)
     {
-      bool result;
-      result = R1.Equals(R2);
-      return result;
+      return R1.Equals(R2);
     }
     public static int RectWidth([In] TRect R1)
     {
-      int result;
-      result = R1.GetWidth();
-      return result;
+      return R1.GetWidth();
     }
     public static int RectHeight([In] TRect R1)
     {
-      int result;
-      result = R1.GetHeight();
-      return result;
+      return R1.GetHeight();
     }
     public static TRect Rect(int ALeft, int ATop, int ARight, int ABottom)
     {
-      TRect result;
-      result = TRect.Create(ALeft, ATop, ARight, ABottom);
-      return result;
+      return TRect.Create(ALeft, ATop, ARight, ABottom);
     }
     public static bool PtInRect([In] TRect ARect, [In] TPoint P)
     {
-      bool result;
-      result = ARect.Contains(P);
-      return result;
+      return ARect.Contains(P);
     }
     public static bool IntersectRect(out TRect ARect, [In] TRect R1, [In] TRect R2)
     {
-      bool result;
-      result = R1.GetIntersect(R2, out ARect);
-      return result;
+      return R1.GetIntersect(R2, out ARect);
     }
     public static bool IsRectEmpty([In] TRect ARect)
     {
-      bool result;
-      result = ARect.IsEmpty();
-      return result;
+      return ARect.IsEmpty();
     }
     public static bool OffsetRect(ref TRect ARect, int DX, int DY)
     {
@@ -79,15 +65,11 @@ namespace Elrevia.Vcl.Units
     }
     public static TRect Bounds(int ALeft, int ATop, int AWidth, int AHeight)
     {
-      TRect result;
-      result = TRect.Bounds(ALeft, ATop, AWidth, AHeight);
-      return result;
+      return TRect.Bounds(ALeft, ATop, AWidth, AHeight);
     }
     public static TPoint CenterPoint([In] TRect ARect)
     {
-      TPoint result;
-      result = ARect.GetCenterPoint();
-      return result;
+      return ARect.GetCenterPoint();
     }
     public static TRect SplitRect(TRect Rect, TSplitRectType SplitType, int Size)
     {
@@ -151,33 +133,23 @@ namespace Elrevia.Vcl.Units
     }
     public static TPoint Point(int AX, int AY)
     {
-      TPoint result;
-      result = TPoint.Create(AX, AY);
-      return result;
+      return TPoint.Create(AX, AY);
     }
     public static TSmallPoint SmallPoint(short AX, short AY)
     {
-      TSmallPoint result;
-      result = TSmallPoint.Create(AX, AY);
-      return result;
+      return TSmallPoint.Create(AX, AY);
     }
     public static TSmallPoint SmallPoint(System.UInt32 XY)
     {
-      TSmallPoint result;
-      result = TSmallPoint.Create(XY);
-      return result;
+      return TSmallPoint.Create(XY);
     }
     public static bool InvalidPoint([In] TPoint At)
     {
-      bool result;
-      result = At.IsInvalid();
-      return result;
+      return At.IsInvalid();
     }
     public static bool InvalidPoint([In] TSmallPoint At)
     {
-      bool result;
-      result = At.IsInvalid();
-      return result;
+      return At.IsInvalid();
     }
     public static void UnitInitialization()
     {
