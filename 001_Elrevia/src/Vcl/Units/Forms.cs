@@ -378,12 +378,7 @@ namespace Elrevia.Vcl.Units
       // form. Returns null when that control is not a form. Control must not be null.
       for (; (TopForm || !(Control is TCustomForm)) && Control.Parent != null; Control = Control.Parent)
         ;
-      TCustomForm tcustomForm;
-      if (Control is TCustomForm)
-        tcustomForm = Control as TCustomForm;
-      else
-        tcustomForm = null;
-      return tcustomForm;
+      return Control as TCustomForm;
     }
 
     [UIPermission(SecurityAction.LinkDemand, Window = UIPermissionWindow.AllWindows)]
@@ -403,9 +398,7 @@ namespace Elrevia.Vcl.Units
       {
         EInvalidOperation.OperationErrorKind code = EInvalidOperation.OperationErrorKind.Instance;
         string sParentRequired = Elrevia.Delphi.Units.System.LoadResourceString(typeof (Consts), "Elrevia.Vcl.Consts:SParentRequired");
-        object[] objArray = new object[1];
-        objArray[0] = Control.Name;
-        throw EInvalidOperation.CreateFmt(code, sParentRequired, objArray);
+        throw EInvalidOperation.CreateFmt(code, sParentRequired, new object[] { Control.Name });
       }
       return parentForm;
     }
