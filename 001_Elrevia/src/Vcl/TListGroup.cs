@@ -53,17 +53,17 @@ namespace Elrevia.Vcl
 		/// </summary>
 		internal void SetGroupID(int Value)
 		{
-			int[] fin_array = new int[0];
-			int fin_0 = 0;
-			int fin_1 = 0;
+			int[] ItemIndexes = new int[0];
+			int GroupCount = 0;
+			int ItemCount = 0;
 			int count = 0;
 
 			if (Value != FGroupID)
 			{
-				fin_0 = (Collection as TListGroups).Count;
+				GroupCount = (Collection as TListGroups).Count;
 				// A match here returns before any state is touched, so a rejected ID leaves both
 				// the group and its items unchanged.
-				for (int i = 0; i < fin_0; i++)
+				for (int i = 0; i < GroupCount; i++)
 				{
 					if ((Collection as TListGroups)[i].GroupID == Value)
 					{
@@ -73,16 +73,16 @@ namespace Elrevia.Vcl
 				// Member items are found by the old ID, so they must be collected before FGroupID
 				// is overwritten. The array grows by one per match, and it stays empty when the
 				// group has no items.
-				fin_1 = (Collection as TListGroups).Owner().Items.Count;
-				for (int i = 0; i < fin_1; i++)
+				ItemCount = (Collection as TListGroups).Owner().Items.Count;
+				for (int i = 0; i < ItemCount; i++)
 				{
 					if ((Collection as TListGroups).Owner().Items[i].GroupID == FGroupID)
 					{
-						count = fin_array.Length;
+						count = ItemIndexes.Length;
 						int[] array = new int[count + 1];
-						Array.Copy(fin_array, array, count);
-						fin_array = array;
-						fin_array[fin_array.Length - 1] = i;
+						Array.Copy(ItemIndexes, array, count);
+						ItemIndexes = array;
+						ItemIndexes[ItemIndexes.Length - 1] = i;
 					}
 				}
 				if ((TComponentHelper.get_ComponentState((Collection as TListGroups).Owner()) & TComponentState.csLoading) == 0)
@@ -100,9 +100,9 @@ namespace Elrevia.Vcl
 
 				// Items are moved only after UpdateGroups, so the group with the new ID already
 				// exists when they are pointed at it.
-				for (int i = 0; i < fin_array.Length; i++)
+				for (int i = 0; i < ItemIndexes.Length; i++)
 				{
-					(Collection as TListGroups).Owner().Items[fin_array[i]].GroupID = FGroupID;
+					(Collection as TListGroups).Owner().Items[ItemIndexes[i]].GroupID = FGroupID;
 				}
 			}
 		}
@@ -126,31 +126,31 @@ namespace Elrevia.Vcl
 			TListGroupStateSet result = FState;
 			if ((Collection as TListGroups).Owner().HandleAllocated())
 			{
-				uint num = (uint)Elrevia.Vcl.Units.Windows.SendMessage((Collection as TListGroups).Owner().Handle, 0x105Cu, new IntPtr(GroupID), new IntPtr(-1)).ToInt32();
+				uint NativeState = (uint)Elrevia.Vcl.Units.Windows.SendMessage((Collection as TListGroups).Owner().Handle, 0x105Cu, new IntPtr(GroupID), new IntPtr(-1)).ToInt32();
 				// The six runtime flags are cleared first so that stale cached bits cannot
 				// survive. Any other flags in FState are kept as they are.
 				result &= ~(TListGroupStateSet.lgsHidden | TListGroupStateSet.lgsCollapsed | TListGroupStateSet.lgsFocused | TListGroupStateSet.lgsSelected | TListGroupStateSet.lgsSubseted | TListGroupStateSet.lgsSubSetLinkFocused);
-				if ((num & 0x02u) != 0u)
+				if ((NativeState & 0x02u) != 0u)
 				{
 					result |= TListGroupStateSet.lgsHidden;
 				}
-				if ((num & 0x01u) != 0u)
+				if ((NativeState & 0x01u) != 0u)
 				{
 					result |= TListGroupStateSet.lgsCollapsed;
 				}
-				if ((num & 0x10u) != 0u)
+				if ((NativeState & 0x10u) != 0u)
 				{
 					result |= TListGroupStateSet.lgsFocused;
 				}
-				if ((num & 0x20u) != 0u)
+				if ((NativeState & 0x20u) != 0u)
 				{
 					result |= TListGroupStateSet.lgsSelected;
 				}
-				if ((num & 0x40u) != 0u)
+				if ((NativeState & 0x40u) != 0u)
 				{
 					result |= TListGroupStateSet.lgsSubseted;
 				}
-				if ((num & 0x80u) != 0u)
+				if ((NativeState & 0x80u) != 0u)
 				{
 					result |= TListGroupStateSet.lgsSubSetLinkFocused;
 				}
@@ -287,8 +287,7 @@ namespace Elrevia.Vcl
 			/// </summary>
 			public override object CreateInstance(TCollection Collection)
 			{
-				object result = new Elrevia.Vcl.TListGroup(Collection);
-				return result;
+				return new Elrevia.Vcl.TListGroup(Collection);
 			}
 		}
 		/// <summary>
@@ -329,12 +328,12 @@ namespace Elrevia.Vcl
 					Elrevia.Vcl.Units.Windows.SendMessage(TListGroups.Owner().Handle, 0x1096u, new IntPtr(GroupID), IntPtr.Zero).ToInt32();
 				}
 				TListItems items = TListGroups.Owner().Items;
-				int num2 = items.Count;
-				for (int num3 = 0; num3 < num2; num3++)
+				int count = items.Count;
+				for (int i = 0; i < count; i++)
 				{
-					if (items[num3].GroupID == GroupID)
+					if (items[i].GroupID == GroupID)
 					{
-						items[num3].GroupID = -1;
+						items[i].GroupID = -1;
 					}
 				}
 				base.Dispose();
@@ -408,8 +407,7 @@ namespace Elrevia.Vcl
 		{
 			get
 			{
-				TListGroupStateSet result = GetState();
-				return result;
+				return GetState();
 			}
 			set
 			{
@@ -421,8 +419,7 @@ namespace Elrevia.Vcl
 		{
 			get
 			{
-				TAlignment result = FHeaderAlign;
-				return result;
+				return FHeaderAlign;
 			}
 			set
 			{
@@ -434,8 +431,7 @@ namespace Elrevia.Vcl
 		{
 			get
 			{
-				TAlignment result = FFooterAlign;
-				return result;
+				return FFooterAlign;
 			}
 			set
 			{
@@ -447,8 +443,7 @@ namespace Elrevia.Vcl
 		{
 			get
 			{
-				string result = FSubtitle;
-				return result;
+				return FSubtitle;
 			}
 			set
 			{
@@ -460,8 +455,7 @@ namespace Elrevia.Vcl
 		{
 			get
 			{
-				string result = FDescriptionTop;
-				return result;
+				return FDescriptionTop;
 			}
 			set
 			{
@@ -473,8 +467,7 @@ namespace Elrevia.Vcl
 		{
 			get
 			{
-				string result = FDescriptionBottom;
-				return result;
+				return FDescriptionBottom;
 			}
 			set
 			{
@@ -488,8 +481,7 @@ namespace Elrevia.Vcl
 			[return: TImageIndex]
 			get
 			{
-				int result = FTitleImage;
-				return result;
+				return FTitleImage;
 			}
 			[param: TImageIndex]
 			set
@@ -504,8 +496,7 @@ namespace Elrevia.Vcl
 			[return: TImageIndex]
 			get
 			{
-				int result = FExtendedImage;
-				return result;
+				return FExtendedImage;
 			}
 			[param: TImageIndex]
 			set
@@ -518,8 +509,7 @@ namespace Elrevia.Vcl
 		{
 			get
 			{
-				string result = FSubsetTitle;
-				return result;
+				return FSubsetTitle;
 			}
 			set
 			{

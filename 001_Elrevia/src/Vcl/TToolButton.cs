@@ -17,8 +17,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                int result = GetIndex();
-                return result;
+                return GetIndex();
             }
         }
         
@@ -28,8 +27,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                bool result = this.FAllowAllUp;
-                return result;
+                return this.FAllowAllUp;
             }
             set
             {
@@ -43,8 +41,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                bool result = FAutoSize;
-                return result;
+                return FAutoSize;
             }
             set
             {
@@ -56,8 +53,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                bool result = FDown;
-                return result;
+                return FDown;
             }
             set
             {
@@ -67,8 +63,7 @@ namespace Elrevia.Vcl
         
         public bool stored_Down()
         {
-            bool result = IsCheckedStored();
-            return result;
+            return IsCheckedStored();
         }
         
         [Browsable(true)]
@@ -77,8 +72,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                TCursor result = base.DragCursor;
-                return result;
+                return base.DragCursor;
             }
             set
             {
@@ -92,8 +86,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                TDragKind result = base.DragKind;
-                return result;
+                return base.DragKind;
             }
             set
             {
@@ -107,8 +100,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                TDragMode result = base.DragMode;
-                return result;
+                return base.DragMode;
             }
             set
             {
@@ -121,8 +113,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                TPopupMenu result = FDropdownMenu;
-                return result;
+                return FDropdownMenu;
             }
             set
             {
@@ -134,8 +125,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                bool result = base.Enabled;
-                return result;
+                return base.Enabled;
             }
             set
             {
@@ -145,8 +135,7 @@ namespace Elrevia.Vcl
         
         public bool stored_Enabled()
         {
-            bool result = base.stored_Enabled();
-            return result;
+            return base.stored_Enabled();
         }
         
         [DefaultValue((short)0)]
@@ -155,8 +144,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                bool result = FEnableDropdown;
-                return result;
+                return FEnableDropdown;
             }
             set
             {
@@ -170,8 +158,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                bool result = FGrouped;
-                return result;
+                return FGrouped;
             }
             set
             {
@@ -183,8 +170,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                int result = base.Height;
-                return result;
+                return base.Height;
             }
             set
             {
@@ -197,8 +183,7 @@ namespace Elrevia.Vcl
         /// </summary>
         public bool stored_Height()
         {
-            bool result = false;
-            return result;
+            return false;
         }
         
         public int ImageIndex
@@ -206,8 +191,7 @@ namespace Elrevia.Vcl
             [return: TImageIndex]
             get
             {
-                int result = FImageIndex;
-                return result;
+                return FImageIndex;
             }
             [param: TImageIndex]
             set
@@ -218,8 +202,7 @@ namespace Elrevia.Vcl
         
         public bool stored_ImageIndex()
         {
-            bool result = IsImageIndexStored();
-            return result;
+            return IsImageIndexStored();
         }
         
         [DefaultValue((short)0)]
@@ -228,8 +211,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                bool result = this.FIndeterminate;
-                return result;
+                return this.FIndeterminate;
             }
             set
             {
@@ -243,8 +225,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                bool result = this.FMarked;
-                return result;
+                return this.FMarked;
             }
             set
             {
@@ -257,8 +238,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                TMenuItem result = FMenuItem;
-                return result;
+                return FMenuItem;
             }
             set
             {
@@ -272,8 +252,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                bool result = base.ParentShowHint;
-                return result;
+                return base.ParentShowHint;
             }
             set
             {
@@ -286,8 +265,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                TPopupMenu result = base.PopupMenu;
-                return result;
+                return base.PopupMenu;
             }
             set
             {
@@ -301,8 +279,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                bool result = FWrap;
-                return result;
+                return FWrap;
             }
             set
             {
@@ -314,8 +291,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                bool result = base.ShowHint;
-                return result;
+                return base.ShowHint;
             }
             set
             {
@@ -325,8 +301,7 @@ namespace Elrevia.Vcl
         
         public bool stored_ShowHint()
         {
-            bool result = base.stored_ShowHint();
-            return result;
+            return base.stored_ShowHint();
         }
         
         [Browsable(true)]
@@ -335,8 +310,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                TToolButtonStyle result = FStyle;
-                return result;
+                return FStyle;
             }
             set
             {
@@ -348,8 +322,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                bool result = base.Visible;
-                return result;
+                return base.Visible;
             }
             set
             {
@@ -359,16 +332,14 @@ namespace Elrevia.Vcl
         
         public bool stored_Visible()
         {
-            bool result = base.stored_Visible();
-            return result;
+            return base.stored_Visible();
         }
         
         public int Width
         {
             get
             {
-                int result = base.Width;
-                return result;
+                return base.Width;
             }
             set
             {
@@ -378,8 +349,7 @@ namespace Elrevia.Vcl
         
         public bool stored_Width()
         {
-            bool result = IsWidthStored();
-            return result;
+            return IsWidthStored();
         }
         internal bool FAllowAllUp;
         internal bool FAutoSize;
@@ -499,17 +469,16 @@ namespace Elrevia.Vcl
         /// </summary>
         internal bool IsCheckedStored()
         {
-            int tmp;
-            if ((ActionLink != null) && ((ActionLink as TToolButtonActionLink).IsCheckedLinked()))
+            bool Stored;
+            if ((ActionLink != null) && (ActionLink as TToolButtonActionLink).IsCheckedLinked())
             {
-                tmp = 0;
+                Stored = false;
             }
             else
             {
-                tmp = 1;
+                Stored = true;
             }
-            bool result = tmp != 0;
-            return result;
+            return Stored;
         }
         
         /// <summary>
@@ -517,17 +486,16 @@ namespace Elrevia.Vcl
         /// </summary>
         internal bool IsImageIndexStored()
         {
-            int tmp;
-            if ((ActionLink != null) && ((ActionLink as TToolButtonActionLink).IsImageIndexLinked()))
+            bool Stored;
+            if ((ActionLink != null) && (ActionLink as TToolButtonActionLink).IsImageIndexLinked())
             {
-                tmp = 0;
+                Stored = false;
             }
             else
             {
-                tmp = 1;
+                Stored = true;
             }
-            bool result = tmp != 0;
-            return result;
+            return Stored;
         }
         
         /// <summary>
@@ -536,19 +504,17 @@ namespace Elrevia.Vcl
         /// </summary>
         internal bool IsWidthStored()
         {
-            bool result;
-            TToolButtonStyle tmp = Style;
-            int tmp_2;
-            if ((tmp < TToolButtonStyle.tbsSeparator) || (tmp >= TToolButtonStyle.tbsTextButton))
+            TToolButtonStyle ButtonStyle = Style;
+            bool Stored;
+            if ((ButtonStyle < TToolButtonStyle.tbsSeparator) || (ButtonStyle >= TToolButtonStyle.tbsTextButton))
             {
-                tmp_2 = 0;
+                Stored = false;
             }
             else
             {
-                tmp_2 = 1;
+                Stored = true;
             }
-            result = tmp_2 != 0;
-            return result;
+            return Stored;
         }
         
         /// <summary>
@@ -569,7 +535,7 @@ namespace Elrevia.Vcl
             }
             // Indeterminate is set only when the button is not down and bit 16 is present. Down
             // always clears it.
-            this.FIndeterminate = FDown || ((State & 16) == 0)?false:true;
+            this.FIndeterminate = !(FDown || (State & 16) == 0);
             FWrap = (State & 32) != 0;
             FMarked = (State & 128) != 0;
         }
@@ -586,7 +552,7 @@ namespace Elrevia.Vcl
                 if (FToolBar != null)
                 {
                     FToolBar.Perform((uint)ButtonDownMap.DownMessage[(Style == TToolButtonStyle.tbsCheck)?1:0], 
-                                (IntPtr)Index, (IntPtr)((Value)?1:0));
+                                (IntPtr)Index, (IntPtr)(Value ? 1 : 0));
                     FToolBar.UpdateButtonStates();
                 }
             }
@@ -686,7 +652,7 @@ namespace Elrevia.Vcl
                 FIndeterminate = Value;
                 if (FToolBar != null)
                 {
-                    FToolBar.Perform(1029u, (IntPtr)Index, (IntPtr)((Value)?1:0));
+                    FToolBar.Perform(1029u, (IntPtr)Index, (IntPtr)(Value ? 1 : 0));
                 }
             }
         }
@@ -698,7 +664,7 @@ namespace Elrevia.Vcl
                 FMarked = Value;
                 if (FToolBar != null)
                 {
-                    FToolBar.Perform(1030u, (IntPtr)Index, (IntPtr)((Value)?1:0));
+                    FToolBar.Perform(1030u, (IntPtr)Index, (IntPtr)(Value ? 1 : 0));
                 }
             }
         }
@@ -753,11 +719,11 @@ namespace Elrevia.Vcl
                     }
                     else
                     {
-                        TToolButtonStyle tmp = Style;
+                        TToolButtonStyle ButtonStyle = Style;
                         // Separator styles only need their own native entry refreshed. Drop-down
                         // buttons need every button recreated. Any other style only needs an
                         // update.
-                        if ((tmp >= TToolButtonStyle.tbsSeparator) && (tmp < TToolButtonStyle.tbsTextButton))
+                        if ((ButtonStyle >= TToolButtonStyle.tbsSeparator) && (ButtonStyle < TToolButtonStyle.tbsTextButton))
                         {
                             RefreshControl();
                         }
@@ -775,7 +741,7 @@ namespace Elrevia.Vcl
                         FToolBar.ResizeButtons();
                         FToolBar.RepositionButtons(Index);
                     }
-                    ((TWinControl)FToolBar).AdjustSize();
+                    FToolBar.AdjustSize();
                 }
             }
         }
@@ -804,26 +770,26 @@ namespace Elrevia.Vcl
         {
             if (FToolBar != null && !FEnableDropdown)
             {
-                FToolBar.Perform(1025u, (IntPtr)Index, (IntPtr)((Enabled)?1:0));
+                FToolBar.Perform(1025u, (IntPtr)Index, (IntPtr)(Enabled ? 1 : 0));
             }
         }
         
         [MessageMethod(45066)]
         public virtual void CMHitTest(ref TWMPosition Message)
         {
-            TWMPosition tmp = Message;
-            TToolButtonStyle tmp_2 = Style;
-            int tmp_3;
-            if ((tmp_2 >= TToolButtonStyle.tbsSeparator) && (tmp_2 < TToolButtonStyle.tbsTextButton) 
+            TWMPosition PositionMessage = Message;
+            TToolButtonStyle ButtonStyle = Style;
+            int HitResult;
+            if ((ButtonStyle >= TToolButtonStyle.tbsSeparator) && (ButtonStyle < TToolButtonStyle.tbsTextButton) 
                         && DragKind != TDragKind.dkDock)
             {
-                tmp_3 = 0;
+                HitResult = 0;
             }
             else
             {
-                tmp_3 = 1;
+                HitResult = 1;
             }
-            tmp.Result = (IntPtr)tmp_3;
+            PositionMessage.Result = (IntPtr)HitResult;
         }
         
         /// <summary>
@@ -833,9 +799,9 @@ namespace Elrevia.Vcl
         [MessageMethod(45074)]
         public virtual void CMTextChanged(ref TMessage Message)
         {
-            object tmp = Message;
-            DefaultHandler(ref tmp);
-            Message = tmp as TMessage;
+            object MessageObj = Message;
+            DefaultHandler(ref MessageObj);
+            Message = MessageObj as TMessage;
             UpdateControl();
             if ((TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) == 0 && FToolBar != null)
             {
@@ -865,13 +831,13 @@ namespace Elrevia.Vcl
                 if (ToolBar_.Perform(1047u, (IntPtr)Index, ref Button) != IntPtr.Zero)
                 {
                     // A value of 1 marks the button hidden, and 0 shows it.
-                    NewState = (ushort)((!Visible)?1:0);
+                    NewState = (ushort)(!Visible ? 1 : 0);
                     Style = NewState | 0;
                     ToolBar_.Perform(1028u, (IntPtr)Button.idCommand, (IntPtr)Style);
                 }
                 if (ToolBar_.AutoSize)
                 {
-                    ((TWinControl)ToolBar_).AdjustSize();
+                    ToolBar_.AdjustSize();
                 }
                 UpdateControl();
                 // Buttons after this one shift when it is shown or hidden, so repositioning starts
@@ -890,7 +856,7 @@ namespace Elrevia.Vcl
             base.ActionChange(Sender, CheckDefaults);
             if (Sender is TCustomAction)
             {
-                TCustomAction ActionValue = (Sender as TCustomAction);
+                TCustomAction ActionValue = Sender as TCustomAction;
                 if (!CheckDefaults || !Down)
                 {
                     Down = ActionValue.Checked;
@@ -902,7 +868,7 @@ namespace Elrevia.Vcl
             }
             if (Sender is TCustomControlAction)
             {
-                Value = (Sender as TCustomControlAction);
+                Value = Sender as TCustomControlAction;
                 if (!CheckDefaults || PopupMenu == null)
                 {
                     PopupMenu = Value.PopupMenu;
@@ -925,11 +891,11 @@ namespace Elrevia.Vcl
         protected internal override void AssignTo(MarshalByRefObject Dest)
         {
             base.AssignTo(Dest);
-            if ((Dest as object) is TCustomAction)
+            if (Dest is TCustomAction)
             {
-                TCustomAction tmp = ((Dest as object) as TCustomAction);
-                tmp.Checked = Down;
-                tmp.ImageIndex = ImageIndex;
+                TCustomAction DestAction = Dest as TCustomAction;
+                DestAction.Checked = Down;
+                DestAction.ImageIndex = ImageIndex;
             }
         }
         
@@ -950,8 +916,7 @@ namespace Elrevia.Vcl
         [return: Elrevia.Delphi.TAliasType(typeof(TControlActionLink.ActionLinkKind))]
         protected internal override TControlActionLink.ActionLinkKind GetActionLinkClass()
         {
-            TControlActionLink.ActionLinkKind result = TToolButtonActionLink.ToolButtonActionLinkClass.Instance;
-            return result;
+            return TToolButtonActionLink.ToolButtonActionLinkClass.Instance;
         }
         
         /// <summary>
@@ -980,16 +945,16 @@ namespace Elrevia.Vcl
             base.MouseMove(Shift, X, Y);
             if (Style == TToolButtonStyle.tbsDropDown && MouseCapture)
             {
-                int tmp;
+                bool Inside;
                 if (X < 0 || X >= ClientWidth || Y < 0 || Y > ClientHeight)
                 {
-                    tmp = 0;
+                    Inside = false;
                 }
                 else
                 {
-                    tmp = 1;
+                    Inside = true;
                 }
-                Down = (tmp != 0);
+                Down = Inside;
             }
         }
         
@@ -1083,8 +1048,8 @@ namespace Elrevia.Vcl
                 // they would draw no border.
                 if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0)
                 {
-                    TToolButtonStyle tmp = Style;
-                    if ((tmp >= TToolButtonStyle.tbsSeparator) && (tmp < TToolButtonStyle.tbsTextButton))
+                    TToolButtonStyle ButtonStyle = Style;
+                    if ((ButtonStyle >= TToolButtonStyle.tbsSeparator) && (ButtonStyle < TToolButtonStyle.tbsTextButton))
                     {
                         LCanvas_2 = Canvas;
                         LCanvas_2.Pen.Style = TPenStyle.psDot;
@@ -1191,18 +1156,18 @@ namespace Elrevia.Vcl
             int LWidth = 0;
             base.ValidateContainer(AComponent);
             if ((TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) != 0 && 
-                        (AComponent as object) is TToolBar)
+                        AComponent is TToolBar)
             {
-                TToolButtonStyle tmp = Style;
-                if (!((tmp < TToolButtonStyle.tbsSeparator) || (tmp >= TToolButtonStyle.tbsTextButton)))
+                TToolButtonStyle ButtonStyle = Style;
+                if (!((ButtonStyle < TToolButtonStyle.tbsSeparator) || (ButtonStyle >= TToolButtonStyle.tbsTextButton)))
                 {
                     LWidth = Width;
                 }
                 else
                 {
-                    LWidth = ((AComponent as object) as TToolBar).ButtonWidth;
+                    LWidth = (AComponent as TToolBar).ButtonWidth;
                 }
-                SetBounds(Left, Top, LWidth, ((AComponent as object) as TToolBar).ButtonHeight);
+                SetBounds(Left, Top, LWidth, (AComponent as TToolBar).ButtonHeight);
             }
         }
         
@@ -1226,8 +1191,7 @@ namespace Elrevia.Vcl
 
             public override object CreateControl(System.ComponentModel.Component AOwner)
             {
-                object result = new TToolButton(AOwner);
-                return result;
+                return new TToolButton(AOwner);
             }
         }
         
@@ -1237,19 +1201,18 @@ namespace Elrevia.Vcl
         /// </summary>
         public virtual bool CheckMenuDropdown()
         {
-            int tmp;
+            bool CanDrop;
             if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0 || 
                         ((DropdownMenu == null || !DropdownMenu.AutoPopup) && MenuItem == null) || 
                         FToolBar == null || !FToolBar.CheckMenuDropdown(this))
             {
-                tmp = 0;
+                CanDrop = false;
             }
             else
             {
-                tmp = 1;
+                CanDrop = true;
             }
-            bool result = tmp != 0;
-            return result;
+            return CanDrop;
         }
         
         protected internal override void Click()
@@ -1268,13 +1231,12 @@ namespace Elrevia.Vcl
             int ButtonIndex = 0;
             bool RePaint = false;
             bool needs_update = false;
-            bool cond = false;
-            TToolButtonStyle tmp;
-            bool cond_2 = false;
-            TToolButtonStyle tmp_3;
-            int tmp_4;
+            bool width_changes = false;
+            TToolButtonStyle bounds_style;
+            bool height_changes = false;
+            TToolButtonStyle width_style;
             bool needs_bounds = false;
-            TToolButtonStyle tmp_5;
+            TToolButtonStyle refresh_style;
             if ((ALeft != Left || ATop != Top || AWidth != Width || AHeight != Height) && 
                         FUpdateCount == 0 && (TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) == 0 && 
                         FToolBar != null)
@@ -1295,10 +1257,10 @@ namespace Elrevia.Vcl
                 }
                 else
                 {
-                    tmp = Style;
+                    bounds_style = Style;
                     // Without a reorder, only a separator-style button whose width changed needs
                     // its own bounds stored. Other styles take their width from the toolbar.
-                    needs_bounds = (tmp >= TToolButtonStyle.tbsSeparator) && (tmp < TToolButtonStyle.tbsTextButton) && 
+                    needs_bounds = (bounds_style >= TToolButtonStyle.tbsSeparator) && (bounds_style < TToolButtonStyle.tbsTextButton) && 
                                 AWidth != Width;
                     RePaint = needs_bounds;
                 }
@@ -1313,20 +1275,19 @@ namespace Elrevia.Vcl
                         AWidth = FToolBar.ButtonWidth + AWidth - Width;
                     }
                 }
-                tmp_3 = Style;
+                width_style = Style;
                 // The width counts as a change for the whole toolbar only for non-separator styles
                 // whose width differs from ButtonWidth. Separators keep their own widths.
-                if ((tmp_3 >= TToolButtonStyle.tbsSeparator) && (tmp_3 < TToolButtonStyle.tbsTextButton)
+                if ((width_style >= TToolButtonStyle.tbsSeparator) && (width_style < TToolButtonStyle.tbsTextButton)
                             || AWidth == FToolBar.ButtonWidth)
                 {
-                    tmp_4 = 0;
+                    width_changes = false;
                 }
                 else
                 {
-                    tmp_4 = 1;
+                    width_changes = true;
                 }
-                cond = tmp_4 != 0;
-                cond_2 = !(AHeight == FToolBar.ButtonHeight);
+                height_changes = !(AHeight == FToolBar.ButtonHeight);
                 if (needs_bounds)
                 {
                     base.SetBounds(ALeft, ATop, AWidth, AHeight);
@@ -1335,11 +1296,11 @@ namespace Elrevia.Vcl
                 // ButtonHeight of the toolbar.
                 if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0)
                 {
-                    if (cond)
+                    if (width_changes)
                     {
                         FToolBar.ButtonWidth = AWidth;
                     }
-                    if (cond_2)
+                    if (height_changes)
                     {
                         FToolBar.ButtonHeight = AHeight;
                     }
@@ -1347,13 +1308,13 @@ namespace Elrevia.Vcl
                 // A full resize and reposition runs only when something needs repainting and the
                 // shared sizes were left alone. In all other cases only this button is
                 // repositioned.
-                needs_update = (RePaint && !cond && !cond_2)?true:false;
+                needs_update = RePaint && !width_changes && !height_changes;
                 if (needs_update)
                 {
                     if (needs_bounds)
                     {
-                        tmp_5 = Style;
-                        if ((tmp_5 >= TToolButtonStyle.tbsSeparator) && (tmp_5 < TToolButtonStyle.tbsTextButton))
+                        refresh_style = Style;
+                        if ((refresh_style >= TToolButtonStyle.tbsSeparator) && (refresh_style < TToolButtonStyle.tbsTextButton))
                         {
                             FToolBar.RefreshButton(ButtonIndex);
                         }
@@ -1383,8 +1344,7 @@ namespace Elrevia.Vcl
         {
             get
             {
-                TBasicAction result = base.Action;
-                return result;
+                return base.Action;
             }
             set
             {
@@ -1397,8 +1357,7 @@ namespace Elrevia.Vcl
             [return: TCaption]
             get
             {
-                string result = base.Caption;
-                return result;
+                return base.Caption;
             }
             [param: In][param: TCaption]
             set
@@ -1409,8 +1368,7 @@ namespace Elrevia.Vcl
         
         public bool stored_Caption()
         {
-            bool result = base.stored_Caption();
-            return result;
+            return base.stored_Caption();
         }
         
         public event TNotifyEvent OnClick
@@ -1430,8 +1388,7 @@ namespace Elrevia.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TNotifyEvent get_OnClick()
         {
-            TNotifyEvent result = base.get_OnClick();
-            return result;
+            return base.get_OnClick();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -1443,8 +1400,7 @@ namespace Elrevia.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         public bool stored_OnClick()
         {
-            bool result = base.stored_OnClick();
-            return result;
+            return base.stored_OnClick();
         }
         
         public event TContextPopupEvent OnContextPopup
@@ -1464,8 +1420,7 @@ namespace Elrevia.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TContextPopupEvent get_OnContextPopup()
         {
-            TContextPopupEvent result = base.get_OnContextPopup();
-            return result;
+            return base.get_OnContextPopup();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -1491,8 +1446,7 @@ namespace Elrevia.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TDragDropEvent get_OnDragDrop()
         {
-            TDragDropEvent result = base.get_OnDragDrop();
-            return result;
+            return base.get_OnDragDrop();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -1518,8 +1472,7 @@ namespace Elrevia.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TDragOverEvent get_OnDragOver()
         {
-            TDragOverEvent result = base.get_OnDragOver();
-            return result;
+            return base.get_OnDragOver();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -1545,8 +1498,7 @@ namespace Elrevia.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TEndDragEvent get_OnEndDock()
         {
-            TEndDragEvent result = base.get_OnEndDock();
-            return result;
+            return base.get_OnEndDock();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -1572,8 +1524,7 @@ namespace Elrevia.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TEndDragEvent get_OnEndDrag()
         {
-            TEndDragEvent result = base.get_OnEndDrag();
-            return result;
+            return base.get_OnEndDrag();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -1599,8 +1550,7 @@ namespace Elrevia.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TMouseActivateEvent get_OnMouseActivate()
         {
-            TMouseActivateEvent result = base.get_OnMouseActivate();
-            return result;
+            return base.get_OnMouseActivate();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -1626,8 +1576,7 @@ namespace Elrevia.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TMouseEvent get_OnMouseDown()
         {
-            TMouseEvent result = base.get_OnMouseDown();
-            return result;
+            return base.get_OnMouseDown();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -1653,8 +1602,7 @@ namespace Elrevia.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TNotifyEvent get_OnMouseEnter()
         {
-            TNotifyEvent result = base.get_OnMouseEnter();
-            return result;
+            return base.get_OnMouseEnter();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -1680,8 +1628,7 @@ namespace Elrevia.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TNotifyEvent get_OnMouseLeave()
         {
-            TNotifyEvent result = base.get_OnMouseLeave();
-            return result;
+            return base.get_OnMouseLeave();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -1707,8 +1654,7 @@ namespace Elrevia.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TMouseMoveEvent get_OnMouseMove()
         {
-            TMouseMoveEvent result = base.get_OnMouseMove();
-            return result;
+            return base.get_OnMouseMove();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -1734,8 +1680,7 @@ namespace Elrevia.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TMouseEvent get_OnMouseUp()
         {
-            TMouseEvent result = base.get_OnMouseUp();
-            return result;
+            return base.get_OnMouseUp();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -1761,8 +1706,7 @@ namespace Elrevia.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TStartDockEvent get_OnStartDock()
         {
-            TStartDockEvent result = base.get_OnStartDock();
-            return result;
+            return base.get_OnStartDock();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -1788,8 +1732,7 @@ namespace Elrevia.Vcl
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TStartDragEvent get_OnStartDrag()
         {
-            TStartDragEvent result = base.get_OnStartDrag();
-            return result;
+            return base.get_OnStartDrag();
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
