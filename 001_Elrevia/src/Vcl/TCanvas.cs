@@ -268,10 +268,10 @@ public partial class TCanvas : MarshalByRefObject, IDisposable, IPersistentObjec
     /// </summary>
     protected internal void RequiredState(TCanvasState ReqState)
     {
-        TCanvasState tCanvasState = (TCanvasState)((uint)ReqState & ~(uint)State);
-        if (tCanvasState != 0)
+        TCanvasState NeededState = (TCanvasState)((uint)ReqState & ~(uint)State);
+        if (NeededState != 0)
         {
-            if ((tCanvasState & TCanvasState.csHandleValid) != 0)
+            if ((NeededState & TCanvasState.csHandleValid) != 0)
             {
                 CreateHandle();
                 // A subclass that cannot supply a device context ends up here with an
@@ -281,21 +281,21 @@ public partial class TCanvas : MarshalByRefObject, IDisposable, IPersistentObjec
                     throw EInvalidOperation.CreateRes(EInvalidOperation.OperationErrorKind.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Elrevia.Vcl.Units.Consts), "Elrevia.Vcl.Consts:SNoCanvasHandle"));
                 }
             }
-            if ((tCanvasState & TCanvasState.csFontValid) != 0)
+            if ((NeededState & TCanvasState.csFontValid) != 0)
             {
                 CreateFont();
             }
-            if ((tCanvasState & TCanvasState.csPenValid) != 0)
+            if ((NeededState & TCanvasState.csPenValid) != 0)
             {
                 CreatePen();
             }
-            if ((tCanvasState & TCanvasState.csBrushValid) != 0)
+            if ((NeededState & TCanvasState.csBrushValid) != 0)
             {
                 CreateBrush();
             }
             // Flags are set only after every step has succeeded. If a step throws, nothing new is
             // marked valid.
-            State |= tCanvasState;
+            State |= NeededState;
         }
     }
 
@@ -361,32 +361,32 @@ public partial class TCanvas : MarshalByRefObject, IDisposable, IPersistentObjec
             Bitmap.Canvas.Lock();
             try
             {
-                int num = Dest.Right - Dest.Left;
-                int num2 = Dest.Bottom - Dest.Top;
-                int num3 = Source.Right - Source.Left;
-                int num4 = Source.Bottom - Source.Top;
-                TBitmap tBitmap;
-                IntPtr intPtr;
+                int DstW = Dest.Right - Dest.Left;
+                int DstH = Dest.Bottom - Dest.Top;
+                int SrcW = Source.Right - Source.Left;
+                int SrcH = Source.Bottom - Source.Top;
+                TBitmap MaskBitmap;
+                IntPtr MaskDC;
                 IntPtr hBitmap;
                 // When the requested color is already the bitmap's transparent color, its existing
                 // mask is used through a temporary memory DC. Otherwise a copy of the bitmap is
                 // masked on Color.
                 if (Bitmap.TransparentColor == Color)
                 {
-                    tBitmap = null;
+                    MaskBitmap = null;
                     hBitmap = Bitmap.MaskHandle;
-                    intPtr = Elrevia.Vcl.Units.Windows.CreateCompatibleDC(IntPtr.Zero);
+                    MaskDC = Elrevia.Vcl.Units.Windows.CreateCompatibleDC(IntPtr.Zero);
                     // The bitmap that SelectObject returns is kept so it can be selected back in
                     // before the DC is deleted.
-                    hBitmap = Elrevia.Vcl.Units.Windows.SelectObject(intPtr, hBitmap);
+                    hBitmap = Elrevia.Vcl.Units.Windows.SelectObject(MaskDC, hBitmap);
                 }
                 else
                 {
-                    tBitmap = new TBitmap();
-                    tBitmap.Assign(Bitmap);
-                    tBitmap.Mask(Color);
-                    tBitmap.Canvas.RequiredState(TCanvasState.csHandleValid);
-                    intPtr = tBitmap.Canvas.FHandle;
+                    MaskBitmap = new TBitmap();
+                    MaskBitmap.Assign(Bitmap);
+                    MaskBitmap.Mask(Color);
+                    MaskBitmap.Canvas.RequiredState(TCanvasState.csHandleValid);
+                    MaskDC = MaskBitmap.Canvas.FHandle;
                     hBitmap = IntPtr.Zero;
                 }
                 try
@@ -396,35 +396,35 @@ public partial class TCanvas : MarshalByRefObject, IDisposable, IPersistentObjec
                     // first and then combines the mask in a second pass.
                     if (Brush.Style == TBrushStyle.bsClear)
                     {
-                        Elrevia.Vcl.Units.Graphics.TransparentStretchBlt(FHandle, Dest.Left, Dest.Top, num, num2, Bitmap.Canvas.FHandle, Source.Left, Source.Top, num3, num4, intPtr, Source.Left, Source.Top);
+                        Elrevia.Vcl.Units.Graphics.TransparentStretchBlt(FHandle, Dest.Left, Dest.Top, DstW, DstH, Bitmap.Canvas.FHandle, Source.Left, Source.Top, SrcW, SrcH, MaskDC, Source.Left, Source.Top);
                     }
                     else
                     {
-                        Elrevia.Vcl.Units.Windows.StretchBlt(FHandle, Dest.Left, Dest.Top, num, num2, Bitmap.Canvas.FHandle, Source.Left, Source.Top, num3, num4, 13369376u);
+                        Elrevia.Vcl.Units.Windows.StretchBlt(FHandle, Dest.Left, Dest.Top, DstW, DstH, Bitmap.Canvas.FHandle, Source.Left, Source.Top, SrcW, SrcH, 13369376u);
                         // The mask pass depends on text color 0 and background 16777215, so the
                         // old values are saved and put back afterwards.
-                        uint newColor = Elrevia.Vcl.Units.Windows.SetTextColor(FHandle, 0u);
-                        uint newColor2 = Elrevia.Vcl.Units.Windows.SetBkColor(FHandle, 16777215u);
-                        Elrevia.Vcl.Units.Windows.StretchBlt(FHandle, Dest.Left, Dest.Top, num, num2, intPtr, Source.Left, Source.Top, num3, num4, 14812998u);
-                        Elrevia.Vcl.Units.Windows.SetTextColor(FHandle, newColor);
-                        Elrevia.Vcl.Units.Windows.SetBkColor(FHandle, newColor2);
+                        uint OldTextColor = Elrevia.Vcl.Units.Windows.SetTextColor(FHandle, 0u);
+                        uint OldBkColor = Elrevia.Vcl.Units.Windows.SetBkColor(FHandle, 16777215u);
+                        Elrevia.Vcl.Units.Windows.StretchBlt(FHandle, Dest.Left, Dest.Top, DstW, DstH, MaskDC, Source.Left, Source.Top, SrcW, SrcH, 14812998u);
+                        Elrevia.Vcl.Units.Windows.SetTextColor(FHandle, OldTextColor);
+                        Elrevia.Vcl.Units.Windows.SetBkColor(FHandle, OldBkColor);
                     }
                 }
                 finally
                 {
                     // Cleanup matches the branch taken above: a temporary bitmap is freed, while a
                     // temporary DC gets its old bitmap back and is then deleted.
-                    if (tBitmap != null)
+                    if (MaskBitmap != null)
                     {
-                        tBitmap.Free();
+                        MaskBitmap.Free();
                     }
                     else
                     {
                         if (hBitmap != IntPtr.Zero)
                         {
-                            Elrevia.Vcl.Units.Windows.SelectObject(intPtr, hBitmap);
+                            Elrevia.Vcl.Units.Windows.SelectObject(MaskDC, hBitmap);
                         }
-                        Elrevia.Vcl.Units.Windows.DeleteDC(intPtr);
+                        Elrevia.Vcl.Units.Windows.DeleteDC(MaskDC);
                     }
                 }
             }
@@ -687,29 +687,29 @@ public partial class TCanvas : MarshalByRefObject, IDisposable, IPersistentObjec
     /// </summary>
     public void TextRect(ref TRect Rect, ref string Text, [DefaultParameterValue((TTextFormat)0)] TTextFormat TextFormat)
     {
-        TTextFormats tTextFormats = TTextFormats.tfBottom;
-        int num = 0;
+        TTextFormats Format = TTextFormats.tfBottom;
+        int Flags = 0;
         do
         {
             // Bits at position 32 and above cannot be tested in a uint, so they are skipped.
-            if ((uint)tTextFormats < 32u && ((uint)TextFormat & (1u << (int)tTextFormats)) != 0)
+            if ((uint)Format < 32u && ((uint)TextFormat & (1u << (int)Format)) != 0)
             {
-                num |= TextFormatMap.cTextFormats[(int)tTextFormats];
+                Flags |= TextFormatMap.cTextFormats[(int)Format];
             }
         }
-        while (++tTextFormats != (TTextFormats)18);
+        while (++Format != (TTextFormats)18);
         if ((TextFormat & TTextFormat.tfModifyString) != 0)
         {
             string value = Text;
             // Four spare characters leave room for DrawTextEx to rewrite the string, and Text is
             // then replaced with the result.
             StringBuilder buffer = new StringBuilder(value, ((Text != null) ? Text.Length : 0) + 4);
-            Elrevia.Vcl.Units.Windows.DrawTextEx(Handle, buffer, (Text != null) ? Text.Length : 0, ref Rect, (uint)num, IntPtr.Zero);
+            Elrevia.Vcl.Units.Windows.DrawTextEx(Handle, buffer, (Text != null) ? Text.Length : 0, ref Rect, (uint)Flags, IntPtr.Zero);
             Text = buffer.ToString();
         }
         else
         {
-            Elrevia.Vcl.Units.Windows.DrawTextEx(Handle, Text, (Text != null) ? Text.Length : 0, ref Rect, (uint)num, IntPtr.Zero);
+            Elrevia.Vcl.Units.Windows.DrawTextEx(Handle, Text, (Text != null) ? Text.Length : 0, ref Rect, (uint)Flags, IntPtr.Zero);
         }
     }
 
@@ -719,16 +719,16 @@ public partial class TCanvas : MarshalByRefObject, IDisposable, IPersistentObjec
         RequiredState(TCanvasState.csHandleValid | TCanvasState.csFontValid | TCanvasState.csBrushValid);
         // Flag 4 clips output to Rect. Flag 2 is added for non-clear brushes so the rectangle is
         // filled with the background color.
-        int num = 4 | FTextFlags;
+        int Options = 4 | FTextFlags;
         if (Brush.Style != TBrushStyle.bsClear)
         {
-            num |= 2;
+            Options |= 2;
         }
         if ((FTextFlags & 0x80) != 0 && CanvasOrientation == TCanvasOrientation.coRightToLeft)
         {
             X += TextWidth(Text) + 1;
         }
-        Elrevia.Vcl.Units.Windows.ExtTextOut(FHandle, X, Y, num, ref Rect, Text, (Text != null) ? Text.Length : 0, null);
+        Elrevia.Vcl.Units.Windows.ExtTextOut(FHandle, X, Y, Options, ref Rect, Text, (Text != null) ? Text.Length : 0, null);
         Changed();
     }
 

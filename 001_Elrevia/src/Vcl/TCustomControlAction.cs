@@ -22,7 +22,7 @@ namespace Elrevia.Vcl
       {
         // The old menu stops notifying this action before it is replaced.
         if (this.FDropdownMenu != null)
-          this.FDropdownMenu.RemoveFreeNotification((Component) this);
+          this.FDropdownMenu.RemoveFreeNotification(this);
         IEnumerator enumerator = this.FClients.GetEnumerator();
         try
         {
@@ -48,7 +48,7 @@ namespace Elrevia.Vcl
         // FreeNotification tells this action when the new menu is freed. Change runs only once the
         // field holds the new menu.
         if (this.FDropdownMenu != null)
-          this.FDropdownMenu.FreeNotification((Component) this);
+          this.FDropdownMenu.FreeNotification(this);
         this.Change();
       }
     }
@@ -88,7 +88,7 @@ namespace Elrevia.Vcl
         // Same order as SetDropdownMenu: unregister the old menu, update links, store, register,
         // then Change.
         if (this.FPopupMenu != null)
-          this.FPopupMenu.RemoveFreeNotification((Component) this);
+          this.FPopupMenu.RemoveFreeNotification(this);
         IEnumerator enumerator = this.FClients.GetEnumerator();
         try
         {
@@ -109,7 +109,7 @@ namespace Elrevia.Vcl
         }
         this.FPopupMenu = Value;
         if (this.FPopupMenu != null)
-          this.FPopupMenu.FreeNotification((Component) this);
+          this.FPopupMenu.FreeNotification(this);
         this.Change();
       }
     }

@@ -51,9 +51,9 @@ namespace Elrevia.Vcl {
                 // Focus is inside the outgoing page. Before that page is hidden, focus is moved to
                 // the page itself so that its child controls can run their exit handlers and
                 // refuse to give up focus.
-                if (((Form != null) 
+                if ((Form != null) 
                             && ((FActivePage != null) 
-                            && FActivePage.ContainsControl(Form.ActiveControl)))) {
+                            && FActivePage.ContainsControl(Form.ActiveControl))) {
                     Form.ActiveControl = FActivePage;
                     // Focus could not be moved, usually because a validation handler refused it.
                     // The switch is abandoned and the tab strip is put back on the old page so it
@@ -65,15 +65,15 @@ namespace Elrevia.Vcl {
                 }
                 // The new page is shown and brought to the front before the old page is hidden.
                 // That way some page always covers the client area while the switch runs.
-                if ((Page != null)) {
+                if (Page != null) {
                     Page.BringToFront();
                     Page.Visible = true;
                     // Focus follows the switch only when it was parked on the old page by the step
                     // above. A page that cannot take focus hands focus to the page control
                     // instead, so focus never stays on a hidden control.
-                    if (((Form != null) 
+                    if ((Form != null) 
                                 && ((FActivePage != null) 
-                                && object.ReferenceEquals(Form.ActiveControl, FActivePage)))) {
+                                && object.ReferenceEquals(Form.ActiveControl, FActivePage))) {
                         if (Page.CanFocus()) {
                             Form.ActiveControl = Page;
                         }
@@ -82,15 +82,15 @@ namespace Elrevia.Vcl {
                         }
                     }
                 }
-                if ((FActivePage != null)) {
+                if (FActivePage != null) {
                     FActivePage.Visible = false;
                 }
                 FActivePage = Page;
                 // Once focus has landed on the new page, it moves on into that page's first
                 // control in tab order.
-                if (((Form != null) 
+                if ((Form != null) 
                             && ((FActivePage != null) 
-                            && object.ReferenceEquals(Form.ActiveControl, FActivePage)))) {
+                            && object.ReferenceEquals(Form.ActiveControl, FActivePage))) {
                     FActivePage.SelectFirst();
                 }
             }
@@ -116,12 +116,12 @@ namespace Elrevia.Vcl {
         /// true, pages whose tab is hidden are skipped.
         /// </summary>
         public TTabSheet FindNextPage(TTabSheet CurPage, Boolean GoForward, Boolean CheckTabVisible) {
-            if ((FPages.Count != 0)) {
+            if (FPages.Count != 0) {
                 Int32 StartIndex = FPages.IndexOf(CurPage);
                 // A CurPage that is not in the list, including null, starts the search one step
                 // before the first candidate. Going forward from the last index wraps to page 0,
                 // and going backward from 0 wraps to the last page.
-                if ((StartIndex == -1)) {
+                if (StartIndex == -1) {
                     if (GoForward) {
                         StartIndex = (FPages.Count - 1);
                     }
@@ -133,19 +133,19 @@ namespace Elrevia.Vcl {
                 do {
                     if (GoForward) {
                         I++;
-                        if ((I == FPages.Count)) {
+                        if (I == FPages.Count) {
                             I = 0;
                         }
                     }
                     else {
-                        if ((I == 0)) {
+                        if (I == 0) {
                             I = FPages.Count;
                         }
                         I--;
                     }
                     TTabSheet Result = (FPages[I] as TTabSheet);
-                    if ((!CheckTabVisible 
-                                || Result.TabVisible)) {
+                    if (!CheckTabVisible 
+                                || Result.TabVisible) {
                         return Result;
                     }
                 } while (I != StartIndex);
@@ -162,9 +162,9 @@ namespace Elrevia.Vcl {
         
         public void SelectNextPage(Boolean GoForward, Boolean CheckTabVisible = true) {
             TTabSheet Page = FindNextPage(ActivePage, GoForward, CheckTabVisible);
-            if (((Page != null) 
+            if ((Page != null) 
                         && (!object.ReferenceEquals(Page, ActivePage) 
-                        && CanChange()))) {
+                        && CanChange())) {
                 SetActivePage(Page);
                 Change();
             }
@@ -173,7 +173,7 @@ namespace Elrevia.Vcl {
         internal Int32 GetActivePageIndex() {
             Int32 Result;
             // Returns -1 when no page is active.
-            if ((ActivePage != null)) {
+            if (ActivePage != null) {
                 Result = ActivePage.GetPageIndex();
             }
             else {
@@ -192,8 +192,8 @@ namespace Elrevia.Vcl {
             if (this.DockSite) {
                 Elrevia.Vcl.tagTCHITTESTINFO HitTestInfo = new Elrevia.Vcl.tagTCHITTESTINFO();
                 HitTestInfo.pt = MousePos;
-                Int32 HitIndex = ((Int32)(Elrevia.Vcl.Units.Messages.SendStructMessage(this.Handle, Elrevia.Vcl.Units.CommCtrl.TCM_HITTEST, IntPtr.Zero, HitTestInfo)));
-                if ((HitIndex >= 0)) {
+                Int32 HitIndex = (Int32)(Elrevia.Vcl.Units.Messages.SendStructMessage(this.Handle, Elrevia.Vcl.Units.CommCtrl.TCM_HITTEST, IntPtr.Zero, HitTestInfo));
+                if (HitIndex >= 0) {
                     TTabSheet Page = null;
                     // TCM_HITTEST returns an index among visible tabs. Stepping forward HitIndex+1
                     // times from null, skipping hidden tabs, reaches the matching page. For
@@ -201,8 +201,8 @@ namespace Elrevia.Vcl {
                     for (Int32 i = 0; i <= HitIndex; i++) {
                         Page = this.FindNextPage(Page, true, true);
                     }
-                    if (((Page != null) 
-                                && (Page.ControlCount > 0))) {
+                    if ((Page != null) 
+                                && (Page.ControlCount > 0)) {
                         Result = Page.get_Controls(0);
                         // Only a control that is actually docked here counts. An ordinary child
                         // placed on the page is not treated as a dock client.
@@ -310,11 +310,11 @@ namespace Elrevia.Vcl {
             MousePos.X = Pos.X;
             MousePos.Y = Pos.Y;
             HitTestInfo.pt = MousePos;
-            Int32 HitIndex = ((Int32)(Elrevia.Vcl.Units.Messages.SendStructMessage(this.Handle, Elrevia.Vcl.Units.CommCtrl.TCM_HITTEST, IntPtr.Zero, HitTestInfo)));
+            Int32 HitIndex = (Int32)(Elrevia.Vcl.Units.Messages.SendStructMessage(this.Handle, Elrevia.Vcl.Units.CommCtrl.TCM_HITTEST, IntPtr.Zero, HitTestInfo));
             // A result of 1 lets the designer pass a click on a tab that is not already selected
             // to the control, so clicking switches pages at design time.
-            if (((HitIndex >= 0) 
-                        && (HitIndex != TabIndex))) {
+            if ((HitIndex >= 0) 
+                        && (HitIndex != TabIndex)) {
                 Message.Result = (IntPtr)1;
             }
         }
@@ -324,10 +324,10 @@ namespace Elrevia.Vcl {
             // This applies only when the control or one of its child windows has focus.
             // GetKeyState is negative while a key is held down, so Ctrl must be down. Shift
             // reverses the direction.
-            if (((Focused() || ((Int32)Elrevia.Vcl.Units.Windows.IsChild(Handle, Elrevia.Vcl.Units.Windows.GetFocus()) != 0)) 
+            if ((Focused() || ((Int32)Elrevia.Vcl.Units.Windows.IsChild(Handle, Elrevia.Vcl.Units.Windows.GetFocus()) != 0)) 
                         && ((Message.CharCode == Elrevia.Vcl.Units.Windows.VK_TAB) 
-                        && (Elrevia.Vcl.Units.Windows.GetKeyState(Elrevia.Vcl.Units.Windows.VK_CONTROL) < 0)))) {
-                SelectNextPage((Elrevia.Vcl.Units.Windows.GetKeyState(Elrevia.Vcl.Units.Windows.VK_SHIFT) >= 0));
+                        && (Elrevia.Vcl.Units.Windows.GetKeyState(Elrevia.Vcl.Units.Windows.VK_CONTROL) < 0))) {
+                SelectNextPage(Elrevia.Vcl.Units.Windows.GetKeyState(Elrevia.Vcl.Units.Windows.VK_SHIFT) >= 0);
                 // Marks the key as handled so that the form does not also move focus with Tab.
                 Message.Result = (IntPtr)1;
             }
@@ -339,7 +339,7 @@ namespace Elrevia.Vcl {
         [MessageMethod(45378)]
         public virtual void CMDockNotification(ref TCMDockNotification Message) {
             TTabSheet Page = GetPageFromDockClient(Message.Client);
-            if ((Page != null)) {
+            if (Page != null) {
                 switch (Message.NotifyRec.ClientMsg) {
                     case Elrevia.Vcl.Units.Messages.WM_SETTEXT: {
                             String Text = System.Runtime.InteropServices.Marshal.PtrToStringAuto(Message.NotifyRec.MsgLParam);
@@ -348,8 +348,8 @@ namespace Elrevia.Vcl {
                             // The caption is cut at the first CR or LF, because a tab shows only a
                             // single line. For example, "Log\r\nDetails" becomes "Log".
                             for (Int32 i = 1; i <= TextLength; i++) {
-                                if (((Text[i - 1] == '\n') 
-                                            || (Text[i - 1] == '\r'))) {
+                                if ((Text[i - 1] == '\n') 
+                                            || (Text[i - 1] == '\r')) {
                                     Text = Text.Substring(0, i - 1);
                                     break;
                                 }
@@ -382,8 +382,8 @@ namespace Elrevia.Vcl {
             Elrevia.Vcl.TControl DockClient = GetDockClientFromMousePos(MousePos);
             // A drag starts only for the plain tab style. With that style a mouse-down on a docked
             // client's tab can pull the client out.
-            if (((DockClient != null) 
-                        && (Style == TTabStyle.tsTabs))) {
+            if ((DockClient != null) 
+                        && (Style == TTabStyle.tsTabs)) {
                 DockClient.BeginDrag(false, -1);
             }
         }
@@ -398,7 +398,7 @@ namespace Elrevia.Vcl {
             Elrevia.Vcl.TControl DockClient = GetDockClientFromMousePos(MousePos);
             // A double-click on a docked client's tab makes the client float. A null target means
             // it is not docked anywhere.
-            if ((DockClient != null)) {
+            if (DockClient != null) {
                 DockClient.ManualDock(null, null, TAlign.alNone);
             }
         }
@@ -408,8 +408,8 @@ namespace Elrevia.Vcl {
             // When themes are on and the parent paints the background, erasing is skipped.
             // Returning 1 tells Windows the background is already drawn, which avoids flicker over
             // the parent's background.
-            if ((!Elrevia.Vcl.Units.Themes.ThemeServices().ThemesEnabled 
-                        || !ParentBackground)) {
+            if (!Elrevia.Vcl.Units.Themes.ThemeServices().ThemesEnabled 
+                        || !ParentBackground) {
                 base.WMEraseBkgnd(ref Message);
             }
             else {
@@ -427,13 +427,13 @@ namespace Elrevia.Vcl {
         protected internal override void Change() {
             // The page is synced only while a tab is selected. The designer is told of the change
             // so the new page selection gets saved.
-            if ((TabIndex >= 0)) {
+            if (TabIndex >= 0) {
                 UpdateActivePage();
             }
-            if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0)) {
+            if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0) {
                 TCustomForm Form = Elrevia.Vcl.Units.Forms.GetParentForm(this, true);
-                if (((Form != null) 
-                            && (Form.Designer != null))) {
+                if ((Form != null) 
+                            && (Form.Designer != null)) {
                     Form.Designer.Modified();
                 }
             }
@@ -441,7 +441,7 @@ namespace Elrevia.Vcl {
         }
         
         protected internal override void DoAddDockClient(Elrevia.Vcl.TControl Client, [In] Elrevia.Vcl.TRect ARect) {
-            if ((FNewDockSheet != null)) {
+            if (FNewDockSheet != null) {
                 Client.Parent = FNewDockSheet;
             }
         }
@@ -497,8 +497,8 @@ namespace Elrevia.Vcl {
         }
         
         protected internal override void DoRemoveDockClient(Elrevia.Vcl.TControl Client) {
-            if (((FUndockingPage != null) 
-                        && ((TComponentHelper.get_ComponentState(this) & TComponentState.csDestroying) == 0))) {
+            if ((FUndockingPage != null) 
+                        && ((TComponentHelper.get_ComponentState(this) & TComponentState.csDestroying) == 0)) {
                 // Selection moves to the next visible page before the emptied page is freed, so
                 // the page being freed is never left active. While the control itself is being
                 // destroyed, the page is left for normal teardown.
@@ -517,7 +517,7 @@ namespace Elrevia.Vcl {
         protected internal override Boolean UndockClient(Elrevia.Vcl.TControl NewTarget, Elrevia.Vcl.TControl Client) {
             Boolean Result = true;
             TTabSheet Page = GetPageFromDockClient(Client);
-            if ((Page != null)) {
+            if (Page != null) {
                 FUndockingPage = Page;
                 Client.Align = Elrevia.Vcl.TAlign.alNone;
             }
@@ -528,7 +528,7 @@ namespace Elrevia.Vcl {
             Int32 Result;
             // When an OnGetImageIndex handler is assigned, the base class decides the image.
             // Otherwise each page's own ImageIndex is used.
-            if ((FOnGetImageIndex != null)) {
+            if (FOnGetImageIndex != null) {
                 Result = base.GetImageIndex(TabIndex);
             }
             else {
@@ -549,7 +549,7 @@ namespace Elrevia.Vcl {
                         break;
                     }
                 }
-                Result = GetPage((TabIndex + InVisPreceeding)).ImageIndex;
+                Result = GetPage(TabIndex + InVisPreceeding).ImageIndex;
             }
             return Result;
         }
@@ -557,8 +557,8 @@ namespace Elrevia.Vcl {
         protected internal TTabSheet GetPageFromDockClient(Elrevia.Vcl.TControl Client) {
             TTabSheet Result = null;
             for (Int32 i = 0; i <= (PageCount - 1); i++) {
-                if ((object.ReferenceEquals(Client.Parent, this[i]) 
-                            && object.ReferenceEquals(Client.HostDockSite, this))) {
+                if (object.ReferenceEquals(Client.Parent, this[i]) 
+                            && object.ReferenceEquals(Client.HostDockSite, this)) {
                     Result = this[i];
                     break;
                 }
@@ -583,15 +583,15 @@ namespace Elrevia.Vcl {
         protected internal void SetActivePage(TTabSheet Page) {
             // A page owned by another control is ignored without any effect. Null is allowed and
             // clears the selection, leaving TabIndex at -1.
-            if (((Page == null) 
-                        || object.ReferenceEquals(Page.PageControl, this))) {
+            if ((Page == null) 
+                        || object.ReferenceEquals(Page.PageControl, this)) {
                 // This flag stays set while the switch runs. SetTabIndex checks it so that setting
                 // TabIndex below does not call back into SetActivePage. The finally block clears
                 // it even when a focus handler throws.
                 FInSetActivePage = true;
                 try {
                     ChangeActivePage(Page);
-                    if ((Page == null)) {
+                    if (Page == null) {
                         this.TabIndex = -1;
                     }
                     else {
@@ -621,9 +621,9 @@ namespace Elrevia.Vcl {
             // When SetActivePage is the caller, the page is already being switched and nothing
             // more happens here.
             if (!FInSetActivePage) {
-                if (((Value >= 0) 
+                if ((Value >= 0) 
                             && ((Value < FPages.Count) 
-                            && this[Value].TabVisible))) {
+                            && this[Value].TabVisible)) {
                     this.SetActivePage(this[PageIndexFromTabIndex(Value)]);
                 }
             }
@@ -632,9 +632,9 @@ namespace Elrevia.Vcl {
         protected internal override void ShowControl(Elrevia.Vcl.TControl AControl) {
             // Showing a page of this control makes it the active page. Pages of other controls are
             // left alone.
-            if (((AControl is TTabSheet) 
-                        && object.ReferenceEquals((AControl as TTabSheet).PageControl, this))) {
-                SetActivePage((AControl as TTabSheet));
+            if ((AControl is TTabSheet) 
+                        && object.ReferenceEquals((AControl as TTabSheet).PageControl, this)) {
+                SetActivePage(AControl as TTabSheet);
             }
             base.ShowControl(AControl);
         }
@@ -643,7 +643,7 @@ namespace Elrevia.Vcl {
             if (TabIndex >= 0) {
                 // The page is read from the object stored with the tab, so hidden pages never
                 // cause a mismatch.
-                SetActivePage((Tabs.get_Objects(TabIndex) as TTabSheet));
+                SetActivePage(Tabs.get_Objects(TabIndex) as TTabSheet);
             }
             else {
                 SetActivePage(null);

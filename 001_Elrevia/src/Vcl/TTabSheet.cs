@@ -33,10 +33,10 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
         // handler and does not escape the message handler. The visibility change still completes.
         try {
           DoShow();
-        } catch (System.Exception _) {
+        } catch (System.Exception Ex) {
           // Non-exception objects thrown from other languages arrive wrapped, so they are
           // unwrapped before being handed on.
-          object E = _ is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)(_)).WrappedException : _;
+          object E = Ex is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Ex).WrappedException : Ex;
           Elrevia.Delphi.Units.System.ExceptObject = E;
           Elrevia.Vcl.Units.Forms.Application.HandleException(this);
           Elrevia.Delphi.Units.System.ExceptObject = null;
@@ -47,8 +47,8 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
       {
         try {
           DoHide();
-        } catch (System.Exception _) {
-          object E = _ is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)(_)).WrappedException : _;
+        } catch (System.Exception Ex) {
+          object E = Ex is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Ex).WrappedException : Ex;
           Elrevia.Delphi.Units.System.ExceptObject = E;
           Elrevia.Vcl.Units.Forms.Application.HandleException(this);
           Elrevia.Delphi.Units.System.ExceptObject = null;
@@ -60,7 +60,7 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
     TThemeServices ThemeServices = Elrevia.Vcl.Units.Themes.ThemeServices();
     // The custom non-client painting applies only when themes are on and the border has a width.
     // Otherwise the default frame painting runs.
-    if (ThemeServices.ThemesEnabled & (uint)(uint)BorderWidth > (uint)0u) {
+    if (ThemeServices.ThemesEnabled & (uint)BorderWidth > 0u) {
       System.IntPtr DC = Elrevia.Vcl.Units.Windows.GetWindowDC(Handle);
       {
         try {
@@ -71,9 +71,9 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
           Elrevia.Vcl.Units.Windows.ExcludeClipRect(DC, R.Left, R.Top, R.Right, R.Bottom);
           // The origin is moved back by the border width so the parent background lines up with
           // the client area. Example: with a border width of 4, the origin becomes (-4, -4).
-          Elrevia.Vcl.Units.Windows.SetWindowOrgEx(DC, -(int)((int)(uint)BorderWidth), -(int)((int)(uint)BorderWidth), System.IntPtr.Zero);
-          Elrevia.Vcl.TThemedElementDetails T = ThemeServices.GetElementDetails(Elrevia.Vcl.TThemedTab.ttBody);
-          ThemeServices.DrawParentBackground(Handle, DC, T, false);
+          Elrevia.Vcl.Units.Windows.SetWindowOrgEx(DC, -(int)(uint)BorderWidth, -(int)(uint)BorderWidth, System.IntPtr.Zero);
+          Elrevia.Vcl.TThemedElementDetails Details = ThemeServices.GetElementDetails(Elrevia.Vcl.TThemedTab.ttBody);
+          ThemeServices.DrawParentBackground(Handle, DC, Details, false);
         }
         finally {
           // The window DC is released even when drawing throws.
@@ -124,7 +124,7 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
     // 190.
     if ((TComponentHelper.get_ComponentState(this) & Elrevia.Vcl.TComponentState.csReading) == 0) {
       if (!HandleAllocated()) {
-        AOriginalParentSize.X = AOriginalParentSize.X - (int)((int)(uint)BorderWidth << 1);
+        AOriginalParentSize.X = AOriginalParentSize.X - ((int)(uint)BorderWidth << 1);
       }
     }
   }
@@ -143,7 +143,7 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
       if (FPageControl != null) {
         // A page being disposed is cleared as the page control's undocking page, so no stale
         // reference to it is left there.
-        if ((FPageControl.FUndockingPage == this)) {
+        if (FPageControl.FUndockingPage == this) {
           FPageControl.FUndockingPage = null;
         }
         FPageControl.RemovePage(this);
@@ -693,7 +693,7 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
       if (PageControl != null) {
         // The tab is addressed by its tab index, not its page index. A page whose tab is hidden
         // sends -1.
-        Elrevia.Vcl.Units.Windows.SendMessage(PageControl.Handle, 4915u, (IntPtr)TabIndex, (IntPtr)(Value ? ((int)(1)) : ((int)(0))));
+        Elrevia.Vcl.Units.Windows.SendMessage(PageControl.Handle, 4915u, (IntPtr)TabIndex, (IntPtr)(Value ? 1 : 0));
       }
       else {
         // Setting the highlight outside of streaming needs an owning page control, otherwise this
@@ -736,7 +736,7 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
       MaxPageIndex = FPageControl.FPages.Count - 1;
       // Only the upper bound is checked here. Any index above Count - 1 raises a list error that
       // reports both the requested and the largest allowed index.
-      if ((Value > MaxPageIndex)) {
+      if (Value > MaxPageIndex) {
         throw EListError.CreateResFmt(EListError.ListErrorClass.Instance, Elrevia.Delphi.Units.System.LoadResourceString(typeof(Elrevia.Vcl.Units.ComStrs), "Elrevia.Vcl.ComStrs:sPageIndexError"), new System.Object[] {Value, MaxPageIndex});
       }
       // The tab index has to be read before the page list is reordered, because GetTabIndex counts
@@ -751,7 +751,7 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
     }
   }
   internal void SetTabShowing(bool Value) {
-    int I;
+    int Index;
     if (FTabShowing != Value) {
       if (Value) {
         // The flag is set before InsertTab so the page control sees this page as showing when it
@@ -762,9 +762,9 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
       else {
         // The tab index must be taken while FTabShowing is still true, because GetTabIndex returns
         // -1 once it is false. DeleteTab then receives the slot the tab occupied.
-        I = this.TabIndex;
+        Index = this.TabIndex;
         FTabShowing = false;
-        FPageControl.DeleteTab(this, I);
+        FPageControl.DeleteTab(this, Index);
       }
     }
   }
@@ -777,20 +777,20 @@ public partial class TTabSheet : Elrevia.Vcl.TWinControl {
     }
   }
   internal void UpdateTabShowing() {
-    int _Value;
+    int NewTabShowing;
     if (FPageControl != null) {
       if (FTabVisible) {
-        _Value = 1;
+        NewTabShowing = 1;
       }
       else {
-        _Value = 0;
+        NewTabShowing = 0;
       }
     }
     else {
       // A page without a page control never shows a tab, whatever TabVisible says.
-      _Value = 0;
+      NewTabShowing = 0;
     }
-    SetTabShowing(_Value != 0);
+    SetTabShowing(NewTabShowing != 0);
   }
   [System.CLSCompliant(false)]
   [System.Runtime.InteropServices.ComVisible(false)]
