@@ -123,7 +123,7 @@ namespace Elrevia.Vcl
     protected internal override  TControlActionLink.ActionLinkKind GetActionLinkClass()
     {
       TControlActionLink.ActionLinkKind Result;
-      Result = TButtonActionLink.vj.bcc;
+      Result = TButtonActionLink.ButtonActionLinkClass.Instance;
       return Result;
     }
     

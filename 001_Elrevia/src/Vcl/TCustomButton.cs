@@ -626,7 +626,7 @@ namespace Elrevia.Vcl
     protected internal override  TControlActionLink.ActionLinkKind GetActionLinkClass()
     {
       TControlActionLink.ActionLinkKind Result;
-      Result = TPushButtonActionLink.vn.bcg;
+      Result = TPushButtonActionLink.PushButtonActionLinkClass.Instance;
       return Result;
     }
     

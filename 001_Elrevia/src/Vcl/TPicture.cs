@@ -81,7 +81,7 @@ namespace Elrevia.Vcl {
 		/// fire OnChange.
 		/// </summary>
 		internal TBitmap GetBitmap() {
-			this.ForceType(TBitmap.ky.arw);
+			this.ForceType(TBitmap.BitmapClass.Instance);
 			TBitmap Result = (this.Graphic as TBitmap);
 			return Result;
 		}
@@ -104,7 +104,7 @@ namespace Elrevia.Vcl {
 		}
 		
 		internal TMetafile GetMetafile() {
-			this.ForceType(TMetafile.kk.ari);
+			this.ForceType(TMetafile.MetafileClass.Instance);
 			TMetafile Result = (this.Graphic as TMetafile);
 			return Result;
 		}

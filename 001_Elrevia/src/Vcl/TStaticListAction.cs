@@ -317,24 +317,24 @@ namespace Elrevia.Vcl
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class TStaticListAction_INTF : TCustomStaticListAction.uj
+		public class StaticListActionClass : TCustomStaticListAction.CustomStaticListActionClass
 		{
-			public static TStaticListAction_INTF Instance;
+			public static StaticListActionClass Instance;
 
-			public TStaticListAction_INTF() : base()
+			public StaticListActionClass() : base()
 			{
 				FInstanceTypeHandle = typeof(TStaticListAction).TypeHandle;
 				
-				FClassParent = TCustomStaticListAction.uj.bbc;
+				FClassParent = TCustomStaticListAction.CustomStaticListActionClass.Instance;
 			} //Create
 			
 			/// <summary>
 			/// Creates the shared Instance, then makes sure the TStaticListAction class constructor
 			/// has run.
 			/// </summary>
-			static TStaticListAction_INTF()
+			static StaticListActionClass()
 			{
-				Instance = new TStaticListAction_INTF();
+				Instance = new StaticListActionClass();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TStaticListAction).TypeHandle);
 			}
 			
@@ -346,7 +346,7 @@ namespace Elrevia.Vcl
 				Object Result = new TStaticListAction(AOwner);
 				return Result ;
 			}
-		}	//class TStaticListAction_INTF
+		}	//class StaticListActionClass
 
     }	//class TStaticListAction
 	
@@ -508,24 +508,24 @@ namespace Elrevia.Vcl
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class TStaticListItems_INTF : TListControlItems.TListControlItems_INTF
+		public class StaticListItemsClass : TListControlItems.ListControlItemsClass
 		{
-			public static new TStaticListItems_INTF Instance;
+			public static new StaticListItemsClass Instance;
 
-			public TStaticListItems_INTF() : base()
+			public StaticListItemsClass() : base()
 			{
 				FInstanceTypeHandle = typeof(TStaticListItems).TypeHandle;
 				
-				FClassParent = TListControlItems.TListControlItems_INTF.Instance;
+				FClassParent = TListControlItems.ListControlItemsClass.Instance;
 			} //Create
 			
 			/// <summary>
 			/// Creates the shared Instance, then makes sure the TStaticListItems class constructor
 			/// has run.
 			/// </summary>
-			static TStaticListItems_INTF()
+			static StaticListItemsClass()
 			{
-				Instance = new TStaticListItems_INTF();
+				Instance = new StaticListItemsClass();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TStaticListItems).TypeHandle);
 			}
 			
@@ -537,7 +537,7 @@ namespace Elrevia.Vcl
 				Object Result = new TStaticListItems(AOwner, ItemClass);
 				return Result ;
 			}
-		}	//class TStaticListItems_INTF
+		}	//class StaticListItemsClass
 
     }	//class TStaticListItems
 	
@@ -780,20 +780,20 @@ namespace Elrevia.Vcl
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class  TListControlItems_INTF: TOwnedCollection.ub
+		public class  ListControlItemsClass: TOwnedCollection.OwnedCollectionClass
 		{
-			public static TListControlItems_INTF Instance;
+			public static ListControlItemsClass Instance;
 
-			public TListControlItems_INTF() : base()
+			public ListControlItemsClass() : base()
 			{
 				FInstanceTypeHandle = typeof(TListControlItems).TypeHandle;
 				
-				FClassParent = TOwnedCollection.ub.bau;
+				FClassParent = TOwnedCollection.OwnedCollectionClass.Instance;
 			} //Create
 			
-			static TListControlItems_INTF()
+			static ListControlItemsClass()
 			{
-				Instance = new TListControlItems_INTF();
+				Instance = new ListControlItemsClass();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TListControlItems).TypeHandle);
 			}
 			
@@ -805,7 +805,7 @@ namespace Elrevia.Vcl
 				Object Result = new TListControlItems(AOwner, ItemClass);
 				return Result ;
 			}
-		}	//class TListControlItems_INTF
+		}	//class ListControlItemsClass
 		
 	}	//class TListControlItems
 
@@ -958,20 +958,20 @@ namespace Elrevia.Vcl
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class TListControlItem_INTF : TCollectionItem.CollectionItemClass
+		public class ListControlItemClass : TCollectionItem.CollectionItemClass
 		{
-			public static TListControlItem_INTF Instance;
+			public static ListControlItemClass Instance;
 
-			public TListControlItem_INTF() : base()
+			public ListControlItemClass() : base()
 			{
 				FInstanceTypeHandle = typeof(TListControlItem).TypeHandle;
 				
 				FClassParent = TCollectionItem.CollectionItemClass.Instance;
 			} //Create
 			
-			static TListControlItem_INTF()
+			static ListControlItemClass()
 			{
-				Instance = new TListControlItem_INTF();
+				Instance = new ListControlItemClass();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TListControlItem).TypeHandle);
 			}
 			
@@ -983,7 +983,7 @@ namespace Elrevia.Vcl
 				Object Result = new TListControlItem(Collection);
 				return Result ;
 			}
-		}	//class TListControlItem_INTF
+		}	//class ListControlItemClass
 		
 	}	//class TListControlItem
 }
